@@ -1,0 +1,43 @@
+using System;
+using System.Data;
+using MelriVik.Omni.Domain.DataModel.Inventory.Logger;
+
+namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Logger
+{
+    internal class LogFactory
+    {
+        internal static class FieldNames
+        {
+            public const string Id = "Id";
+            public const string LogLevel = "LogLevel";
+            public const string Source = "Source";
+            public const string Message = "Message";
+            public const string StackTrace = "StackTrace";
+            public const string Exception = "Exception";
+            public const string SentToWs = "SentToWs";
+            public const string CreateDate = "CreateDate";
+            public const string CreatedBy = "CreatedBy";
+        }
+
+        /// <summary>
+        /// Maps one LogTable row; a NULL in LogLevel, SentToWs or CreateDate makes the conversion
+        /// throw.
+        /// </summary>
+        public Log BuildEntity(IDataReader reader)
+        {
+            Log entity = new Log(reader["Id"].ToString())
+            {
+                LogLevel = Convert.ToInt32(reader["LogLevel"]),
+                Source = reader["Source"].ToString(),
+                Message = reader["Message"].ToString(),
+                StackTrace = reader["StackTrace"].ToString(),
+                Exception = reader["Exception"].ToString(),
+                SentToWs = Convert.ToInt32(reader["SentToWs"]),
+                CreateDate = Convert.ToDateTime(reader["CreateDate"]),
+                CreatedBy = reader["CreatedBy"].ToString()
+            };
+
+            return entity;
+        }
+    }
+}
