@@ -1,0 +1,13 @@
+using Xunit;
+
+namespace Tests
+{
+    public class SmokeTest
+    {
+        [Fact]
+        public void TestHostRuns()
+        {
+            Assert.True(true);
+        }
+    }
+}
