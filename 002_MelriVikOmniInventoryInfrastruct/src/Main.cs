@@ -17,7 +17,12 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
     /// </summary>
     public class Main
     {
-        public enum ReplicationType { Full, VendorCustomer, NoMasterData }
+        /// <summary>
+        /// The login screen's names stand for the same three runs: MasterData and Item (the menu's
+        /// item replication) for Full, CustomerVendor for VendorCustomer, WithoutMasterData for
+        /// NoMasterData.
+        /// </summary>
+        public enum ReplicationType { Full, VendorCustomer, NoMasterData, MasterData = Full, Item = Full, CustomerVendor = VendorCustomer, WithoutMasterData = NoMasterData }
 
         /// <summary>
         /// Arguments are accepted but not used by the shown code.

@@ -75,12 +75,9 @@ VALUES(@ITEMBARCODE,@ITEMID,@VARIANTCODE,@UNITOFMEASURECODE,@DESCRIPTION)
                             }
                             else
                             {
-                                // Quotes are doubled even though the values are bound as
-                                // parameters, so a stored value such as O'Neil becomes O''Neil.
-                                if(!string.IsNullOrEmpty(barcode.ItemId) && barcode.ItemId.Contains("'"))
-                                {
-                                    barcode.ItemId = barcode.ItemId.Replace("'", "''");
-                                }
+                                // Quotes in the description are doubled even though the values
+                                // are bound as parameters, so O'Neil is stored as O''Neil. The item
+                                // id is stored as received, so it still matches ITEMTABLE.
                                 if (!string.IsNullOrEmpty(barcode.Description) && barcode.Description.Contains("'"))
                                 {
                                     barcode.Description = barcode.Description.Replace("'", "''");

@@ -76,8 +76,8 @@ VALUES(@ID, @MASK, @DESCRIPTION, @TYPE, @PREFIX, @SYMBOLOGY, @NUMBER_SERIES)
                             else
                             {
                                 parameterType.Value = barcodeMask.Id;
-                                // Both MASK and TYPE are bound from MaskType.
-                                parameterMask.Value = barcodeMask.MaskType;
+                                // MASK holds the mask pattern that BarcodeMaskFactory reads back.
+                                parameterMask.Value = barcodeMask.Mask;
                                 parameterDescription.Value = barcodeMask.Description;
                                 parameterTxt.Value = barcodeMask.MaskType;
                                 parameterPrefix.Value = barcodeMask.Prefix;

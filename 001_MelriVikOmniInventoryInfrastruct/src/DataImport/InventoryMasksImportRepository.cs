@@ -7,8 +7,8 @@ using System;
 namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.DataImport
 {
     /// <summary>
-    /// Writes counting templates (masks) from the central system into MASKTABLE, always replacing
-    /// the whole table on each save.
+    /// Writes counting templates (masks) from the central system into MASKTABLE. Each save upserts
+    /// one page; the caller clears the table before a fresh full load.
     /// </summary>
     public class InventoryMasksImportRepository
     {        
@@ -35,8 +35,7 @@ VALUES(@MASKID,@DESCRIPTION,@STOREID,@TYPE,@UNIT,@VENDORID,@GROUPID,@USEAREA,@EN
         }
 
         /// <summary>
-        /// Replaces all templates with the given list. A null or empty list returns before anything
-        /// is deleted, so the existing templates stay as they are.
+        /// Upserts the given templates. A null or empty list returns without a change.
         /// </summary>
         public void Save(List<ReplInvMask> maskList)
         {
@@ -45,10 +44,6 @@ VALUES(@MASKID,@DESCRIPTION,@STOREID,@TYPE,@UNIT,@VENDORID,@GROUPID,@USEAREA,@EN
             using (SqliteConnection conn = new SqliteConnection(SqlMobileHelper.ConnectionString))
             {
                 conn.Open();
-                // Runs before the transaction below starts and on a separate connection, so the
-                // table is already empty when the inserts begin. If an insert then fails and the
-                // transaction rolls back, the table stays empty.
-                DeleteAll();
 
                 // One transaction around all the inserts, so the batch commits once rather than
                 // once per row.

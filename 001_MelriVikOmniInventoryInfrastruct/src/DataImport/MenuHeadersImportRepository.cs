@@ -6,7 +6,8 @@ using MelriVik.Omni.Domain.DataModel.Inventory.Replication;
 namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.DataImport
 {
     /// <summary>
-    /// Writes menu headers into MENUHEADERTABLE, always replacing the whole table on each save.
+    /// Writes menu headers into MENUHEADERTABLE. Each save upserts one page; the caller clears the
+    /// table before a fresh full load.
     /// </summary>
     public class MenuHeadersImportRepository
     {        
@@ -28,16 +29,12 @@ VALUES(@MENUID,@TITLE,@BITMAP)
         }
 
         /// <summary>
-        /// Replaces all menu headers. A null or empty list returns early and leaves the current
-        /// headers in place.
+        /// Upserts the given menu headers. A null or empty list returns early without a change.
         /// </summary>
         public void Save(List<ReplInvMenu> menuHeaderList)
         {
             if (menuHeaderList == null || menuHeaderList.Count == 0) return;
 
-            // The clear runs and commits before the connection and transaction below exist, so a
-            // failed insert leaves no headers at all.
-            DeleteAll();         
             using (SqliteConnection conn = new SqliteConnection(SqlMobileHelper.ConnectionString))
             {
                 conn.Open();
@@ -61,12 +58,8 @@ VALUES(@MENUID,@TITLE,@BITMAP)
 
                         foreach (var line in menuHeaderList)
                         {
-                            // Both the key and the title have their quotes doubled, so a code such
-                            // as A'1 is stored as A''1. Lookups by the original code have to take
-                            // this into account.
-                            if (!string.IsNullOrEmpty(line.Code) && line.Code.Contains("'"))
-                                line.Code = line.Code.Replace("'", "''");
-
+                            // The title has its quotes doubled; the key is stored as received, so
+                            // the lines' MENUID and lookups by code still match it.
                             if (!string.IsNullOrEmpty(line.Text) && line.Text.Contains("'"))
                                 line.Text = line.Text.Replace("'", "''");
 

@@ -333,14 +333,14 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
                          {
                              // PropertyName and OperatorSql are inserted into the SQL text as they
                              // are. Only the value is bound as a parameter.
-                             sqlQueryCommand.Append(" Where " + criterion.PropertyName + " " + criterion.OperatorSql + " '%' || " + parameterName + " || '%'");
+                             sqlQueryCommand.Append((parameters.Count == 0 ? " Where " : " And ") + criterion.PropertyName + " " + criterion.OperatorSql + " '%' || " + parameterName + " || '%'");
                              // ToString on Value throws NullReferenceException when Value is null.
                              // That exception is reported as ItemsGetByCriteria.
                              parameters.Add(new SqliteParameter(parameterName, criterion.Value.ToString().ToUpper(CultureInfo.InvariantCulture)));
                          }
                          else if (criterion.Operator == CriteriaOperator.Equal)
                          {
-                             sqlQueryCommand.Append(" Where " + criterion.PropertyName + " " + criterion.OperatorSql + " " + parameterName);
+                             sqlQueryCommand.Append((parameters.Count == 0 ? " Where " : " And ") + criterion.PropertyName + " " + criterion.OperatorSql + " " + parameterName);
                              parameters.Add(new SqliteParameter(parameterName, criterion.Value.ToString().ToUpper(CultureInfo.InvariantCulture)));
                          }
 
@@ -458,8 +458,8 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
 
         /// <summary>
         /// Every criterion becomes a LIKE-style contains filter. The first criterion starts the
-        /// Where clause, and later ones are joined with query.Operator. Criterion.Operator's name
-        /// is inserted as the SQL operator keyword.
+        /// Where clause, and later ones are joined with query.Operator. Criterion.OperatorSql is
+        /// inserted as the SQL operator keyword.
         /// </summary>
         public List<Vendor> VendorsGetByCriteria(Query query)
         {
@@ -479,7 +479,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
                         // Only the first criterion opens the Where clause.
                         if (isFirst)
                         {
-                            sqlQueryCommand.Append(" Where " + criterion.PropertyName + " " + criterion.Operator.ToString() + 
+                            sqlQueryCommand.Append(" Where " + criterion.PropertyName + " " + criterion.OperatorSql + 
                                 " '%' || " + parameterName + " || '%'");
                             isFirst = false;
                         }
@@ -488,7 +488,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
                             // query.Operator's enum name is emitted as the join keyword between
                             // criteria.
                             sqlQueryCommand.Append(" " + query.Operator.ToString() +
-                                " " + criterion.PropertyName + " " + criterion.Operator.ToString() + 
+                                " " + criterion.PropertyName + " " + criterion.OperatorSql + 
                                 " '%' || " + parameterName + " || '%'");
                         }
                         // Values are upper-cased with the invariant culture so the result does not
