@@ -50,7 +50,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
 
 
                     SaveToSql(reqRstores);
-                    SaveToDataSync(DataSyncCode.ReplInvStores, reqRstores.Count, TotalCount, "", DataUpdateType.Full);
+                    SaveToDataSync(DataSyncCode.Stores, reqRstores.Count, TotalCount, "", DataUpdateType.Full);
 
 
                     runCounter++;

@@ -497,232 +497,235 @@ namespace Presentation
 			public const int login_button = 2131034175;
 
 			// aapt resource value: 0x7F050040
-			public const int login_password = 2131034176;
+			public const int login_failed = 2131034176;
 
 			// aapt resource value: 0x7F050041
-			public const int login_username = 2131034177;
+			public const int login_password = 2131034177;
 
 			// aapt resource value: 0x7F050042
-			public const int maintainence_msg = 2131034178;
+			public const int login_username = 2131034178;
 
 			// aapt resource value: 0x7F050043
-			public const int menu_change_uom = 2131034179;
+			public const int maintainence_msg = 2131034179;
 
 			// aapt resource value: 0x7F050044
-			public const int menu_delete = 2131034180;
+			public const int menu_change_uom = 2131034180;
 
 			// aapt resource value: 0x7F050045
-			public const int menu_discard = 2131034181;
+			public const int menu_delete = 2131034181;
 
 			// aapt resource value: 0x7F050046
-			public const int menu_edit = 2131034182;
+			public const int menu_discard = 2131034182;
 
 			// aapt resource value: 0x7F050047
-			public const int menu_edit_qty = 2131034183;
+			public const int menu_edit = 2131034183;
 
 			// aapt resource value: 0x7F050048
-			public const int menu_errorlog = 2131034184;
+			public const int menu_edit_qty = 2131034184;
 
 			// aapt resource value: 0x7F050049
-			public const int menu_export = 2131034185;
+			public const int menu_errorlog = 2131034185;
 
 			// aapt resource value: 0x7F05004A
-			public const int menu_export_database = 2131034186;
+			public const int menu_export = 2131034186;
 
 			// aapt resource value: 0x7F05004B
-			public const int menu_logout = 2131034187;
+			public const int menu_export_database = 2131034187;
 
 			// aapt resource value: 0x7F05004C
-			public const int menu_pos = 2131034188;
+			public const int menu_logout = 2131034188;
 
 			// aapt resource value: 0x7F05004D
-			public const int menu_replicate = 2131034189;
+			public const int menu_pos = 2131034189;
 
 			// aapt resource value: 0x7F05004E
-			public const int menu_reset = 2131034190;
+			public const int menu_replicate = 2131034190;
 
 			// aapt resource value: 0x7F05004F
-			public const int menu_save = 2131034191;
+			public const int menu_reset = 2131034191;
 
 			// aapt resource value: 0x7F050050
-			public const int menu_send = 2131034192;
+			public const int menu_save = 2131034192;
 
 			// aapt resource value: 0x7F050051
-			public const int menu_settings = 2131034193;
+			public const int menu_send = 2131034193;
 
 			// aapt resource value: 0x7F050052
-			public const int No = 2131034194;
+			public const int menu_settings = 2131034194;
 
 			// aapt resource value: 0x7F050053
-			public const int no = 2131034195;
+			public const int No = 2131034195;
 
 			// aapt resource value: 0x7F050054
-			public const int no_stores_user_id = 2131034196;
+			public const int no = 2131034196;
 
 			// aapt resource value: 0x7F050055
-			public const int no_valid_licence = 2131034197;
+			public const int no_stores_user_id = 2131034197;
 
 			// aapt resource value: 0x7F050056
-			public const int no_valid_licence_de = 2131034198;
+			public const int no_valid_licence = 2131034198;
 
 			// aapt resource value: 0x7F050057
-			public const int no_valid_licence_over = 2131034199;
+			public const int no_valid_licence_de = 2131034199;
 
 			// aapt resource value: 0x7F050058
-			public const int no_valid_store = 2131034200;
+			public const int no_valid_licence_over = 2131034200;
 
 			// aapt resource value: 0x7F050059
-			public const int NoCountingTypeReceived = 2131034201;
+			public const int no_valid_store = 2131034201;
 
 			// aapt resource value: 0x7F05005A
-			public const int NoDeviceId = 2131034202;
+			public const int NoCountingTypeReceived = 2131034202;
 
 			// aapt resource value: 0x7F05005B
-			public const int NoEmployeeReceived = 2131034203;
+			public const int NoDeviceId = 2131034203;
 
 			// aapt resource value: 0x7F05005C
-			public const int NoInventorySetupRecord = 2131034204;
+			public const int NoEmployeeReceived = 2131034204;
 
 			// aapt resource value: 0x7F05005D
-			public const int NoItemFoundByBarcode = 2131034205;
+			public const int NoInventorySetupRecord = 2131034205;
 
 			// aapt resource value: 0x7F05005E
-			public const int NoLinesInCountingType = 2131034206;
+			public const int NoItemFoundByBarcode = 2131034206;
 
 			// aapt resource value: 0x7F05005F
-			public const int NoRecordsSentToPOS = 2131034207;
+			public const int NoLinesInCountingType = 2131034207;
 
 			// aapt resource value: 0x7F050060
-			public const int NoRecordsToDeleteInCountingEntry = 2131034208;
+			public const int NoRecordsSentToPOS = 2131034208;
 
 			// aapt resource value: 0x7F050061
-			public const int NoRecordsToDeleteInCountingEntryBin = 2131034209;
+			public const int NoRecordsToDeleteInCountingEntry = 2131034209;
 
 			// aapt resource value: 0x7F050062
-			public const int NoRecordsToInsert = 2131034210;
+			public const int NoRecordsToDeleteInCountingEntryBin = 2131034210;
 
 			// aapt resource value: 0x7F050063
-			public const int NoRecordsToInsertInCountingEntryBin = 2131034211;
+			public const int NoRecordsToInsert = 2131034211;
 
 			// aapt resource value: 0x7F050064
-			public const int NoRecordsToUpdateInCountingEntry = 2131034212;
+			public const int NoRecordsToInsertInCountingEntryBin = 2131034212;
 
 			// aapt resource value: 0x7F050065
-			public const int NoRecordsToUpdateInCountingEntryBin = 2131034213;
+			public const int NoRecordsToUpdateInCountingEntry = 2131034213;
 
 			// aapt resource value: 0x7F050066
-			public const int NoRecordsWereUpdated = 2131034214;
+			public const int NoRecordsToUpdateInCountingEntryBin = 2131034214;
 
 			// aapt resource value: 0x7F050067
-			public const int NoValueReceived = 2131034215;
+			public const int NoRecordsWereUpdated = 2131034215;
 
 			// aapt resource value: 0x7F050068
-			public const int OK = 2131034216;
+			public const int NoValueReceived = 2131034216;
 
 			// aapt resource value: 0x7F050069
-			public const int Ok = 2131034217;
+			public const int OK = 2131034217;
 
 			// aapt resource value: 0x7F05006A
-			public const int ok = 2131034218;
+			public const int Ok = 2131034218;
 
 			// aapt resource value: 0x7F05006B
-			public const int OperationCancelled = 2131034219;
+			public const int ok = 2131034219;
 
 			// aapt resource value: 0x7F05006C
-			public const int ParsingError = 2131034220;
+			public const int OperationCancelled = 2131034220;
 
 			// aapt resource value: 0x7F05006D
-			public const int PleaseWaitDocument = 2131034221;
+			public const int ParsingError = 2131034221;
 
 			// aapt resource value: 0x7F05006E
-			public const int PleaseWaitLookingUpCustomer = 2131034222;
+			public const int PleaseWaitDocument = 2131034222;
 
 			// aapt resource value: 0x7F05006F
-			public const int PleaseWaitLookingUpItem = 2131034223;
+			public const int PleaseWaitLookingUpCustomer = 2131034223;
 
 			// aapt resource value: 0x7F050070
-			public const int PleaseWaitLookingUpVendor = 2131034224;
+			public const int PleaseWaitLookingUpItem = 2131034224;
 
 			// aapt resource value: 0x7F050071
-			public const int PleaseWaitRetrieveDocument = 2131034225;
+			public const int PleaseWaitLookingUpVendor = 2131034225;
 
 			// aapt resource value: 0x7F050072
-			public const int PleaseWaitSendingLinesMask = 2131034226;
+			public const int PleaseWaitRetrieveDocument = 2131034226;
 
 			// aapt resource value: 0x7F050073
-			public const int PleaseWaitSendNumbers = 2131034227;
+			public const int PleaseWaitSendingLinesMask = 2131034227;
 
 			// aapt resource value: 0x7F050074
-			public const int QuantityFound = 2131034228;
+			public const int PleaseWaitSendNumbers = 2131034228;
 
 			// aapt resource value: 0x7F050075
-			public const int RecordLineDoNotExist = 2131034229;
+			public const int QuantityFound = 2131034229;
 
 			// aapt resource value: 0x7F050076
-			public const int RecordNotInCountingEntryTable = 2131034230;
+			public const int RecordLineDoNotExist = 2131034230;
 
 			// aapt resource value: 0x7F050077
-			public const int RecordWasDeleted = 2131034231;
+			public const int RecordNotInCountingEntryTable = 2131034231;
 
 			// aapt resource value: 0x7F050078
-			public const int replication_clear_db = 2131034232;
+			public const int RecordWasDeleted = 2131034232;
 
 			// aapt resource value: 0x7F050079
-			public const int replication_clear_db_message = 2131034233;
+			public const int replication_clear_db = 2131034233;
 
 			// aapt resource value: 0x7F05007A
-			public const int replication_exception = 2131034234;
+			public const int replication_clear_db_message = 2131034234;
 
 			// aapt resource value: 0x7F05007B
-			public const int replication_exception_mbox = 2131034235;
+			public const int replication_exception = 2131034235;
 
 			// aapt resource value: 0x7F05007C
-			public const int replication_in_progress = 2131034236;
+			public const int replication_exception_mbox = 2131034236;
 
 			// aapt resource value: 0x7F05007D
-			public const int settings_batch_size = 2131034237;
+			public const int replication_in_progress = 2131034237;
 
 			// aapt resource value: 0x7F05007E
-			public const int settings_save = 2131034238;
+			public const int settings_batch_size = 2131034238;
 
 			// aapt resource value: 0x7F05007F
-			public const int settings_store_id = 2131034239;
+			public const int settings_save = 2131034239;
 
 			// aapt resource value: 0x7F050080
-			public const int settings_terminal_id = 2131034240;
+			public const int settings_store_id = 2131034240;
 
 			// aapt resource value: 0x7F050081
-			public const int settings_timeout = 2131034241;
+			public const int settings_terminal_id = 2131034241;
 
 			// aapt resource value: 0x7F050082
-			public const int settings_title = 2131034242;
+			public const int settings_timeout = 2131034242;
 
 			// aapt resource value: 0x7F050083
-			public const int settings_url = 2131034243;
+			public const int settings_title = 2131034243;
 
 			// aapt resource value: 0x7F050084
-			public const int SingleOrDefaultError = 2131034244;
+			public const int settings_url = 2131034244;
 
 			// aapt resource value: 0x7F050085
-			public const int StatusNotFoundError = 2131034245;
+			public const int SingleOrDefaultError = 2131034245;
 
 			// aapt resource value: 0x7F050086
-			public const int unknown = 2131034246;
+			public const int StatusNotFoundError = 2131034246;
 
 			// aapt resource value: 0x7F050087
-			public const int UpdateValueNotSpecified = 2131034247;
+			public const int unknown = 2131034247;
 
 			// aapt resource value: 0x7F050088
-			public const int ValueNotInCache = 2131034248;
+			public const int UpdateValueNotSpecified = 2131034248;
 
 			// aapt resource value: 0x7F050089
-			public const int ValueWasDeleted = 2131034249;
+			public const int ValueNotInCache = 2131034249;
 
 			// aapt resource value: 0x7F05008A
-			public const int Yes = 2131034250;
+			public const int ValueWasDeleted = 2131034250;
 
 			// aapt resource value: 0x7F05008B
-			public const int yes = 2131034251;
+			public const int Yes = 2131034251;
+
+			// aapt resource value: 0x7F05008C
+			public const int yes = 2131034252;
 
 			private String()
 			{

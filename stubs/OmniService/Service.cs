@@ -37,7 +37,7 @@ namespace OmniService
 
         public Service(int port, string dataFile = null)
         {
-            Data = new DataStore(dataFile ?? Path.Combine(Path.GetDirectoryName(typeof(Service).Assembly.Location), "data.json"));
+            Data = new DataStore(dataFile ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"));
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             ReplicationOperations.Register(this);
         }
@@ -57,7 +57,8 @@ namespace OmniService
 
         public void Dispose()
         {
-            listener.Close();
+            if (listener.IsListening)
+                listener.Close();
         }
 
         void Listen()

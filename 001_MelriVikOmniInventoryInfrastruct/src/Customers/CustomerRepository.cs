@@ -82,9 +82,9 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Customers
                             // Names follow the order of criteria: @value0, @value1, and so on.
                             string paramName = "@value" + parameters.Count.ToString(CultureInfo.InvariantCulture);
                             // The column is double-quoted with inner quotes doubled; the
-                            // operator's SQL text is placed between column and parameter
+                            // operator's ToString text is placed between column and parameter
                             // verbatim.
-                            commandStr.Append((parameters.Count == 0 ? " Where " : " And ") + "\"" + criteria.PropertyName.Replace("\"", "\"\"") + "\"" + " " + criteria.OperatorSql + " " + paramName);
+                            commandStr.Append((parameters.Count == 0 ? " Where " : " And ") + "\"" + criteria.PropertyName.Replace("\"", "\"\"") + "\"" + " " + criteria.Operator.ToString() + " " + paramName);
                             // Each value is upper-cased in the invariant culture and wrapped in %
                             // signs, so "ab" binds as "%AB%", a contains-pattern when the operator
                             // is Like.

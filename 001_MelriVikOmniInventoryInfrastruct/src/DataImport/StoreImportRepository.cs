@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.Data;
 using MelriVik.Omni.Domain.DataModel.Base.Setup;
-using Mono.Data.Sqlite;
 
 namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.DataImport
 {
@@ -14,48 +12,13 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.DataImport
 
         public void DeleteAll()
         {
-            using (SqliteConnection conn = new SqliteConnection(SqlMobileHelper.ConnectionStringForReplication))
-            {
-                conn.Open();
-                using (SqliteCommand cmd = new SqliteCommand("delete from StoreTable", conn))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-                conn.Close();
-            }
+            ImportTable.DeleteAll("StoreTable");
         }
 
-        /// <summary>
-        /// Upserts the stores in one transaction; a null or empty list does nothing.
-        /// </summary>
         public void Save(List<Store> stores)
         {
-            if (stores == null || stores.Count == 0) return;
-
-            using (SqliteConnection conn = new SqliteConnection(SqlMobileHelper.ConnectionStringForReplication))
-            {
-                conn.Open();
-                using (SqliteTransaction dbTrans = conn.BeginTransaction())
-                {
-                    using (SqliteCommand cmd = conn.CreateCommand())
-                    {
-                        cmd.CommandText = sqlInsert;
-                        cmd.Transaction = dbTrans;
-                        SqliteParameter storeId = cmd.Parameters.Add("@StoreId", DbType.String);
-                        SqliteParameter name = cmd.Parameters.Add("@Name", DbType.String);
-                        cmd.Prepare();
-
-                        foreach (Store store in stores)
-                        {
-                            storeId.Value = store.Id;
-                            name.Value = store.Description;
-                            cmd.ExecuteNonQuery();
-                        }
-                    }
-                    dbTrans.Commit();
-                }
-                conn.Close();
-            }
+            ImportTable.Save(stores, sqlInsert, new string[] { "@StoreId", "@Name" },
+                             store => new object[] { store.Id, store.Description });
         }
     }
 }

@@ -458,8 +458,8 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
 
         /// <summary>
         /// Every criterion becomes a LIKE-style contains filter. The first criterion starts the
-        /// Where clause, and later ones are joined with query.Operator. Criterion.OperatorSql is
-        /// inserted as the SQL operator keyword.
+        /// Where clause, and later ones are joined with query.Operator. Criterion.Operator's name
+        /// is inserted as the SQL operator keyword.
         /// </summary>
         public List<Vendor> VendorsGetByCriteria(Query query)
         {
@@ -479,7 +479,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
                         // Only the first criterion opens the Where clause.
                         if (isFirst)
                         {
-                            sqlQueryCommand.Append(" Where " + criterion.PropertyName + " " + criterion.OperatorSql + 
+                            sqlQueryCommand.Append(" Where " + criterion.PropertyName + " " + criterion.Operator.ToString() + 
                                 " '%' || " + parameterName + " || '%'");
                             isFirst = false;
                         }
@@ -488,7 +488,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
                             // query.Operator's enum name is emitted as the join keyword between
                             // criteria.
                             sqlQueryCommand.Append(" " + query.Operator.ToString() +
-                                " " + criterion.PropertyName + " " + criterion.OperatorSql + 
+                                " " + criterion.PropertyName + " " + criterion.Operator.ToString() + 
                                 " '%' || " + parameterName + " || '%'");
                         }
                         // Values are upper-cased with the invariant culture so the result does not

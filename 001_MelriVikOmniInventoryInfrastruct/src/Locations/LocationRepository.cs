@@ -100,7 +100,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Locations
                         // The parameter index is the count of values already added, so the first
                         // criterion gets " Where ... @p0" and later ones " And ... @p1", "@p2",
                         // keeping names in step with the list.
-                        sb.Append((values.Count == 0 ? " Where " : " And ") + QuoteIdentifier(criterion.PropertyName) + " " + CheckOperator(criterion.OperatorSql) + " @p" + values.Count);
+                        sb.Append((values.Count == 0 ? " Where " : " And ") + QuoteIdentifier(criterion.PropertyName) + " " + CheckOperator(criterion.Operator) + " @p" + values.Count);
                         // Every value is wrapped in percent signs, e.g. "A1" becomes "%A1%", which
                         // acts as a substring match under LIKE but is compared literally under
                         // "=".

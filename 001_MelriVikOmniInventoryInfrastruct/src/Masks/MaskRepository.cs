@@ -43,7 +43,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Masks
                             // Property name and operator text go straight into the SQL, so they
                             // must be valid MaskTable column names and SQL operators; only values
                             // are parameterised.
-                            sql.Append(criterion.PropertyName + " " + criterion.OperatorSql + " " + parameterName);
+                            sql.Append(criterion.PropertyName + " " + criterion.Operator.ToString() + parameterName);
                             // A null value becomes an empty string, so a criterion never compares
                             // against NULL.
                             parameters.Add(new SqliteParameter(parameterName, Convert.ToString(criterion.Value) ?? string.Empty));

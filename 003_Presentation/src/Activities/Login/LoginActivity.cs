@@ -3,12 +3,12 @@ using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using HockeyApp.Android.Metrics;
-using MelriVik.Omni.Inventory.Infrastructure.Replication.Main;
+using ReplicationType = MelriVik.Omni.Inventory.Infrastructure.Replication.Main.ReplicationType;
 using Presentation.Activities.Base;
 
 namespace Presentation.Activities.Login
 {
-    [Activity(ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
+    [Activity(MainLauncher = true, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
     public class LoginActivity : InventoryActivity
     {
         const string LoginFragmentTag = "LoginFragmentTag";
@@ -58,19 +58,19 @@ namespace Presentation.Activities.Login
             {
                 if (intent.Extras.ContainsKey("FullReplication") && intent.Extras.GetBoolean("FullReplication"))
                 {
-                    await fragment.ReplicateAsync(ReplicationType.Item, true);
+                    await fragment.ReplicateAsync(ReplicationType.Full, true);
                 }
                 else if (intent.Extras.ContainsKey("UpdateReplication") && intent.Extras.GetBoolean("UpdateReplication"))
                 {
-                    await fragment.ReplicateAsync(ReplicationType.Item, false);
+                    await fragment.ReplicateAsync(ReplicationType.Full, false);
                 }
                 else if (intent.Extras.ContainsKey("CustomerVendorFullReplication") && intent.Extras.GetBoolean("CustomerVendorFullReplication"))
                 {
-                    await fragment.ReplicateAsync(ReplicationType.CustomerVendor, true);
+                    await fragment.ReplicateAsync(ReplicationType.VendorCustomer, true);
                 }
                 else if (intent.Extras.ContainsKey("CustomerVendorUpdateReplication") && intent.Extras.GetBoolean("CustomerVendorUpdateReplication"))
                 {
-                    await fragment.ReplicateAsync(ReplicationType.CustomerVendor, false);
+                    await fragment.ReplicateAsync(ReplicationType.VendorCustomer, false);
                 }
             }
         }

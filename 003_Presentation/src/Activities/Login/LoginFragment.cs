@@ -189,17 +189,17 @@ namespace Presentation.Activities.Login
                             // and may log in before the chosen replication has run.
                             builder.SetPositiveButton(Resource.String.Yes, async delegate
                             {
-                                await InitialReplication(ReplicationType.MasterData);
+                                await InitialReplication(ReplicationType.Full);
                             });
                             builder.SetNegativeButton(Resource.String.No, async delegate
                             {
-                                await InitialReplication(ReplicationType.WithoutMasterData);
+                                await InitialReplication(ReplicationType.NoMasterData);
                             });
                             builder.Show();
                         }
                         else
                         {
-                            await InitialReplication(ReplicationType.MasterData);
+                            await InitialReplication(ReplicationType.Full);
                         }
                     }
                 }
@@ -398,7 +398,7 @@ namespace Presentation.Activities.Login
             // drops and recreates the whole database.
             if (clearDB)
             {
-                await ClearDB(replicationType == ReplicationType.CustomerVendor);
+                await ClearDB(replicationType == ReplicationType.VendorCustomer);
             }
 
             string storeId = PreferenceUtils.GetString(Activity, "StoreId", "");
@@ -635,7 +635,7 @@ namespace Presentation.Activities.Login
             switch (itemId)
             {
                 case Resource.Id.menu_login_replicate:
-                    StartReplication(ReplicationType.MasterData);
+                    StartReplication(ReplicationType.Full);
                     return true;
 
                 case Resource.Id.menu_login_settings:

@@ -5,7 +5,6 @@ namespace MelriVik.Omni.Domain.DataModel.Base
     /// </summary>
     public enum StatusCode
     {
-        Error = 0,
         BadRequest = 1,
         NotAuthenticated = 2,
         NotFound = 3,

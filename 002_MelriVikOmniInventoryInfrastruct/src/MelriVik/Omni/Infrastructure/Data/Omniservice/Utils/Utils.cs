@@ -68,16 +68,24 @@ namespace MelriVik.Omni.Infrastructure.Data.Omniservice.Utils
                 if (response == null)
                     throw;
 
-                JObject error;
+                string name = null;
+                string message = null;
                 using (response)
                 {
-                    error = JObject.Parse(ReadAll(response));
+                    try
+                    {
+                        JObject error = JObject.Parse(ReadAll(response));
+                        name = (string)error["StatusCode"];
+                        message = (string)error["Message"];
+                    }
+                    catch (JsonException)
+                    {
+                    }
                 }
-                StatusCode statusCode = StatusCode.Unknown;
-                string name = (string)error["StatusCode"];
-                if (name != null && Enum.IsDefined(typeof(StatusCode), name))
-                    statusCode = (StatusCode)Enum.Parse(typeof(StatusCode), name);
-                throw new LSOmniException(statusCode, (string)error["Message"]);
+                // A reply without a known status is a transport failure, not the service's answer.
+                if (name == null || !Enum.IsDefined(typeof(StatusCode), name))
+                    throw;
+                throw new LSOmniException((StatusCode)Enum.Parse(typeof(StatusCode), name), message);
             }
         }
 

@@ -1,0 +1,13 @@
+namespace MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems
+{
+    /// <summary>
+    /// Picks purchase return orders from the orders holding a scanned item, counted blind.
+    /// </summary>
+    public class PickPurchaseReturnOrderItemBlind : LocationActionItem
+    {
+        public PickPurchaseReturnOrderItemBlind(string locationCode)
+            : base(locationCode)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems
+{
+    /// <summary>
+    /// Picks purchase return orders from the orders holding a scanned item, by their line list.
+    /// </summary>
+    public class PickPurchaseReturnOrderItemList : LocationActionItem
+    {
+        public PickPurchaseReturnOrderItemList(string locationCode)
+            : base(locationCode)
+        {
+        }
+    }
+}

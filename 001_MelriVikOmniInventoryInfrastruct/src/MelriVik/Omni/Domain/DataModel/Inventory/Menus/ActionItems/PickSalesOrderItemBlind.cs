@@ -1,0 +1,13 @@
+namespace MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems
+{
+    /// <summary>
+    /// Picks sales orders from the orders holding a scanned item, counted blind.
+    /// </summary>
+    public class PickSalesOrderItemBlind : LocationActionItem
+    {
+        public PickSalesOrderItemBlind(string locationCode)
+            : base(locationCode)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems
+{
+    /// <summary>
+    /// Picks sales orders from the orders holding a scanned item, by their line list.
+    /// </summary>
+    public class PickSalesOrderItemList : LocationActionItem
+    {
+        public PickSalesOrderItemList(string locationCode)
+            : base(locationCode)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems
+{
+    /// <summary>
+    /// Picks transfer orders from the orders holding a scanned item, by their line list.
+    /// </summary>
+    public class PickTransferOrderItemList : LocationActionItem
+    {
+        public PickTransferOrderItemList(string locationCode)
+            : base(locationCode)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems
+{
+    /// <summary>
+    /// Receives sales return orders from the orders holding a scanned item, counted blind.
+    /// </summary>
+    public class ReceiveSalesReturnOrderItemBlind : LocationActionItem
+    {
+        public ReceiveSalesReturnOrderItemBlind(string locationCode)
+            : base(locationCode)
+        {
+        }
+    }
+}

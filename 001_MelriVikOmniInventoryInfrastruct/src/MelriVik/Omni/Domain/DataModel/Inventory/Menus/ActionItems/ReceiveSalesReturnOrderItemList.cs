@@ -1,0 +1,13 @@
+namespace MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems
+{
+    /// <summary>
+    /// Receives sales return orders from the orders holding a scanned item, by their line list.
+    /// </summary>
+    public class ReceiveSalesReturnOrderItemList : LocationActionItem
+    {
+        public ReceiveSalesReturnOrderItemList(string locationCode)
+            : base(locationCode)
+        {
+        }
+    }
+}

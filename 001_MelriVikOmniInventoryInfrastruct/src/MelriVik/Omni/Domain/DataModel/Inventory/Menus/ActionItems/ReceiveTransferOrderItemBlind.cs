@@ -1,0 +1,13 @@
+namespace MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems
+{
+    /// <summary>
+    /// Receives transfer orders from the orders holding a scanned item, counted blind.
+    /// </summary>
+    public class ReceiveTransferOrderItemBlind : LocationActionItem
+    {
+        public ReceiveTransferOrderItemBlind(string locationCode)
+            : base(locationCode)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MelriVik.Omni.Domain.Services.Inventory.Replication
+{
+    /// <summary>
+    /// Replicates one kind of data from the service for a store.
+    /// </summary>
+    public interface ICustomerReplication
+    {
+        void Replicate(string storeId, string terminalId, int batchSize);
+    }
+}

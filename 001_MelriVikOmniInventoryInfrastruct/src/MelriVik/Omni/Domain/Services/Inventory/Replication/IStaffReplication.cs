@@ -1,0 +1,10 @@
+namespace MelriVik.Omni.Domain.Services.Inventory.Replication
+{
+    /// <summary>
+    /// Replicates one kind of data from the service for a store and terminal.
+    /// </summary>
+    public interface IStaffReplication
+    {
+        void Replicate(string storeId, string terminalId, int batchSize, string mobileDeviceId);
+    }
+}

@@ -1,0 +1,56 @@
+// Stand-in for the handheld device: the console's entry point (start the app, then one input line at a time).
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace Device
+{
+    public static class Program
+    {
+        const string Usage = "usage: Device.exe <app assembly (Presentation.dll)> <data folder> [app folder]";
+
+        public static int Main(string[] args)
+        {
+            if (args.Length < 2 || args.Length > 3)
+            {
+                Console.Error.WriteLine(Usage);
+                return 2;
+            }
+            string dataFolder = Path.GetFullPath(args[1]);
+            Directory.CreateDirectory(dataFolder);
+            // The app keeps its database in the personal folder, which Mono takes from HOME when it starts:
+            // so the device runs itself again with HOME set to the data folder.
+            string home = Environment.GetFolderPath(Environment.SpecialFolder.Personal).TrimEnd('/');
+            if (home != dataFolder.TrimEnd('/')) return RunWithHome(args, dataFolder);
+
+            using (DeviceSession device = DeviceSession.Start(args[0], dataFolder, args.Length > 2 ? args[2] : null))
+            {
+                Console.Write(device.Screen);
+                while (true)
+                {
+                    Console.Write("> ");
+                    string line = Console.ReadLine();
+                    if (line == null || line.Trim() == "quit") break;
+                    Console.Write(device.Send(line));
+                }
+            }
+            return 0;
+        }
+
+        static int RunWithHome(string[] args, string dataFolder)
+        {
+            string self = Assembly.GetEntryAssembly().Location;
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            string quoted = string.Join(" ", new[] { self }.Concat(args).Select(a => "\"" + a.Replace("\"", "\\\"") + "\"").ToArray());
+            var start = new ProcessStartInfo(mono ? "mono" : self, mono ? quoted : quoted.Substring(self.Length + 3)) { UseShellExecute = false };
+            start.EnvironmentVariables["HOME"] = dataFolder;
+            using (Process p = Process.Start(start))
+            {
+                p.WaitForExit();
+                return p.ExitCode;
+            }
+        }
+    }
+}
