@@ -88,7 +88,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 // The log entry also records dataUpdateType, which shows whether the run was full
                 // or delta.
                 string msg = String.Format("dataUpdateType: {0} storeId: {1} - Exception message: {2}", dataUpdateType.ToString(), storeId, ex.Message);
-                SaveToLog("BarcodeMaskSegmentReplication.Replicate", msg, ex);
+                SaveToLog("PriceReplication.Replicate", msg, ex);
 
                 if (ex is InventoryException)
                     throw ex;

@@ -189,17 +189,17 @@ namespace Presentation.Activities.Login
                             // and may log in before the chosen replication has run.
                             builder.SetPositiveButton(Resource.String.Yes, async delegate
                             {
-                                await InitialReplication(ReplicationType.Full);
+                                await InitialReplication(ReplicationType.MasterData);
                             });
                             builder.SetNegativeButton(Resource.String.No, async delegate
                             {
-                                await InitialReplication(ReplicationType.NoMasterData);
+                                await InitialReplication(ReplicationType.WithoutMasterData);
                             });
                             builder.Show();
                         }
                         else
                         {
-                            await InitialReplication(ReplicationType.Full);
+                            await InitialReplication(ReplicationType.MasterData);
                         }
                     }
                 }
@@ -398,7 +398,7 @@ namespace Presentation.Activities.Login
             // drops and recreates the whole database.
             if (clearDB)
             {
-                await ClearDB(replicationType == ReplicationType.VendorCustomer);
+                await ClearDB(replicationType == ReplicationType.CustomerVendor);
             }
 
             string storeId = PreferenceUtils.GetString(Activity, "StoreId", "");
@@ -635,7 +635,7 @@ namespace Presentation.Activities.Login
             switch (itemId)
             {
                 case Resource.Id.menu_login_replicate:
-                    StartReplication(ReplicationType.Full);
+                    StartReplication(ReplicationType.MasterData);
                     return true;
 
                 case Resource.Id.menu_login_settings:

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using MelriVik.Omni.Domain.DataModel.Base.Base;
 using MelriVik.Omni.Domain.DataModel.Base.Retail;
+using MelriVik.Omni.Domain.DataModel.Inventory.Documents;
 
 namespace MelriVik.Omni.Domain.DataModel.Inventory.Items
 {
@@ -27,5 +28,26 @@ namespace MelriVik.Omni.Domain.DataModel.Inventory.Items
         public List<UnitOfMeasure> ItemUOMs { get; set; }
         public Barcode Barcode { get; set; }
         public VariantRegistration Variant { get; set; }
+
+        /// <summary>
+        /// The unit a line of this item takes in the document: the unit of the scanned barcode when
+        /// it names one, the purchase unit when receiving a purchase order, else the base unit.
+        /// </summary>
+        public UnitOfMeasure GetCurrentUom(Document document)
+        {
+            if (Barcode != null && !string.IsNullOrEmpty(Barcode.UnitOfMeasureId))
+            {
+                UnitOfMeasure barcodeUom = ItemUOMs.Find(uom => uom.Id == Barcode.UnitOfMeasureId);
+                if (barcodeUom != null)
+                {
+                    return barcodeUom;
+                }
+            }
+            if (document.IsReceivePO && PurchaseUOM != null)
+            {
+                return PurchaseUOM;
+            }
+            return BaseUOM;
+        }
     }
 }
