@@ -58,19 +58,19 @@ namespace Presentation.Activities.Login
             {
                 if (intent.Extras.ContainsKey("FullReplication") && intent.Extras.GetBoolean("FullReplication"))
                 {
-                    await fragment.ReplicateAsync(ReplicationType.Full, true);
+                    await fragment.ReplicateAsync(ReplicationType.Item, true);
                 }
                 else if (intent.Extras.ContainsKey("UpdateReplication") && intent.Extras.GetBoolean("UpdateReplication"))
                 {
-                    await fragment.ReplicateAsync(ReplicationType.Full, false);
+                    await fragment.ReplicateAsync(ReplicationType.Item, false);
                 }
                 else if (intent.Extras.ContainsKey("CustomerVendorFullReplication") && intent.Extras.GetBoolean("CustomerVendorFullReplication"))
                 {
-                    await fragment.ReplicateAsync(ReplicationType.VendorCustomer, true);
+                    await fragment.ReplicateAsync(ReplicationType.CustomerVendor, true);
                 }
                 else if (intent.Extras.ContainsKey("CustomerVendorUpdateReplication") && intent.Extras.GetBoolean("CustomerVendorUpdateReplication"))
                 {
-                    await fragment.ReplicateAsync(ReplicationType.VendorCustomer, false);
+                    await fragment.ReplicateAsync(ReplicationType.CustomerVendor, false);
                 }
             }
         }

@@ -3,7 +3,7 @@ namespace MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems
     /// <summary>
     /// Picks purchase return orders from the orders holding a scanned item, by their line list.
     /// </summary>
-    public class PickPurchaseReturnOrderItemList : LocationActionItem
+    public class PickPurchaseReturnOrderItemList : ItemDocumentActionItem
     {
         public PickPurchaseReturnOrderItemList(string locationCode)
             : base(locationCode)

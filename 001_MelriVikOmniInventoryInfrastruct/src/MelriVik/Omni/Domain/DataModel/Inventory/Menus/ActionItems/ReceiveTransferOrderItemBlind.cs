@@ -3,7 +3,7 @@ namespace MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems
     /// <summary>
     /// Receives transfer orders from the orders holding a scanned item, counted blind.
     /// </summary>
-    public class ReceiveTransferOrderItemBlind : LocationActionItem
+    public class ReceiveTransferOrderItemBlind : ItemDocumentActionItem
     {
         public ReceiveTransferOrderItemBlind(string locationCode)
             : base(locationCode)
