@@ -22,9 +22,9 @@ namespace Tests.Sqlite
             var lines = new MenuLinesImportRepository();
             // Two pages of one replication run: the second must not remove the first.
             headers.Save(new List<ReplInvMenu> { new ReplInvMenu { Code = "MAIN", Text = "Main menu" } });
-            lines.Save(new List<ReplInvMenuLine> { Line("MAIN", 100, "1", "ITEMCARD", "0"), Line("MAIN", 20, "0", "COUNT", "0"), Line("MAIN", 30, "1", "WHOAMI", "1") }, false);
-            headers.Save(new List<ReplInvMenu> { new ReplInvMenu { Code = "COUNT", Text = "Counting" } });
-            lines.Save(new List<ReplInvMenuLine> { Line("COUNT", 10, "1", "WORKLIST", "0") }, false);
+            lines.Save(new List<ReplInvMenuLine> { Line("MAIN", 100, "1", "ITEMCARD", "0"), Line("MAIN", 20, "0", "C'NT", "0"), Line("MAIN", 30, "1", "WHOAMI", "1") }, false);
+            headers.Save(new List<ReplInvMenu> { new ReplInvMenu { Code = "C'NT", Text = "Counting" } });
+            lines.Save(new List<ReplInvMenuLine> { Line("C'NT", 10, "1", "WORKLIST", "0") }, false);
 
             var root = new MenuRepository().GetMenuTree("MAIN").Root;
 
