@@ -156,10 +156,18 @@ namespace MelriVik.Omni.Domain.Services.Inventory.Items
             return result;
         }
 
+        /// <summary>
+        /// The quantity a price stands for at the item's unit price (in the barcode's unit, else
+        /// the base unit); 0 when the item has no price in the store.
+        /// </summary>
         private decimal PriceToQty(IPriceRepository priceRepository, string storeId, InventoryItem item, decimal price)
         {
             string variantId = item.Variant == null ? string.Empty : item.Variant.Id;
             string uomId = item.Barcode == null ? string.Empty : item.Barcode.UnitOfMeasureId;
+            if (string.IsNullOrEmpty(uomId) && item.BaseUOM != null)
+            {
+                uomId = item.BaseUOM.Id;
+            }
             decimal unitPrice = priceRepository.GetItemPrice(storeId, item.Id, variantId, uomId);
             return unitPrice == 0 ? 0 : Math.Round(price / unitPrice, 3);
         }
