@@ -27,6 +27,7 @@ namespace Device
 
             using (DeviceSession device = DeviceSession.Start(args[0], dataFolder, args.Length > 2 ? args[2] : null))
             {
+                device.Timeout = System.Threading.Timeout.InfiniteTimeSpan;
                 Console.Write(device.Screen);
                 while (true)
                 {

@@ -130,9 +130,10 @@ namespace Android.OS
             {
                 idleRequests.Enqueue(request);
                 Monitor.PulseAll(gate);
-                DateTime end = DateTime.UtcNow + timeout;
+                DateTime end = timeout == Timeout.InfiniteTimeSpan ? DateTime.MaxValue : DateTime.UtcNow + timeout;
                 while (!done)
                 {
+                    if (end == DateTime.MaxValue) { Monitor.Wait(gate); continue; }
                     TimeSpan left = end - DateTime.UtcNow;
                     if (left <= TimeSpan.Zero) throw new TimeoutException("The app did not become idle within " + timeout);
                     Monitor.Wait(gate, left);
@@ -376,8 +377,8 @@ namespace Android.App
                     if ((intent.Flags & ActivityFlags.SingleTop) != 0)
                     {
                         if (existing.LifeState == Activity.State.Resumed) existing.PerformPause();
-                        existing.PerformNewIntent(intent);
                         if (existing.LifeState == Activity.State.Stopped) existing.PerformStart(true);
+                        existing.PerformNewIntent(intent);
                         existing.PerformResume();
                         return;
                     }
