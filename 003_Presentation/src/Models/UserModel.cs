@@ -23,7 +23,7 @@ namespace Presentation.Models
 
         /// <summary>
         /// True when the staff id is known and the password is its own; the staff member then
-        /// becomes AppData.Terminal.Staff. Otherwise a message is shown and the result is false.
+        /// becomes AppData.Terminal.Staff, and the menu cached for the previous one is dropped. Otherwise a message is shown and the result is false.
         /// </summary>
         public async Task<bool> Login(string userName, string password)
         {
@@ -36,6 +36,7 @@ namespace Presentation.Models
                     return false;
                 }
                 AppData.Terminal.Staff = staff;
+                AppData.MenuTree = null;
                 return true;
             }
             catch (Exception ex)

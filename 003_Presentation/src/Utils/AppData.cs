@@ -1,5 +1,6 @@
 using Android.Content;
 using MelriVik.Omni.Domain.DataModel.Base.Setup;
+using MelriVik.Omni.Domain.DataModel.Inventory.Menus;
 
 namespace Presentation.Utils
 {
@@ -14,6 +15,11 @@ namespace Presentation.Utils
         /// </summary>
         public static Terminal Terminal { get; set; }
 
+        /// <summary>
+        /// The signed-in staff member's menu, loaded by the menu screen once per login.
+        /// </summary>
+        public static MenuTree MenuTree { get; set; }
+
         public static bool DocumentNumberNeedsUpdate { get; set; }
 
         public static bool WorksheetNumberNeedsUpdate { get; set; }
@@ -24,6 +30,15 @@ namespace Presentation.Utils
         /// Set once the login screen's first replication and licence check have run.
         /// </summary>
         public static bool InitialReplicationDone { get; set; }
+
+        /// <summary>
+        /// Drops the cached menu (at logout). The terminal and its staff stay, because the logout
+        /// hands the staff id and password on after this call.
+        /// </summary>
+        public static void Clear()
+        {
+            MenuTree = null;
+        }
 
         /// <summary>
         /// True for a debug build of the app.
