@@ -220,6 +220,12 @@ namespace Presentation
 			// aapt resource value: 0x7F060035
 			public const int writeOffPhtoImageView = 2131099701;
 
+			// aapt resource value: 0x7F060100
+			public const int menuCaption = 2131099904;
+
+			// aapt resource value: 0x7F060101
+			public const int documentSearchId = 2131099905;
+
 			private Id()
 			{
 			}
@@ -260,6 +266,12 @@ namespace Presentation
 
 			// aapt resource value: 0x7F03000A
 			public const int SettingsLayout = 2130903050;
+
+			// aapt resource value: 0x7F030100
+			public const int MenuRow = 2130903296;
+
+			// aapt resource value: 0x7F030101
+			public const int DocumentSearchDialog = 2130903297;
 
 			private Layout()
 			{

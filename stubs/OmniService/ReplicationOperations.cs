@@ -1,4 +1,4 @@
-// Stand-in for the back-office web service: the replication calls of the app's ReplicationRepository.
+// Stand-in for the back-office web service: the replication and terminal calls of the app's Omniservice client.
 using System.Net;
 using Newtonsoft.Json.Linq;
 
@@ -29,6 +29,12 @@ namespace OmniService
             Paged(service, "ReplInvMenus", "Menus", "Menus", "Code");
 
             // The terminal itself; an unknown id has already failed in CheckStoreAndTerminal.
+            // A device registered on a terminal is kept for the rest of the run.
+            service.Add("Registration", args =>
+            {
+                service.Data.Keep("Registrations", args);
+                return true;
+            });
             service.Add("POSTerminalGetById", args =>
             {
                 JObject terminal = service.Data.Find("Terminals", "Id", DataStore.Arg(args, "terminalId"));

@@ -245,10 +245,10 @@ namespace Presentation.Activities.Menu
                 builder.SetPositiveButton(Resource.String.yes, (sender, args) =>
                 {
                     Intent intent;
-                    // Delta updates send "UpdateReplication", and every other update type falls
-                    // through to a full replication. A new DataUpdateType value would therefore be
-                    // treated as a full update.
-                    if (masterDataUpdate.UpdateType == DataUpdateType.Delta)
+                    // Updates (OnlyNew, as the menu builds them) send "UpdateReplication", and every
+                    // other update type falls through to a full replication. A new DataUpdateType
+                    // value would therefore be treated as a full update.
+                    if (masterDataUpdate.UpdateType == DataUpdateType.OnlyNew)
                     {
                         intent = new Intent();
                         intent.PutExtra("UpdateReplication", true);
@@ -289,7 +289,7 @@ namespace Presentation.Activities.Menu
                     // This follows the same delta-or-full rule as the master data update, but uses
                     // its own extra names, so the login screen can tell customer and vendor
                     // updates apart.
-                    if (customerVendorDataUpdate.UpdateType == DataUpdateType.Delta)
+                    if (customerVendorDataUpdate.UpdateType == DataUpdateType.OnlyNew)
                     {
                         intent = new Intent();
                         intent.PutExtra("CustomerVendorUpdateReplication", true);

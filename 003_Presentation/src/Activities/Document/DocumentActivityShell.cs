@@ -1,0 +1,21 @@
+// In place of DocumentActivity.cs until DocumentFragment.cs compiles (issue 7): delete this file when those two join the build.
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using Presentation.Activities.Base;
+
+namespace Presentation.Activities.Document
+{
+    /// <summary>
+    /// Opened from the menu; so far it shows only its caption.
+    /// </summary>
+    [Activity(Label = "Document", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
+    public class DocumentActivity : InventoryActivity
+    {
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            Title = Intent.GetStringExtra("Caption");
+        }
+    }
+}
