@@ -157,7 +157,7 @@ namespace Device
                     var intent = new Intent(ScanAction);
                     intent.PutExtra(ScanDataExtra, words[1]);
                     intent.PutExtra(ScanTypeExtra, words.Count > 2 ? words[2] : "EAN13");
-                    app.SendBroadcast(app.Application, intent);
+                    app.SendBroadcast(intent);
                     return;
                 case "camera":
                     Need(words, 2, "camera <code> | camera cancel");
@@ -280,13 +280,14 @@ namespace Device
         void Row(List<string> words)
         {
             Need(words, 2, "row [list] <n> [view]");
-            var lists = Touchable().Where(x => x is RecyclerView || x is ListView).ToList();
+            var lists = Touchable().OfType<RecyclerView>().ToList();
             int at = 1;
-            View list;
+            RecyclerView list;
             int n;
             if (!int.TryParse(words[1], out n))
             {
-                list = FindIn(lists, words[1]);
+                list = FindIn(lists.Cast<View>(), words[1]) as RecyclerView;
+                if (list == null) throw new DeviceException(words[1] + " is not a list");
                 Need(words, 3, "row [list] <n> [view]");
                 if (!int.TryParse(words[2], out n)) throw new DeviceException("not a row number: " + words[2]);
                 at = 2;
@@ -294,30 +295,18 @@ namespace Device
             else
             {
                 if (lists.Count == 0) throw new DeviceException("no list on the screen");
-                list = lists.FirstOrDefault(l => RowCount(l) > 0) ?? lists[0];
+                list = lists.FirstOrDefault(l => l.Holders.Count > 0) ?? lists[0];
             }
-            if (n < 1 || n > RowCount(list)) throw new DeviceException("no row " + n + " (the list has " + RowCount(list) + ")");
+            if (n < 1 || n > list.Holders.Count) throw new DeviceException("no row " + n + " (the list has " + list.Holders.Count + ")");
             string viewKey = words.Count > at + 1 ? string.Join(" ", words.Skip(at + 1).ToArray()) : null;
-            var r = list as RecyclerView;
-            if (r != null)
+            View row = list.Holders[n - 1].ItemView;
+            if (viewKey == null) Tap(row);
+            else
             {
-                View row = r.Holders[n - 1].ItemView;
-                if (viewKey == null) Tap(row);
-                else
-                {
-                    var inRow = new List<View>();
-                    Collect(row, inRow);
-                    Tap(FindIn(inRow, viewKey));
-                }
-                return;
+                var inRow = new List<View>();
+                Collect(row, inRow);
+                Tap(FindIn(inRow, viewKey));
             }
-            ((ListView)list).UserClick(n - 1);
-        }
-
-        static int RowCount(View list)
-        {
-            var r = list as RecyclerView;
-            return r != null ? r.Holders.Count : ((AdapterView)list).Count;
         }
 
         void DialogButton(string key)
@@ -331,7 +320,7 @@ namespace Device
                 case "negative": which = -2; break;
                 case "neutral": which = -3; break;
             }
-            Button b = which != 0 ? alert.GetButton(which)
+            Button b = which != 0 ? (alert.Buttons.ContainsKey(which) ? alert.Buttons[which] : null)
                 : alert.Buttons.Values.FirstOrDefault(x => x.Text == key) ?? alert.Buttons.Values.FirstOrDefault(x => string.Equals(x.Text, key, StringComparison.OrdinalIgnoreCase));
             if (b == null) throw new DeviceException("the dialog has no button " + key);
             Tap(b);
@@ -352,13 +341,8 @@ namespace Device
             int n;
             MenuItemImpl item = int.TryParse(key, out n) && n >= 1 && n <= items.Count ? items[n - 1]
                 : items.FirstOrDefault(i => i.Title == key) ?? items.FirstOrDefault(i => string.Equals(i.Title, key, StringComparison.OrdinalIgnoreCase));
-            if (item == null)
-            {
-                Activity top = ActivityThread.Current.TopActivity;
-                item = items.FirstOrDefault(i => ActivityThread.Current.Resources.Table.NameOf(i.ItemId) == key);
-            }
+            if (item == null) item = items.FirstOrDefault(i => ActivityThread.Current.Resources.Table.NameOf(i.ItemId) == key);
             if (item == null) throw new DeviceException("the " + what + " has no item " + key);
-            if (!item.IsEnabled) throw new DeviceException(item.Title + " is disabled");
             return item;
         }
 
@@ -367,16 +351,14 @@ namespace Device
             if (app.Dialogs.Count > 0 || app.Popup != null) throw new DeviceException("a dialog or popup is open");
             Activity a = app.TopActivity;
             if (a == null) throw new DeviceException("the app is closed");
-            IMenuItem item = PickItem(a.GetOptionsMenu().VisibleItems(), key, "options menu");
-            if (item.HasSubMenu) return;
-            a.PerformOptionsItemSelected(item);
+            a.PerformOptionsItemSelected(PickItem(a.GetOptionsMenu().Items, key, "options menu"));
         }
 
         void PopupItem(string key)
         {
             PopupMenu p = app.Popup;
             if (p == null) throw new DeviceException("no popup menu is open");
-            p.Click(PickItem(((MenuImpl)p.Menu).VisibleItems(), key, "popup menu"));
+            p.Click(PickItem(p.Menu.Items, key, "popup menu"));
         }
 
         void SpinnerPick(string id, string key)
@@ -416,13 +398,13 @@ namespace Device
                 string up = compat != null && compat.HomeAsUp ? "< " : "";
                 sb.AppendLine("== " + up + (a.Title ?? "") + " ==  [" + a.GetType().Name + "]");
                 RenderViews(a.Decor, sb, "  ");
-                List<MenuItemImpl> items = a.GetOptionsMenu().VisibleItems();
-                if (items.Count > 0) sb.AppendLine("Menu: " + string.Join(" | ", items.Select(i => i.Title + (i.IsEnabled ? "" : " (disabled)")).ToArray()));
+                List<MenuItemImpl> items = a.GetOptionsMenu().Items;
+                if (items.Count > 0) sb.AppendLine("Menu: " + string.Join(" | ", items.Select(i => i.Title).ToArray()));
             }
             foreach (Android.App.Dialog d in app.Dialogs) RenderDialog(d, sb);
             if (app.Popup != null)
             {
-                List<MenuItemImpl> items = ((MenuImpl)app.Popup.Menu).VisibleItems();
+                List<MenuItemImpl> items = app.Popup.Menu.Items;
                 sb.AppendLine("Popup: " + string.Join(" | ", items.Select((i, k) => (k + 1) + ". " + i.Title).ToArray()));
             }
             if (app.CameraWaiting) sb.AppendLine("Camera scanner open (answer: camera <code> | camera cancel)");
@@ -445,7 +427,7 @@ namespace Device
                 {
                     for (int i = 0; i < alert.ItemTexts.Length; i++)
                     {
-                        string mark = alert.SingleChoice ? (i == alert.CheckedItem ? "(*) " : "( ) ") : "";
+                        string mark = i == alert.CheckedItem ? "(*) " : "( ) ";
                         sb.AppendLine("   " + (i + 1) + ". " + mark + alert.ItemTexts[i]);
                     }
                 }
@@ -464,17 +446,7 @@ namespace Device
                 for (int i = 0; i < r.Holders.Count; i++) sb.AppendLine(indent + "  " + (i + 1) + ". " + Texts(r.Holders[i].ItemView));
                 return;
             }
-            var adapterView = v as AdapterView;
-            if (adapterView != null)
-            {
-                if (adapterView is ListView)
-                {
-                    List<View> rows = adapterView.ItemViews();
-                    for (int i = 0; i < rows.Count; i++) sb.AppendLine(indent + "  " + (i + 1) + ". " + Texts(rows[i]));
-                }
-                return;
-            }
-            if (v is Android.Support.V7.Widget.Toolbar || v is SearchView) return;
+            if (v is AdapterView || v is Android.Support.V7.Widget.Toolbar || v is SearchView) return;
             var g = v as ViewGroup;
             if (g != null) foreach (View c in g.Children) RenderViews(c, sb, indent);
         }
@@ -492,16 +464,13 @@ namespace Device
                 string selected = spinner.SelectedItemPosition >= 0 && spinner.SelectedItemPosition < entries.Count ? entries[spinner.SelectedItemPosition] : "";
                 return (id ?? "spinner") + ": spinner \"" + selected + "\" of " + string.Join(" | ", entries.Select((e, k) => (k + 1) + ". " + e).ToArray()) + state;
             }
-            if (v is RecyclerView || v is ListView) return (id ?? "list") + ": list, " + RowCount(v) + " rows";
-            var check = v as CompoundButton;
-            if (check != null) return (id ?? "check") + ": [" + (check.Checked ? "x" : " ") + "] " + check.Text + state;
+            if (v is RecyclerView) return (id ?? "list") + ": list, " + ((RecyclerView)v).Holders.Count + " rows";
             var button = v as Button;
             if (button != null) return (id ?? "button") + ": [" + button.Text + "]" + state;
             var edit = v as EditText;
             if (edit != null)
             {
-                bool password = (edit.InputType & Android.Text.InputTypes.TextVariationPassword) == Android.Text.InputTypes.TextVariationPassword;
-                string text = password ? new string('*', edit.Text.Length) : edit.Text;
+                string text = edit.Password ? new string('*', edit.Text.Length) : edit.Text;
                 return (id ?? "field") + ": field \"" + text + "\"" + (edit.Text.Length == 0 && edit.Hint != null ? " (" + edit.Hint + ")" : "") + state;
             }
             var textView = v as TextView;
@@ -510,9 +479,10 @@ namespace Device
                 if (id == null && textView.Text.Length == 0) return null;
                 return (id ?? "text") + ": \"" + textView.Text + "\"";
             }
-            if (id == null || v.Id == Android.Resource.Id.Content || v is ViewGroup) return null;
-            if (v is ImageView) return id + ": image" + (v.HasOnClickListeners ? " (tap)" : "") + state;
-            return id + ":" + (v.HasOnClickListeners ? " (tap)" : "") + state;
+            if (id == null || v is ViewGroup) return null;
+            string tap = v.ClickListener != null ? " (tap)" : "";
+            if (v is ImageView) return id + ": image" + tap + state;
+            return id + ":" + tap + state;
         }
 
         /// <summary>The texts shown in a row: each visible text as id "text".</summary>
@@ -527,11 +497,10 @@ namespace Device
                 if (t == null || t.Text.Length == 0)
                 {
                     string id = IdName(x);
-                    if (id != null && x != v && x.HasOnClickListeners) parts.Add("<" + id + ">");
+                    if (id != null && x != v && x.ClickListener != null) parts.Add("<" + id + ">");
                     continue;
                 }
-                if (x is CompoundButton) parts.Add("[" + (((CompoundButton)x).Checked ? "x" : " ") + "] " + t.Text);
-                else if (x is Button) parts.Add("[" + t.Text + "]");
+                if (x is Button) parts.Add("[" + t.Text + "]");
                 else parts.Add(t.Text);
             }
             return string.Join("  ", parts.ToArray());

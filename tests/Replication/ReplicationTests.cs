@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using MelriVik.Omni.Domain.DataModel.Base;
 using MelriVik.Omni.Domain.DataModel.Inventory;
 using MelriVik.Omni.Infrastructure.Data.Omniservice.Utils;
@@ -162,10 +164,17 @@ namespace Tests.Replication
             var barcodes = Assert.Throws<LSOmniException>(() => new Main("", "", 10).ReplicateMasterData("S0009", "T0001", 2));
             Assert.Equal(StatusCode.BadRequest, barcodes.StatusCode);
 
+            // The timeout setting applies: a service that does not answer in time is a failure.
+            Utils.InitWebService("device", Utils.AppType.IV_Inventory, "http://127.0.0.1:" + port + "/LSOmniService/appjson.svc", 1, "en");
+            service.Add("ReplInvStores", args => { Thread.Sleep(4000); return null; });
+            var watch = Stopwatch.StartNew();
+            Assert.Throws<InventoryException>(() => Run(Main.ReplicationType.Full));
+            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(8));
+
             service.Dispose();
             var down = Assert.Throws<InventoryException>(() => Run(Main.ReplicationType.Full));
             Assert.Equal(InventoryErrorCode.CanNotLocateFirstStoreID, down.ErrorCode);
-            Assert.Equal(1, Count("LogTable where Source = 'StoreReplication.Replicate'"));
+            Assert.Equal(2, Count("LogTable where Source = 'StoreReplication.Replicate'"));
         }
 
         [Fact]

@@ -48,7 +48,6 @@ namespace Android.App
         public Activity()
         {
             Decor = new FrameLayout(this);
-            Decor.Id = Android.Resource.Id.Content;
             Window = new Window();
             FragmentManager = new FragmentManager(this);
         }

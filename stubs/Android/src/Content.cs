@@ -113,6 +113,8 @@ namespace Android.Content
             return this;
         }
 
+        public string GetStringExtra(string name) { return extras == null ? null : extras.GetString(name); }
+
         public static Intent CreateChooser(Intent target, string title)
         {
             var chooser = new Intent(ActionChooser);

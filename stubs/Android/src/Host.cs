@@ -30,7 +30,6 @@ namespace Android.OS
         readonly Queue<Action> queue = new Queue<Action>();
         readonly Queue<Action> idleRequests = new Queue<Action>();
         readonly HashSet<int> workers = new HashSet<int>();
-        readonly HashSet<Timer> timers = new HashSet<Timer>();
         readonly AsyncLocal<object> appMarker;
         int pendingOperations;
         bool quit;
@@ -62,20 +61,6 @@ namespace Android.OS
                 queue.Enqueue(action);
                 Monitor.PulseAll(gate);
             }
-        }
-
-        public void PostDelayed(Action action, long delayMillis)
-        {
-            if (delayMillis <= 0) { Post(action); return; }
-            Timer timer = null;
-            timer = new Timer(_ =>
-            {
-                lock (gate) timers.Remove(timer);
-                Post(action);
-                timer.Dispose();
-            });
-            lock (gate) timers.Add(timer);
-            timer.Change(delayMillis, Timeout.Infinite);
         }
 
         public void RunOnUiThread(Action action)
@@ -230,7 +215,7 @@ namespace Android.App
             get
             {
                 var flags = ApplicationInfoFlags.HasCode | (Manifest.Debuggable ? ApplicationInfoFlags.Debuggable : 0);
-                return new ApplicationInfo { Flags = flags, PackageName = Manifest.Package, DataDir = DataFolder };
+                return new ApplicationInfo { Flags = flags };
             }
         }
         internal View FocusedView { get; set; }
@@ -277,11 +262,8 @@ namespace Android.App
 
         void Launch()
         {
-            Type appType = AppAssembly.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.GetCustomAttributes(typeof(ApplicationAttribute), false).Length > 0);
-            Application = appType != null ? (Application)Activator.CreateInstance(appType) : new Application();
-            Application.OnCreate();
-            var intent = new Intent(Application, LauncherType).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher);
-            StartActivity(Application, intent, -1, null);
+            Application = new Application();
+            StartActivity(Application, new Intent(Intent.ActionMain).SetClass(Application, LauncherType), -1, null);
         }
 
         public void Stop()
@@ -311,13 +293,6 @@ namespace Android.App
         internal void DialogDismissed(Dialog d) { dialogs.Remove(d); }
         internal void PopupShown(PopupMenu p) { Popup = p; }
         internal void LayoutRequested() { layoutRequested = true; Queue.Wake(); }
-
-        internal Java.IO.File Folder(string name)
-        {
-            string dir = Path.Combine(DataFolder, name);
-            Directory.CreateDirectory(dir);
-            return new Java.IO.File(dir);
-        }
 
         internal string AndroidId
         {
@@ -468,7 +443,7 @@ namespace Android.App
         {
             Activity top = TopActivity;
             if (top == null) return;
-            var item = new MenuItemImpl(top) { ItemId = Android.Resource.Id.Home, Title = "Up" };
+            var item = new MenuItemImpl { ItemId = Android.Resource.Id.Home, Title = "Up" };
             top.PerformOptionsItemSelected(item);
         }
 
@@ -483,8 +458,8 @@ namespace Android.App
             if (receivers.RemoveAll(r => r.Item2 == receiver) == 0) throw new ArgumentException("Receiver not registered: " + receiver);
         }
 
-        /// <summary>Delivers the intent, on the UI thread, to each registered receiver and each app receiver whose filter names its action.</summary>
-        internal void SendBroadcast(Context sender, Intent intent)
+        /// <summary>Delivers the intent, on the UI thread, to each registered receiver whose filter names its action.</summary>
+        internal void SendBroadcast(Intent intent)
         {
             var copy = new Intent(intent);
             foreach (var r in receivers.ToArray())
@@ -492,15 +467,6 @@ namespace Android.App
                 if (!r.Item3.HasAction(intent.Action)) continue;
                 var target = r;
                 Queue.Post(() => { if (receivers.Contains(target)) target.Item2.OnReceive(target.Item1, copy); });
-            }
-            foreach (Type t in AppAssembly.GetTypes())
-            {
-                if (!typeof(BroadcastReceiver).IsAssignableFrom(t) || t.IsAbstract) continue;
-                bool matches = t.GetCustomAttributes(typeof(IntentFilterAttribute), false).Cast<IntentFilterAttribute>()
-                    .Any(f => f.Actions != null && f.Actions.Contains(intent.Action));
-                if (!matches) continue;
-                Type receiverType = t;
-                Queue.Post(() => ((BroadcastReceiver)Activator.CreateInstance(receiverType)).OnReceive(Application, copy));
             }
         }
 
@@ -520,7 +486,7 @@ namespace Android.App
         }
 
         // --- camera scanner ---
-        internal Task<ZXing.Result> CameraScan(ZXing.Mobile.MobileBarcodeScanningOptions options)
+        internal Task<ZXing.Result> CameraScan()
         {
             var tcs = new TaskCompletionSource<ZXing.Result>();
             Queue.RunOnUiThread(() =>
@@ -562,57 +528,43 @@ namespace Android.App
                     case "string": values[name] = e.Value; break;
                     case "int": values[name] = int.Parse(v); break;
                     case "long": values[name] = long.Parse(v); break;
-                    case "float": values[name] = float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); break;
                     case "boolean": values[name] = bool.Parse(v); break;
-                    case "set": values[name] = e.Elements().Select(x => x.Value).ToList(); break;
                 }
             }
         }
 
+        /// <summary>The value, or the default when the key is missing; a value of another type is refused, as Android refuses it.</summary>
         T Get<T>(string key, T defValue)
         {
             lock (values)
             {
                 object v;
-                if (!values.TryGetValue(key, out v) || v == null) return defValue;
+                if (!values.TryGetValue(key, out v)) return defValue;
                 if (!(v is T)) throw new InvalidCastException(v.GetType().Name + " cannot be cast to " + typeof(T).Name + " (preference " + key + ")");
                 return (T)v;
             }
         }
 
-        public IDictionary<string, object> All { get { lock (values) return new Dictionary<string, object>(values); } }
-        public bool Contains(string key) { lock (values) return values.ContainsKey(key); }
         public string GetString(string key, string defValue) { return Get(key, defValue); }
         public int GetInt(string key, int defValue) { return Get(key, defValue); }
         public long GetLong(string key, long defValue) { return Get(key, defValue); }
-        public float GetFloat(string key, float defValue) { return Get(key, defValue); }
         public bool GetBoolean(string key, bool defValue) { return Get(key, defValue); }
-        public ICollection<string> GetStringSet(string key, ICollection<string> defValues)
-        {
-            List<string> v = Get<List<string>>(key, null);
-            return v == null ? defValues : new List<string>(v);
-        }
         public ISharedPreferencesEditor Edit() { return new Editor(this); }
 
-        void Apply(Dictionary<string, object> changes, bool clear)
+        void Write(Dictionary<string, object> changes)
         {
             lock (values)
             {
-                if (clear) values.Clear();
-                foreach (var kv in changes)
-                {
-                    if (kv.Value == null) values.Remove(kv.Key); else values[kv.Key] = kv.Value;
-                }
+                foreach (var kv in changes) { if (kv.Value == null) values.Remove(kv.Key); else values[kv.Key] = kv.Value; }
                 var root = new XElement("map");
                 foreach (var kv in values)
                 {
                     object v = kv.Value;
                     if (v is string) root.Add(new XElement("string", new XAttribute("name", kv.Key), v));
-                    else if (v is List<string>) root.Add(new XElement("set", new XAttribute("name", kv.Key), ((List<string>)v).Select(s => new XElement("string", s))));
                     else
                     {
-                        string type = v is int ? "int" : v is long ? "long" : v is float ? "float" : "boolean";
-                        string text = v is float ? ((float)v).ToString(System.Globalization.CultureInfo.InvariantCulture) : v is bool ? ((bool)v ? "true" : "false") : v.ToString();
+                        string type = v is int ? "int" : v is long ? "long" : "boolean";
+                        string text = v is bool ? ((bool)v ? "true" : "false") : v.ToString();
                         root.Add(new XElement(type, new XAttribute("name", kv.Key), new XAttribute("value", text)));
                     }
                 }
@@ -625,19 +577,13 @@ namespace Android.App
         {
             readonly SharedPreferences prefs;
             readonly Dictionary<string, object> changes = new Dictionary<string, object>();
-            bool clear;
             public Editor(SharedPreferences prefs) { this.prefs = prefs; }
             ISharedPreferencesEditor Put(string key, object value) { changes[key] = value; return this; }
             public ISharedPreferencesEditor PutString(string key, string value) { return Put(key, value); }
             public ISharedPreferencesEditor PutInt(string key, int value) { return Put(key, value); }
             public ISharedPreferencesEditor PutLong(string key, long value) { return Put(key, value); }
-            public ISharedPreferencesEditor PutFloat(string key, float value) { return Put(key, value); }
             public ISharedPreferencesEditor PutBoolean(string key, bool value) { return Put(key, value); }
-            public ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values) { return Put(key, values == null ? null : new List<string>(values)); }
-            public ISharedPreferencesEditor Remove(string key) { return Put(key, null); }
-            public ISharedPreferencesEditor Clear() { clear = true; return this; }
-            public bool Commit() { prefs.Apply(changes, clear); changes.Clear(); clear = false; return true; }
-            public void Apply() { Commit(); }
+            public bool Commit() { prefs.Write(changes); changes.Clear(); return true; }
         }
     }
 }

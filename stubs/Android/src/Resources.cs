@@ -10,7 +10,7 @@ using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Android.Content;
 using Android.Graphics.Drawables;
-using Android.Util;
+using Android.Views.InputMethods;
 using Android.Views;
 using Android.Widget;
 
@@ -111,7 +111,7 @@ namespace Android.Content.Res
             return e;
         }
 
-        public int GetIdentifier(string name, string defType)
+        int GetIdentifier(string name, string defType)
         {
             string kind = defType.Length == 0 ? defType : char.ToUpperInvariant(defType[0]) + defType.Substring(1);
             Dictionary<string, int> map;
@@ -119,34 +119,9 @@ namespace Android.Content.Res
             return ids.TryGetValue(kind, out map) && map.TryGetValue(name, out id) ? id : 0;
         }
 
-        static readonly Dictionary<int, string> FrameworkStrings = new Dictionary<int, string>
-        {
-            { Android.Resource.String.Ok, "OK" }, { Android.Resource.String.Cancel, "Cancel" },
-            { Android.Resource.String.Yes, "Yes" }, { Android.Resource.String.No, "No" }
-        };
-
         public string GetString(int id)
         {
-            string s;
-            if (FrameworkStrings.TryGetValue(id, out s)) return s;
             return ResolveText(Unescape(Value(id, "String", "string").Value));
-        }
-
-        public string[] GetStringArray(int id)
-        {
-            return Value(id, "Array", "string-array").Elements("item").Select(i => ResolveText(Unescape(i.Value))).ToArray();
-        }
-
-        public string GetValue(int id, string type)
-        {
-            Tuple<string, string> n = Name(id, type);
-            return Value(n.Item2, type, "").Value.Trim();
-        }
-
-        public float GetDimension(int id)
-        {
-            string v = GetValue(id, "dimen");
-            return float.Parse(Regex.Match(v, @"[-0-9.]+").Value, CultureInfo.InvariantCulture);
         }
 
         public int GetColor(int id)
@@ -165,23 +140,11 @@ namespace Android.Content.Res
             return unchecked((int)c32);
         }
 
-        public Drawable GetDrawable(int id)
-        {
-            Tuple<string, string> n = Name(id, "Drawable");
-            if (n.Item1 == "Color") return new ColorDrawable(new Android.Graphics.Color(GetColor(id)));
-            return new ResourceDrawable(n.Item2);
-        }
-
         /// <summary>Resolves a literal or a @string/ reference as an attribute value.</summary>
         public string ResolveText(string v)
         {
             if (v == null) return null;
             if (v.StartsWith("@string/")) return ResolveText(Unescape(Value(v.Substring(8), "string", "").Value));
-            if (v.StartsWith("@android:string/"))
-            {
-                int id;
-                if (ids["android:String"].TryGetValue(Pascal(v.Substring(16)), out id)) return GetString(id);
-            }
             return v;
         }
 
@@ -206,27 +169,6 @@ namespace Android.Content.Res
         static string Pascal(string name)
         {
             return string.Concat(name.Split('_').Where(p => p.Length > 0).Select(p => char.ToUpperInvariant(p[0]) + p.Substring(1)));
-        }
-
-        /// <summary>Java's format for getString(id, args): %s, %d, %1$s...</summary>
-        public string FormatJava(string format, Java.Lang.Object[] args)
-        {
-            int next = 0;
-            return Regex.Replace(format, @"%(?:(\d+)\$)?[-#+ 0,(]*\d*(?:\.(\d+))?([sdfx%n])", m =>
-            {
-                string conv = m.Groups[3].Value;
-                if (conv == "%") return "%";
-                if (conv == "n") return "\n";
-                int index = m.Groups[1].Success ? int.Parse(m.Groups[1].Value) - 1 : next++;
-                object v = index < args.Length ? Java.Lang.Object.Unbox(args[index]) : null;
-                if (conv == "f" && v != null)
-                {
-                    int digits = m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 6;
-                    return Convert.ToDouble(v).ToString("F" + digits, CultureInfo.InvariantCulture);
-                }
-                if (conv == "x" && v != null) return Convert.ToInt64(v).ToString("x");
-                return v == null ? "null" : Convert.ToString(v, CultureInfo.InvariantCulture);
-            });
         }
 
         // --- ids ---
@@ -260,12 +202,6 @@ namespace Android.Content.Res
                 : null;
             if (file == null) throw new Resources.NotFoundException(folder + " resource " + n.Item2 + " is not in Resources/" + folder);
             return file;
-        }
-
-        public bool HasLayout(int id)
-        {
-            Tuple<string, string> n;
-            return names.TryGetValue(id, out n) && n.Item1 == "Layout";
         }
 
         // --- layouts ---
@@ -313,12 +249,8 @@ namespace Android.Content.Res
             if (tag == "view") tag = (string)e.Attribute("class") ?? "View";
             bool hasChildren = e.Elements().Any();
             Type type = ViewType(tag, hasChildren);
-            var attrs = new AttributeSet(e);
-            View v;
-            ConstructorInfo withAttrs = type.GetConstructor(new[] { typeof(Context), typeof(IAttributeSet) });
-            if (withAttrs != null) v = (View)withAttrs.Invoke(new object[] { context, attrs });
-            else v = (View)Activator.CreateInstance(type, context);
-            Apply(context, v, e);
+            var v = (View)Activator.CreateInstance(type, context);
+            Apply(v, e);
             var group = v as ViewGroup;
             if (group != null) foreach (XElement c in e.Elements()) AddChild(context, group, c);
             return v;
@@ -356,185 +288,74 @@ namespace Android.Content.Res
             return v == "gone" ? ViewStates.Gone : v == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
         }
 
-        static readonly Dictionary<string, Android.Text.InputTypes> InputTypeNames = new Dictionary<string, Android.Text.InputTypes>
+        /// <summary>The attributes the app's code reads back: id, visibility, enabled, texts, the keyboard's action, images.</summary>
+        void Apply(View v, XElement e)
         {
-            { "none", Android.Text.InputTypes.Null }, { "text", Android.Text.InputTypes.ClassText },
-            { "textUri", Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationUri },
-            { "textEmailAddress", Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationEmailAddress },
-            { "textPassword", Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword },
-            { "textVisiblePassword", Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationVisiblePassword },
-            { "number", Android.Text.InputTypes.ClassNumber }, { "numberSigned", Android.Text.InputTypes.ClassNumber | Android.Text.InputTypes.NumberFlagSigned },
-            { "numberDecimal", Android.Text.InputTypes.ClassNumber | Android.Text.InputTypes.NumberFlagDecimal },
-            { "numberPassword", Android.Text.InputTypes.ClassNumber | Android.Text.InputTypes.NumberVariationPassword },
-            { "phone", Android.Text.InputTypes.ClassPhone }, { "datetime", Android.Text.InputTypes.ClassDatetime }
-        };
-
-        void Apply(Context context, View v, XElement e)
-        {
+            var text = v as TextView;
             foreach (XAttribute a in e.Attributes())
             {
-                if (a.Name.Namespace != AndroidNs && a.Name.Namespace != AppNs) continue;
+                if (a.Name.Namespace != AndroidNs) continue;
                 string value = a.Value;
                 switch (a.Name.LocalName)
                 {
                     case "id": v.Id = IdOf(value); break;
                     case "visibility": v.Visibility = Visibility(value); break;
                     case "enabled": v.Enabled = value != "false"; break;
-                    case "focusable": v.Focusable = value != "false"; break;
-                    case "clickable": v.Clickable = value == "true"; break;
-                    case "tag": v.Tag = ResolveText(value); break;
                     case "text":
-                        if (v is TextView) ((TextView)v).Text = ResolveText(value);
+                        if (text != null) text.Text = ResolveText(value);
                         break;
                     case "hint":
-                        if (v is TextView) ((TextView)v).Hint = ResolveText(value);
+                        if (text != null) text.Hint = ResolveText(value);
                         else if (v is Android.Support.V7.Widget.SearchView) ((Android.Support.V7.Widget.SearchView)v).QueryHint = ResolveText(value);
                         break;
-                    case "queryHint":
-                        if (v is Android.Support.V7.Widget.SearchView) ((Android.Support.V7.Widget.SearchView)v).QueryHint = ResolveText(value);
-                        break;
-                    case "title":
-                        if (v is Android.Support.V7.Widget.Toolbar) ((Android.Support.V7.Widget.Toolbar)v).Title = ResolveText(value);
-                        break;
-                    case "checked":
-                        if (v is CompoundButton) ((CompoundButton)v).Checked = value == "true";
-                        break;
                     case "inputType":
-                        if (v is TextView)
-                        {
-                            Android.Text.InputTypes t = 0;
-                            foreach (string part in value.Split('|'))
-                            {
-                                Android.Text.InputTypes p;
-                                if (InputTypeNames.TryGetValue(part.Trim(), out p)) t |= p;
-                            }
-                            ((TextView)v).InputType = t;
-                        }
+                        if (text != null) text.Password = value.Contains("Password") && !value.Contains("VisiblePassword");
                         break;
                     case "imeOptions":
-                        if (v is TextView)
-                        {
-                            ImeActionFrom(value, (TextView)v);
-                        }
-                        break;
-                    case "orientation":
-                        if (v is LinearLayout) ((LinearLayout)v).Orientation = value == "vertical" ? Orientation.Vertical : Orientation.Horizontal;
+                        if (text != null) text.ImeOptions = ImeActionFrom(value);
                         break;
                     case "src":
-                    case "srcCompat":
-                        if (v is ImageView) ((ImageView)v).SetImageDrawable(DrawableRef(value));
+                        if (v is ImageView) ((ImageView)v).Drawable = new ResourceDrawable(value.Substring(value.IndexOf('/') + 1));
                         break;
                     case "drawableLeft":
                     case "drawableStart":
-                        if (v is TextView) ((TextView)v).SetCompound(0, DrawableRef(value));
-                        break;
-                    case "drawableTop":
-                        if (v is TextView) ((TextView)v).SetCompound(1, DrawableRef(value));
-                        break;
-                    case "drawableRight":
-                    case "drawableEnd":
-                        if (v is TextView) ((TextView)v).SetCompound(2, DrawableRef(value));
-                        break;
-                    case "drawableBottom":
-                        if (v is TextView) ((TextView)v).SetCompound(3, DrawableRef(value));
-                        break;
-                    case "entries":
-                        var av = v as AdapterView;
-                        if (av != null)
-                        {
-                            string[] items = Value(value.Substring(value.IndexOf('/') + 1), "string-array", "").Elements("item").Select(i => ResolveText(Unescape(i.Value))).ToArray();
-                            var adapter = new ArrayAdapter(context, Android.Resource.Layout.SimpleSpinnerItem, items);
-                            if (av is Spinner) ((Spinner)av).Adapter = adapter;
-                            else if (av is ListView) ((ListView)av).Adapter = adapter;
-                        }
+                        if (text != null) text.Compound[0] = new ResourceDrawable(value.Substring(value.IndexOf('/') + 1));
                         break;
                 }
             }
         }
 
-        static void ImeActionFrom(string value, TextView v)
+        static ImeAction ImeActionFrom(string value)
         {
             switch (value.Split('|')[0])
             {
-                case "actionDone": v.ImeOptions = Android.Views.InputMethods.ImeAction.Done; break;
-                case "actionNext": v.ImeOptions = Android.Views.InputMethods.ImeAction.Next; break;
-                case "actionSearch": v.ImeOptions = Android.Views.InputMethods.ImeAction.Search; break;
-                case "actionGo": v.ImeOptions = Android.Views.InputMethods.ImeAction.Go; break;
-                case "actionSend": v.ImeOptions = Android.Views.InputMethods.ImeAction.Send; break;
-                case "actionNone": v.ImeOptions = Android.Views.InputMethods.ImeAction.None; break;
-            }
-        }
-
-        Drawable DrawableRef(string value)
-        {
-            if (value.StartsWith("#")) return new ColorDrawable(new Android.Graphics.Color(ParseColor(value)));
-            if (value.StartsWith("@color/")) return new ColorDrawable(new Android.Graphics.Color(ParseColor(value)));
-            return new ResourceDrawable(value.Substring(value.IndexOf('/') + 1));
-        }
-
-        class AttributeSet : Java.Lang.Object, IAttributeSet
-        {
-            readonly List<XAttribute> list;
-            public AttributeSet(XElement e) { list = e.Attributes().Where(a => !a.IsNamespaceDeclaration).ToList(); }
-            public int AttributeCount { get { return list.Count; } }
-            public string GetAttributeName(int index) { return list[index].Name.LocalName; }
-            public string GetAttributeValue(int index) { return list[index].Value; }
-            public string GetAttributeValue(string namespaceUri, string name)
-            {
-                XAttribute a = list.FirstOrDefault(x => x.Name.LocalName == name && (namespaceUri == null || x.Name.NamespaceName == namespaceUri));
-                return a == null ? null : a.Value;
+                case "actionDone": return ImeAction.Done;
+                case "actionNext": return ImeAction.Next;
+                case "actionSearch": return ImeAction.Search;
+                case "actionGo": return ImeAction.Go;
+                case "actionSend": return ImeAction.Send;
+                default: return ImeAction.Unspecified;
             }
         }
 
         // --- menus ---
+        /// <summary>Adds the menu's visible items (also those inside groups), in their order.</summary>
         public void InflateMenu(int menuId, MenuImpl menu)
         {
-            XElement root = XDocument.Load(FileOf(menuId, "Menu", "menu")).Root;
-            AddItems(root, menu, 0);
+            AddItems(XDocument.Load(FileOf(menuId, "Menu", "menu")).Root, menu);
         }
 
-        void AddItems(XElement parent, MenuImpl menu, int groupId)
+        void AddItems(XElement parent, MenuImpl menu)
         {
             foreach (XElement e in parent.Elements())
             {
-                if (e.Name.LocalName == "group")
-                {
-                    XAttribute gid = e.Attribute(AndroidNs + "id");
-                    AddItems(e, menu, gid == null ? 0 : IdOf(gid.Value));
-                    continue;
-                }
-                if (e.Name.LocalName != "item") continue;
+                if (e.Name.LocalName == "group") { AddItems(e, menu); continue; }
+                if (e.Name.LocalName != "item" || (string)e.Attribute(AndroidNs + "visible") == "false") continue;
                 XAttribute idAttr = e.Attribute(AndroidNs + "id");
                 int order;
                 int.TryParse((string)e.Attribute(AndroidNs + "orderInCategory"), out order);
-                IMenuItem item;
-                XElement sub = e.Element("menu");
-                string title = ResolveText((string)e.Attribute(AndroidNs + "title")) ?? "";
-                if (sub != null)
-                {
-                    ISubMenu s = menu.AddSubMenu(title);
-                    item = s.Item;
-                    ((MenuItemImpl)item).ItemId = idAttr == null ? 0 : IdOf(idAttr.Value);
-                    AddItems(sub, (MenuImpl)s, 0);
-                }
-                else item = menu.Add(groupId, idAttr == null ? 0 : IdOf(idAttr.Value), order, title);
-                if ((string)e.Attribute(AndroidNs + "visible") == "false") item.SetVisible(false);
-                if ((string)e.Attribute(AndroidNs + "enabled") == "false") item.SetEnabled(false);
-                if ((string)e.Attribute(AndroidNs + "checkable") == "true") item.SetCheckable(true);
-                if ((string)e.Attribute(AndroidNs + "checked") == "true") item.SetChecked(true);
+                menu.Add(idAttr == null ? 0 : IdOf(idAttr.Value), order, ResolveText((string)e.Attribute(AndroidNs + "title")) ?? "");
             }
         }
-    }
-}
-
-namespace Android.Content
-{
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
-    public sealed class BroadcastReceiverAttribute : Attribute
-    {
-        public bool Enabled { get; set; }
-        public bool Exported { get; set; }
-        public string Name { get; set; }
-        public string Label { get; set; }
     }
 }

@@ -110,7 +110,7 @@ namespace Android.Widget
         public View GetView(int position, View convertView, ViewGroup parent)
         {
             object item = items[position];
-            return new TextView(context) { Id = Android.Resource.Id.Text1, Text = item == null ? "" : item.ToString() };
+            return new TextView(context) { Text = item == null ? "" : item.ToString() };
         }
         public void SetDropDownViewResource(int resource) { }
     }
