@@ -59,6 +59,11 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 ReplicateCustomerData(storeId, terminalId, batchSize);
                 ReplicateVendorData(storeId, terminalId, batchSize);
             }
+
+            // The last sync row of a completed run is Finished; the login screen's progress stops on it.
+            DataSync finished = new DataSync(DataSyncCode.Finished);
+            finished.LastRowUpdated = true;
+            new DataSyncRepository().DataSyncSave(finished);
         }
 
         #region Data Replication Methods

@@ -226,6 +226,78 @@ namespace Presentation
 			// aapt resource value: 0x7F060101
 			public const int documentSearchId = 2131099905;
 
+			// aapt resource value: 0x7F060700
+			public const int rowTitle = 2131101440;
+
+			// aapt resource value: 0x7F060701
+			public const int rowDetail = 2131101441;
+
+			// aapt resource value: 0x7F060702
+			public const int txtEmptyList = 2131101442;
+
+			// aapt resource value: 0x7F060703
+			public const int documentRecyclerView = 2131101443;
+
+			// aapt resource value: 0x7F060704
+			public const int lineQty = 2131101444;
+
+			// aapt resource value: 0x7F060705
+			public const int lineOverflow = 2131101445;
+
+			// aapt resource value: 0x7F060706
+			public const int documentLineInfo = 2131101446;
+
+			// aapt resource value: 0x7F060707
+			public const int documentLineQty = 2131101447;
+
+			// aapt resource value: 0x7F060708
+			public const int listSearchView = 2131101448;
+
+			// aapt resource value: 0x7F060800
+			public const int journalItemDescription = 2131101696;
+
+			// aapt resource value: 0x7F060801
+			public const int journalItemQty = 2131101697;
+
+			// aapt resource value: 0x7F060802
+			public const int journalOverflow = 2131101698;
+
+			// aapt resource value: 0x7F060803
+			public const int journalLineInfo = 2131101699;
+
+			// aapt resource value: 0x7F060804
+			public const int journalLineQty = 2131101700;
+
+			// aapt resource value: 0x7F060805
+			public const int areaSearchView = 2131101701;
+
+			// aapt resource value: 0x7F060806
+			public const int maskRecyclerView = 2131101702;
+
+			// aapt resource value: 0x7F060807
+			public const int maskRowCaption = 2131101703;
+
+			// aapt resource value: 0x7F060808
+			public const int maskRowCount = 2131101704;
+
+			// aapt resource value: 0x7F060900
+			public const int menu_item_actions = 2131101952;
+
+			// aapt resource value: 0x7F060102
+			public const int utilityRecyclerView = 2131099906;
+
+			// aapt resource value: 0x7F060103
+			public const int whoamiStaff = 2131099907;
+
+			// aapt resource value: 0x7F060104
+			public const int whoamiStore = 2131099908;
+
+			// aapt resource value: 0x7F060105
+			public const int whoamiTerminal = 2131099909;
+
+			// aapt resource value: 0x7F060106
+			public const int whoamiDevice = 2131099910;
+
 			private Id()
 			{
 			}
@@ -273,6 +345,39 @@ namespace Presentation
 			// aapt resource value: 0x7F030101
 			public const int DocumentSearchDialog = 2130903297;
 
+			// aapt resource value: 0x7F030700
+			public const int ListRow = 2130904832;
+
+			// aapt resource value: 0x7F030701
+			public const int DocumentList = 2130904833;
+
+			// aapt resource value: 0x7F030702
+			public const int DocumentLineRow = 2130904834;
+
+			// aapt resource value: 0x7F030703
+			public const int DocumentLineDialog = 2130904835;
+
+			// aapt resource value: 0x7F030800
+			public const int JournalRow = 2130905088;
+
+			// aapt resource value: 0x7F030801
+			public const int JournalLineDialog = 2130905089;
+
+			// aapt resource value: 0x7F030802
+			public const int MaskList = 2130905090;
+
+			// aapt resource value: 0x7F030803
+			public const int MaskRow = 2130905091;
+
+			// aapt resource value: 0x7F030900
+			public const int LookupSearch = 2130905344;
+
+			// aapt resource value: 0x7F030102
+			public const int UtilityList = 2130903298;
+
+			// aapt resource value: 0x7F030103
+			public const int WhoAmI = 2130903299;
+
 			private Layout()
 			{
 			}
@@ -307,6 +412,12 @@ namespace Presentation
 
 			// aapt resource value: 0x7F070008
 			public const int Ok_discard = 2131165192;
+
+			// aapt resource value: 0x7F070900
+			public const int item_context_menu = 2131167488;
+
+			// aapt resource value: 0x7F070700
+			public const int unsent_documents_menu = 2131166976;
 
 			private Menu()
 			{
@@ -738,6 +849,54 @@ namespace Presentation
 
 			// aapt resource value: 0x7F05008C
 			public const int yes = 2131034252;
+
+			// aapt resource value: 0x7F050700
+			public const int variant_title = 2131035904;
+
+			// aapt resource value: 0x7F050701
+			public const int variant_none = 2131035905;
+
+			// aapt resource value: 0x7F050702
+			public const int document_line_entered = 2131035906;
+
+			// aapt resource value: 0x7F050800
+			public const int journal_line_uom = 2131036160;
+
+			// aapt resource value: 0x7F050801
+			public const int journal_line_counted = 2131036161;
+
+			// aapt resource value: 0x7F050703
+			public const int document_none = 2131035907;
+
+			// aapt resource value: 0x7F050900
+			public const int item_actions = 2131036416;
+
+			// aapt resource value: 0x7F050704
+			public const int active_document_count = 2131035908;
+
+			// aapt resource value: 0x7F050705
+			public const int vendor_none = 2131035909;
+
+			// aapt resource value: 0x7F050706
+			public const int customer_none = 2131035910;
+
+			// aapt resource value: 0x7F050707
+			public const int menu_send_all = 2131035911;
+
+			// aapt resource value: 0x7F050100
+			public const int whoami_staff = 2131034368;
+
+			// aapt resource value: 0x7F050101
+			public const int whoami_store = 2131034369;
+
+			// aapt resource value: 0x7F050102
+			public const int whoami_terminal = 2131034370;
+
+			// aapt resource value: 0x7F050103
+			public const int whoami_device = 2131034371;
+
+			// aapt resource value: 0x7F050104
+			public const int data_retrieval_row = 2131034372;
 
 			private String()
 			{

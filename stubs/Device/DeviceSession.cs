@@ -44,18 +44,19 @@ namespace Device
 
         /// <summary>
         /// Loads the app assembly and starts it with its data in dataFolder. The app's folder (with Resources/ and
-        /// Properties/AndroidManifest.xml) is found above the assembly unless given.
+        /// Properties/AndroidManifest.xml) is found above the assembly unless given. Other apps (their assemblies)
+        /// are installed on the device beside it.
         /// </summary>
-        public static DeviceSession Start(string appAssemblyPath, string dataFolder, string appFolder = null)
+        public static DeviceSession Start(string appAssemblyPath, string dataFolder, string appFolder = null, params string[] otherApps)
         {
-            return Start(Assembly.LoadFrom(Path.GetFullPath(appAssemblyPath)), dataFolder, appFolder);
+            return Start(Assembly.LoadFrom(Path.GetFullPath(appAssemblyPath)), dataFolder, appFolder, otherApps);
         }
 
         /// <summary>Starts an app assembly that is already loaded (as in a test that references it).</summary>
-        public static DeviceSession Start(Assembly assembly, string dataFolder, string appFolder = null)
+        public static DeviceSession Start(Assembly assembly, string dataFolder, string appFolder = null, params string[] otherApps)
         {
             if (appFolder == null) appFolder = FindAppFolder(Path.GetDirectoryName(assembly.Location));
-            var session = new DeviceSession(ActivityThread.Start(assembly, Path.GetFullPath(appFolder), Path.GetFullPath(dataFolder)));
+            var session = new DeviceSession(ActivityThread.Start(assembly, Path.GetFullPath(appFolder), Path.GetFullPath(dataFolder), otherApps));
             session.Screen = session.app.WhenIdle(() => session.Render(), session.Timeout);
             return session;
         }

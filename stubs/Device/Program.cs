@@ -9,23 +9,31 @@ namespace Device
 {
     public static class Program
     {
-        const string Usage = "usage: Device.exe <app assembly (Presentation.dll)> <data folder> [app folder]";
+        const string Usage = "usage: Device.exe <app assembly (Presentation.dll)> <data folder> [app folder] [--install <other app assembly>]...";
 
         public static int Main(string[] args)
         {
-            if (args.Length < 2 || args.Length > 3)
+            // --install <assembly>: another app installed on the device (e.g. the POS stand-in, stubs/Pos).
+            var others = new System.Collections.Generic.List<string>();
+            var rest = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--install" && i + 1 < args.Length) others.Add(Path.GetFullPath(args[++i]));
+                else rest.Add(args[i]);
+            }
+            if (rest.Count < 2 || rest.Count > 3)
             {
                 Console.Error.WriteLine(Usage);
                 return 2;
             }
-            string dataFolder = Path.GetFullPath(args[1]);
+            string dataFolder = Path.GetFullPath(rest[1]);
             Directory.CreateDirectory(dataFolder);
             // The app keeps its database in the personal folder, which Mono takes from HOME when it starts:
             // so the device runs itself again with HOME set to the data folder.
             string home = Environment.GetFolderPath(Environment.SpecialFolder.Personal).TrimEnd('/');
             if (home != dataFolder.TrimEnd('/')) return RunWithHome(args, dataFolder);
 
-            using (DeviceSession device = DeviceSession.Start(args[0], dataFolder, args.Length > 2 ? args[2] : null))
+            using (DeviceSession device = DeviceSession.Start(rest[0], dataFolder, rest.Count > 2 ? rest[2] : null, others.ToArray()))
             {
                 device.Timeout = System.Threading.Timeout.InfiniteTimeSpan;
                 Console.Write(device.Screen);

@@ -40,6 +40,8 @@ namespace OmniService
             Data = new DataStore(dataFile ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"));
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             ReplicationOperations.Register(this);
+            DocumentOperations.Register(this);
+            LookupOperations.Register(this);
         }
 
         public void Add(string operation, Func<JObject, object> handler)

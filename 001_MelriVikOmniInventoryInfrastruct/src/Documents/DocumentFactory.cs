@@ -76,9 +76,9 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Documents
             // The enum is cast from the stored integer without checking it, so an unknown number
             // becomes an undefined enum value.
             doc.InputType = (DocumentInputType)Convert.ToInt32(reader[FieldNames.InputType].ToString());
-            // IsReceivePO is derived from the InputType column: true only when it equals
-            // Receiving. The stored IsReceivePO column does not affect it.
-            doc.IsReceivePO = Convert.ToInt32(reader[FieldNames.InputType].ToString()) == (int)DocumentInputType.Receiving;
+            // A Receiving input type, or the stored flag that the document was saved with.
+            doc.IsReceivePO = Convert.ToInt32(reader[FieldNames.InputType].ToString()) == (int)DocumentInputType.Receiving
+                || Convert.ToInt32(reader[FieldNames.IsReceivePO].ToString()) == 1;
 
             doc.QuantityMethod = (DocumentQuantityMethod)Convert.ToInt32(reader[FieldNames.QuantityMethod].ToString());
             doc.QuickScanQty = Convert.ToDecimal(reader[FieldNames.QuickScanQuantity].ToString());

@@ -16,6 +16,7 @@ using Android.Widget;
 using Presentation.Utils;
 using MelriVik.Omni.Domain.DataModel.Inventory.Barcodes;
 using MelriVik.Omni.Domain.DataModel.Base.Retail;
+using MelriVik.Omni.Domain.DataModel.Inventory;
 
 namespace Presentation.Models
 {
@@ -147,6 +148,10 @@ namespace Presentation.Models
             try
             {
                 result = await itemService.ItemGetByBarcodeAsync(barcodeMaskRepository, priceRepository, AppData.Terminal.Store.Id, barcode);
+                if (result.Item is UnknownInventoryItem)
+                {
+                    throw new InventoryException(InventoryErrorCode.NoItemFoundByBarcode);
+                }
             }
             catch (System.Exception ex)
             {

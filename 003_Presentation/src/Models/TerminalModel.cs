@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.Content;
 using MelriVik.Omni.Domain.DataModel.Base.Setup;
@@ -39,6 +40,22 @@ namespace Presentation.Models
             {
                 LogException(ex);
                 return new UnknownTerminal(terminalId);
+            }
+        }
+
+        /// <summary>
+        /// The stores replicated to the device; none (after a message) when they cannot be read.
+        /// </summary>
+        public async Task<List<Store>> GetStores()
+        {
+            try
+            {
+                return await Task.Run(() => terminalRepository.StoresGetAll());
+            }
+            catch (Exception ex)
+            {
+                await HandleUIExceptionAsync(ex);
+                return new List<Store>();
             }
         }
     }

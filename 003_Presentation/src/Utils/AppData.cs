@@ -1,5 +1,8 @@
+using System;
+using Android.App;
 using Android.Content;
 using MelriVik.Omni.Domain.DataModel.Base.Setup;
+using MelriVik.Omni.Domain.DataModel.Inventory.Barcodes;
 using MelriVik.Omni.Domain.DataModel.Inventory.Menus;
 
 namespace Presentation.Utils
@@ -38,6 +41,53 @@ namespace Presentation.Utils
         public static void Clear()
         {
             MenuTree = null;
+        }
+
+        /// <summary>
+        /// The hardware scanner's broadcast: the code read and its symbology.
+        /// </summary>
+        public const string ScannerAction = "device.scanner.action.DECODE";
+        public const string ScannerDataExtra = "barcode_string";
+        public const string ScannerTypeExtra = "barcode_type";
+
+        private static Action<string, BarcodeType> onScanned;
+        private static ScannerReceiver scannerReceiver;
+
+        /// <summary>
+        /// Hands each code the hardware scanner reads to onScanned, with its type: EAN128 for a
+        /// GS1-128 code, else Barcode. The scanner is listened to while anything is subscribed.
+        /// </summary>
+        public static void SubscribeToScanner(Action<string, BarcodeType> onScanned)
+        {
+            AppData.onScanned += onScanned;
+            if (scannerReceiver == null)
+            {
+                scannerReceiver = new ScannerReceiver();
+                Application.Context.RegisterReceiver(scannerReceiver, new IntentFilter(ScannerAction));
+            }
+        }
+
+        public static void UnsubscribeToScanner(Action<string, BarcodeType> onScanned)
+        {
+            AppData.onScanned -= onScanned;
+            if (AppData.onScanned == null && scannerReceiver != null)
+            {
+                Application.Context.UnregisterReceiver(scannerReceiver);
+                scannerReceiver = null;
+            }
+        }
+
+        private class ScannerReceiver : BroadcastReceiver
+        {
+            public override void OnReceive(Context context, Intent intent)
+            {
+                string symbology = (intent.GetStringExtra(ScannerTypeExtra) ?? string.Empty).Replace("-", string.Empty).ToUpperInvariant();
+                BarcodeType type = symbology == "EAN128" || symbology == "GS1128" ? BarcodeType.EAN128 : BarcodeType.Barcode;
+                if (onScanned != null)
+                {
+                    onScanned(intent.GetStringExtra(ScannerDataExtra), type);
+                }
+            }
         }
 
         /// <summary>

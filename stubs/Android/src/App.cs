@@ -26,6 +26,9 @@ namespace Android.App
     public class Application : ContextWrapper
     {
         internal Application() { }
+
+        /// <summary>The application's context, for code that has no activity at hand.</summary>
+        public static Context Context { get { return ActivityThread.Current.Application; } }
     }
 
     public class Activity : ContextWrapper
@@ -94,6 +97,11 @@ namespace Android.App
         {
             Decor.RemoveAllViews();
             LayoutInflater.Inflate(layoutResID, Decor, true);
+        }
+        public virtual void SetContentView(View view)
+        {
+            Decor.RemoveAllViews();
+            Decor.AddView(view);
         }
         public T FindViewById<T>(int id) where T : View { return Decor.FindViewById<T>(id); }
         internal View FindViewById(int id) { return Decor.FindViewById(id); }

@@ -199,6 +199,8 @@ namespace Android.Content.PM
             ActivityThread host = ActivityThread.Current;
             if (packageName == host.Manifest.Package) return new Intent(Intent.ActionMain).SetClass(host.Application, host.LauncherType);
             if (!host.InstalledPackages.Contains(packageName)) return null;
+            Type launcher;
+            if (host.InstalledLaunchers.TryGetValue(packageName, out launcher)) return new Intent(Intent.ActionMain) { Package = packageName }.SetClass(host.Application, launcher);
             return new Intent(Intent.ActionMain) { Package = packageName };
         }
     }

@@ -222,6 +222,8 @@ namespace Android.App
         internal PopupMenu Popup { get; private set; }
         /// <summary>Packages the device has installed besides the app (their launch intents are not null).</summary>
         public HashSet<string> InstalledPackages { get; private set; }
+        /// <summary>The launcher activity of each installed app that the device loaded (see Install).</summary>
+        internal Dictionary<string, Type> InstalledLaunchers { get; private set; }
 
         ActivityThread(Assembly app, string appFolder, string dataFolder)
         {
@@ -230,6 +232,7 @@ namespace Android.App
             DataFolder = dataFolder;
             Directory.CreateDirectory(dataFolder);
             InstalledPackages = new HashSet<string>();
+            InstalledLaunchers = new Dictionary<string, Type>();
             Manifest = Manifest.Load(appFolder);
             Resources = new Resources(new ResourceTable(app, appFolder));
             ContentResolver = new ContentResolver();
@@ -247,17 +250,34 @@ namespace Android.App
             });
         }
 
-        /// <summary>Starts the app's process: its UI thread, its Application, then its launcher activity.</summary>
-        public static ActivityThread Start(Assembly app, string appFolder, string dataFolder)
+        /// <summary>
+        /// Starts the app's process: its UI thread, its Application, then its launcher activity. Other apps
+        /// (assemblies with Properties/AndroidManifest.xml beside them) are installed first: their package
+        /// launches their launcher activity.
+        /// </summary>
+        public static ActivityThread Start(Assembly app, string appFolder, string dataFolder, params string[] otherApps)
         {
             if (Current != null) Current.Stop();
             var t = new ActivityThread(app, appFolder, dataFolder);
             if (t.LauncherType == null) throw new InvalidOperationException("The app has no activity with [Activity(MainLauncher = true)]");
+            foreach (string other in otherApps) t.Install(other);
             Current = t;
             t.thread = new Thread(t.Queue.Loop) { IsBackground = true, Name = "main" };
             t.thread.Start();
             t.Queue.Post(t.Launch);
             return t;
+        }
+
+        void Install(string assemblyPath)
+        {
+            Assembly other = Assembly.LoadFrom(Path.GetFullPath(assemblyPath));
+            string package = Manifest.Load(Path.GetDirectoryName(other.Location)).Package;
+            InstalledPackages.Add(package);
+            InstalledLaunchers[package] = other.GetTypes().First(x =>
+            {
+                var a = x.GetCustomAttributes(typeof(ActivityAttribute), false).Cast<ActivityAttribute>().FirstOrDefault();
+                return a != null && a.MainLauncher;
+            });
         }
 
         void Launch()

@@ -117,8 +117,8 @@ namespace Presentation.Activities.Document
             filterNames = new List<string>
             {
                 GetString(Resource.String.document_all),
-                GetString(Resource.String.document_remaining),
                 GetString(Resource.String.document_entered),
+                GetString(Resource.String.document_remaining),
             };
             documentFilterSpinner = view.FindViewById<Spinner>(Resource.Id.spnDocumentFilter);
             ArrayAdapter adapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerItem, filterNames);
@@ -265,10 +265,7 @@ namespace Presentation.Activities.Document
 
         private void BarcodeScanned(string code, BarcodeType type)
         {
-            if (type == BarcodeType.Item)
-            {
-                HandleBarcodeScanned(code);
-            }
+            HandleBarcodeScanned(code);
         }
 
         private void LoadDocumentLines(MelriVik.Omni.Domain.DataModel.Inventory.Documents.Document document)

@@ -120,10 +120,7 @@ namespace Presentation.Activities.ItemDocument
 
         private void BarcodeScanned(string code, BarcodeType type)
         {
-            if (type == BarcodeType.EAN128)
-            {
-                HandleBarcodeScanned(code);
-            }
+            HandleBarcodeScanned(code);
         }
 
         private void ShowItemDocument()

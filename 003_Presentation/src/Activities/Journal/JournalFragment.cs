@@ -331,7 +331,7 @@ namespace Presentation.Activities.Journal
 
                 // In JournalLinesOnly masks, an existing line for the same item and variant opens
                 // the dialog in edit mode. A line with no variant matches any variant.
-                if (mask.EntryType == MaskEntryType.JournalLinesOnly && mask.Journal.JournalLines.FirstOrDefault(x => x.Id == selectedItem.Id && (x.Item.Variant == null || x.Item.Variant.Id == selectedItem.Variant.Id)) != null)
+                if (mask.EntryType == MaskEntryType.JournalLinesOnly && mask.Journal.JournalLines.FirstOrDefault(x => x.Item.Id == selectedItem.Id && (x.Item.Variant == null || (selectedItem.Variant != null && x.Item.Variant.Id == selectedItem.Variant.Id))) != null)
                     dialogMode = JournalLineDialog.JournalLineMode.Edit;
 
                 // Only one entry dialog is open at a time; a new selection dismisses the previous

@@ -1,20 +1,17 @@
 using Android.App;
 using Android.Content.PM;
-using Android.OS;
-using Presentation.Activities.Base;
 
 namespace Presentation.Activities.Lookup
 {
     /// <summary>
-    /// The item card lookup, opened from the menu; so far it shows only its caption.
+    /// The item card lookup, opened from the menu's ItemLookup action.
     /// </summary>
     [Activity(Label = "ItemLookup", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
-    public class ItemLookupActivity : InventoryActivity
+    public class ItemLookupActivity : LookupActivity
     {
-        protected override void OnCreate(Bundle bundle)
+        protected override LookupSearchFragment NewFragment()
         {
-            base.OnCreate(bundle);
-            Title = Intent.GetStringExtra("Caption");
+            return ItemLookupFragment.NewInstance();
         }
     }
 }

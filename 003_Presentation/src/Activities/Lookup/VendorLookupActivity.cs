@@ -1,20 +1,17 @@
 using Android.App;
 using Android.Content.PM;
-using Android.OS;
-using Presentation.Activities.Base;
 
 namespace Presentation.Activities.Lookup
 {
     /// <summary>
-    /// The vendor card lookup, opened from the menu; so far it shows only its caption.
+    /// The vendor card lookup, opened from the menu's VendorLookup action.
     /// </summary>
     [Activity(Label = "VendorLookup", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
-    public class VendorLookupActivity : InventoryActivity
+    public class VendorLookupActivity : LookupActivity
     {
-        protected override void OnCreate(Bundle bundle)
+        protected override LookupSearchFragment NewFragment()
         {
-            base.OnCreate(bundle);
-            Title = Intent.GetStringExtra("Caption");
+            return VendorLookupFragment.NewInstance();
         }
     }
 }

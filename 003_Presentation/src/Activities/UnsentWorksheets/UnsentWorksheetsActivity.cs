@@ -1,20 +1,22 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
-using Android.OS;
-using Presentation.Activities.Base;
+using MelriVik.Omni.Domain.DataModel.Inventory.Masks;
+using Presentation.Activities.MaskList;
 
 namespace Presentation.Activities.UnsentWorksheets
 {
     /// <summary>
-    /// The worksheets not yet sent, opened from the menu; so far it shows only its caption.
+    /// The worksheets not sent yet, opened from the menu: the masks whose journals hold lines. A
+    /// mask opens its journal as in the mask list (through its counting areas when it uses areas).
     /// </summary>
     [Activity(Label = "UnsentWorksheets", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
-    public class UnsentWorksheetsActivity : InventoryActivity
+    public class UnsentWorksheetsActivity : MaskListActivity
     {
-        protected override void OnCreate(Bundle bundle)
+        protected override Task<List<Mask>> LoadMasks()
         {
-            base.OnCreate(bundle);
-            Title = Intent.GetStringExtra("Caption");
+            return MaskModel.MasksGetUnsent();
         }
     }
 }

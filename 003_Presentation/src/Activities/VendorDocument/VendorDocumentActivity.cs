@@ -1,20 +1,48 @@
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
-using Presentation.Activities.Base;
+using MelriVik.Omni.Domain.DataModel.Inventory.Items;
+using Presentation.Activities.SelectDocument;
+using Presentation.Models;
 
 namespace Presentation.Activities.VendorDocument
 {
     /// <summary>
-    /// Chooses documents by vendor, opened from the menu; so far it shows only its caption.
+    /// Picks a vendor from those on the device (searched by name), then lists the service's
+    /// documents of that vendor.
     /// </summary>
     [Activity(Label = "VendorDocument", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
-    public class VendorDocumentActivity : InventoryActivity
+    public class VendorDocumentActivity : DocumentListActivity<Vendor>
     {
+        protected override bool Searchable
+        {
+            get { return true; }
+        }
+
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
-            Title = Intent.GetStringExtra("Caption");
+            Search(string.Empty);
+        }
+
+        protected override async void Search(string query)
+        {
+            ShowItems(await new ItemModel(this).VendorSearch(query), Resource.String.vendor_none);
+        }
+
+        protected override string RowTitle(Vendor vendor)
+        {
+            return vendor.Name;
+        }
+
+        protected override string RowDetail(Vendor vendor)
+        {
+            return vendor.Id;
+        }
+
+        protected override void ItemClicked(Vendor vendor)
+        {
+            SelectDocuments(vendor.Id, vendor.Name);
         }
     }
 }

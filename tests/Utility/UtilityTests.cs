@@ -1,0 +1,47 @@
+using Tests.Menu;
+using Xunit;
+
+namespace Tests.Utility
+{
+    /// <summary>
+    /// The menu's Tools on the device, after logging in behind the licence check (AppOnDevice.LogIn).
+    /// </summary>
+    [Collection("Database")]
+    public class UtilityTests
+    {
+        [Fact]
+        public void DataRetrievalListsEachReplicatedTableWithItsCounts()
+        {
+            using (var app = new AppOnDevice())
+            {
+                app.LogIn("1001", "1001");
+                app.Send("row 6");
+                string screen = app.Send("row 7");
+
+                Assert.Contains("== Data retrieval ==  [DataRetrievalActivity]", screen);
+                int items = app.Service.Data.Table("Items").Count;
+                Assert.Contains(". ItemRepl  " + items + " of " + items + ", ", screen);
+                int customers = app.Service.Data.Table("Customers").Count;
+                Assert.Contains(". Customer  " + customers + " of " + customers + ", ", screen);
+                Assert.Contains(". Stores  2 of 2, ", screen);
+            }
+        }
+
+        [Fact]
+        public void ChangedStoreIsTheOneTheAppWorksIn()
+        {
+            using (var app = new AppOnDevice())
+            {
+                app.LogIn("1001", "1001");
+                app.Send("row 6");
+                Assert.Contains("2. S0002  Harbour Store", app.Send("row 5"));
+                Assert.Contains("== < Tools ==", app.Send("row 2"));
+
+                string whoAmI = app.Send("row 6");
+                Assert.Contains("whoamiStaff: \"Staff: 1001 Anna Berg\"", whoAmI);
+                Assert.Contains("whoamiStore: \"Store: S0002 Harbour Store\"", whoAmI);
+                Assert.Contains("whoamiTerminal: \"Terminal: T0001 ", whoAmI);
+            }
+        }
+    }
+}
