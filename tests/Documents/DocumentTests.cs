@@ -1,33 +1,103 @@
-using System;
-using System.IO;
+using Newtonsoft.Json.Linq;
 using Tests.Menu;
 using Xunit;
 
 namespace Tests.Documents
 {
+    /// <summary>
+    /// The document screens on the device, reached through the menu of staff 1001 (started behind
+    /// the licence check, AppOnDevice.LogIn): Receive purchase orders, Pick transfer orders and
+    /// Documents.
+    /// </summary>
     [Collection("Database")]
     public class DocumentTests
     {
-        static string Log(AppOnDevice app, string line)
+        static AppOnDevice Start(params string[] lines)
         {
-            string screen = app.Send(line);
-            File.AppendAllText("/tmp/i7/try.txt", "> " + line + "\n" + screen + "\n");
-            return screen;
+            var app = new AppOnDevice();
+            app.LogIn("1001", "1001");
+            foreach (string line in lines)
+            {
+                app.Send(line);
+            }
+            return app;
+        }
+
+        static JToken EnteredQty(AppOnDevice app, string documentId, int line)
+        {
+            return app.Service.Data.Find("Documents", "Id", documentId)["Lines"][line]["EnteredQty"];
         }
 
         [Fact]
-        public void Try()
+        public void APurchaseOrderPickedFromTheServicesListIsScannedAndSent()
         {
-            if (Environment.GetEnvironmentVariable("TRY") == null) return;
-            File.WriteAllText("/tmp/i7/try.txt", "");
-            using (var app = new AppOnDevice())
+            using (var app = Start("row 5", "row 1"))
             {
-                app.LogIn("1001", "1001");
-                foreach (string line in Environment.GetEnvironmentVariable("TRY").Split('|'))
-                {
-                    Log(app, line);
-                }
-                File.AppendAllText("/tmp/i7/try.txt", app.Service.Data.Find("Documents", "Id", Environment.GetEnvironmentVariable("DOC") ?? "PO-1001").ToString());
+                string list = app.Send("row 5");
+                Assert.Contains("[SelectDocumentActivity]", list);
+                Assert.Contains("1. PO-1001  Nordic Foods", list);
+                app.Send("row 1");
+
+                Assert.Contains("1. Coffee beans 500 g  I0001  BOX  1 / 2", app.Send("scan 7000000000028"));
+                app.Send("menu Send");
+                Assert.Contains("[SelectDocumentActivity]", app.Send("button Yes"));
+                Assert.Equal(1m, (decimal)EnteredQty(app, "PO-1001", 0));
+                Assert.Equal(0m, (decimal)EnteredQty(app, "PO-1001", 1));
+            }
+        }
+
+        [Fact]
+        public void ADocumentSavedOnTheDeviceIsUnsentKeepsReceivingInPurchaseUnitsAndSends()
+        {
+            using (var app = Start("row 5", "row 1", "row 5", "row 1", "tap barcodeScannerImageView", "camera 7000000000028", "menu Save", "up", "up", "up", "row 3"))
+            {
+                Assert.Contains("1. PO-1001  Nordic Foods", app.Send("row 3"));
+                Assert.Contains("1. Coffee beans 500 g  I0001  BOX  1 / 2", app.Send("row 1"));
+                app.Send("type svItemSearch Milk");
+                app.Send("enter svItemSearch");
+                app.Send("row 1");
+                Assert.Contains("3. Milk 1 l  I0002  BOX  1 / 0", app.Send("button Yes"));
+                app.Send("menu Save");
+                app.Send("back");
+
+                Assert.Contains("No documents found.", app.Send("menu Send all"));
+                Assert.Equal(1m, (decimal)EnteredQty(app, "PO-1001", 0));
+                Assert.Equal("BOX", (string)app.Service.Data.Find("Documents", "Id", "PO-1001")["Lines"][2]["UnitOfMeasure"]);
+            }
+        }
+
+        [Fact]
+        public void AnUnknownBarcodeShowsItsMessageAndAddsNothing()
+        {
+            using (var app = Start("row 5", "row 1", "row 5", "row 1"))
+            {
+                string screen = app.Send("scan 9999999999999");
+                Assert.Contains("Dialog: No item found for the barcode", screen);
+                Assert.Contains("rvDocumentLines: list, 2 rows", app.Send("button OK"));
+            }
+        }
+
+        [Fact]
+        public void AnItemDocumentListsTheDocumentsHoldingTheItem()
+        {
+            using (var app = Start("row 5", "row 1", "row 9"))
+            {
+                Assert.Contains("1. Coffee beans 500 g  I0001", app.Send("scan 7000000000011"));
+                string list = app.Send("tap buttonSubmit");
+                Assert.Contains("list, 1 rows", list);
+                Assert.Contains("1. PO-1001", list);
+            }
+        }
+
+        [Fact]
+        public void ALocationDocumentListsTheTransferOrdersOfThatLocation()
+        {
+            using (var app = Start("row 4", "row 1"))
+            {
+                Assert.Contains("2. Main Street shop floor  W2", app.Send("row 11"));
+                string list = app.Send("row 2");
+                Assert.Contains("list, 1 rows", list);
+                Assert.Contains("1. TO-1001  Main Street shop floor", list);
             }
         }
     }

@@ -22,11 +22,12 @@ namespace Tests.Lookups
                 Assert.Contains("2. Description  Coffee beans 500 g", app.Send("row 1"));
                 Assert.Contains("[ItemLookupActivity]", app.Send("back"));
 
-                string card = app.Send("scan 7000000000042");
+                // The keyboard-wedge scanner (the hardware one's receiver is process-wide, in AppData).
+                string card = app.Send("type searchView 7000000000042\\n");
                 Assert.Contains("3. Variant  001 RED M", card);
                 Assert.Contains("Stock W1  5", card);
                 app.Send("back");
-                Assert.Contains("Dialog: No item found for the barcode", app.Send("scan 7999999999999"));
+                Assert.Contains("Dialog: No item found for the barcode", app.Send("type searchView 7999999999999\\n"));
                 app.Send("button OK");
 
                 app.Send("type searchView shirt");

@@ -62,5 +62,19 @@ namespace Tests.Menu
                 Assert.Equal(1L, app.Scalar("select count(*) from DocumentHeaderTable where DocumentId = @value", "SAVED-ON-DEVICE"));
             }
         }
+
+        [Fact]
+        public void LogoutHandsTheStaffMemberToThePosApp()
+        {
+            using (var app = new AppOnDevice("S0001", AppOnDevice.PosApp))
+            {
+                app.LogIn("1001", "1001");
+                string pos = app.Send("menu \"Log out\"");
+                Assert.Contains("[PosActivity]", pos);
+                Assert.Contains("DoLogin=True", pos);
+                Assert.Contains("StaffId=1001", pos);
+                Assert.Contains("Password=1001", pos);
+            }
+        }
     }
 }

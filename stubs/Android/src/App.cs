@@ -57,7 +57,7 @@ namespace Android.App
 
         public Intent Intent { get; internal set; }
         public FragmentManager FragmentManager { get; private set; }
-        public Application Application { get { return ActivityThread.Current.Application; } }
+        public Application Application { get { return Host.Application; } }
         public Window Window { get; private set; }
         internal bool IsFinishing { get; set; }
         public virtual LayoutInflater LayoutInflater { get { return new LayoutInflater(this); } }
@@ -75,7 +75,7 @@ namespace Android.App
         {
             get
             {
-                View f = ActivityThread.Current.FocusedView;
+                View f = Host.FocusedView;
                 return f != null && f.RootView == Decor ? f : null;
             }
         }
@@ -111,10 +111,10 @@ namespace Android.App
         {
             if (IsFinishing) return;
             IsFinishing = true;
-            ActivityThread.Current.FinishActivity(this);
+            Host.FinishActivity(this);
         }
         public void InvalidateOptionsMenu() { OptionsMenuInvalid = true; }
-        public void RunOnUiThread(Action action) { ActivityThread.Current.Looper.Queue.RunOnUiThread(action); }
+        public void RunOnUiThread(Action action) { Host.Queue.RunOnUiThread(action); }
 
         /// <summary>Called when the home (up) item is not handled: AppCompat turns it into OnSupportNavigateUp.</summary>
         internal virtual bool OnHomeNotHandled() { return false; }
@@ -122,7 +122,7 @@ namespace Android.App
         // --- driven by the activity thread, in Android's order ---
         internal void PerformCreate()
         {
-            Title = ActivityThread.Current.LabelOf(GetType());
+            Title = Host.LabelOf(GetType());
             OnCreate(null);
             LifeState = State.Created;
         }
@@ -207,7 +207,7 @@ namespace Android.App
         public Context Context { get { return host; } }
         public Bundle Arguments { get; set; }
         public bool RetainInstance { get; set; }
-        public Android.Content.Res.Resources Resources { get { return ActivityThread.Current.Resources; } }
+        public Android.Content.Res.Resources Resources { get { return host.Resources; } }
 
         public virtual void OnAttach(Context context) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }
@@ -231,8 +231,8 @@ namespace Android.App
             if (MenuWanted != hasMenu && host != null) host.InvalidateOptionsMenu();
             MenuWanted = hasMenu;
         }
-        public void StartActivity(Intent intent) { ActivityThread.Current.StartActivity(host, intent, -1, null); }
-        public void StartActivityForResult(Intent intent, int requestCode) { ActivityThread.Current.StartActivity(host, intent, requestCode, this); }
+        public void StartActivity(Intent intent) { host.Host.StartActivity(host, intent, -1, null); }
+        public void StartActivityForResult(Intent intent, int requestCode) { host.Host.StartActivity(host, intent, requestCode, this); }
     }
 
     public class FragmentManager : Java.Lang.Object
@@ -266,7 +266,7 @@ namespace Android.App
         internal void Enqueue(FragmentTransaction t)
         {
             pending.Add(t);
-            ActivityThread.Current.Looper.Queue.Post(() => ExecPendingActions());
+            host.Host.Queue.Post(() => ExecPendingActions());
         }
 
         internal void ExecPendingActions()
@@ -427,13 +427,13 @@ namespace Android.App
         {
             if (IsShowing) return;
             IsShowing = true;
-            ActivityThread.Current.DialogShown(this);
+            Context.Host.DialogShown(this);
         }
         public void Dismiss()
         {
             if (!IsShowing) return;
             IsShowing = false;
-            ActivityThread.Current.DialogDismissed(this);
+            Context.Host.DialogDismissed(this);
         }
     }
 

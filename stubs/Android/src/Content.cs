@@ -12,7 +12,8 @@ namespace Android.Content
         public const string InputMethodService = "input_method";
         public const string VibratorService = "vibrator";
 
-        internal static ActivityThread Host { get { return ActivityThread.Current; } }
+        /// <summary>The app process this context belongs to.</summary>
+        internal readonly ActivityThread Host = ActivityThread.Current;
 
         public virtual Resources Resources { get { return Host.Resources; } }
         public virtual ContentResolver ContentResolver { get { return Host.ContentResolver; } }

@@ -120,7 +120,11 @@ namespace Android.OS
                 {
                     if (end == DateTime.MaxValue) { Monitor.Wait(gate); continue; }
                     TimeSpan left = end - DateTime.UtcNow;
-                    if (left <= TimeSpan.Zero) throw new TimeoutException("The app did not become idle within " + timeout);
+                    if (left <= TimeSpan.Zero)
+                    {
+                        throw new TimeoutException("The app did not become idle within " + timeout + ": " + queue.Count + " queued, "
+                            + workers.Count + " worker threads running, " + pendingOperations + " async operations pending");
+                    }
                     Monitor.Wait(gate, left);
                 }
             }
@@ -261,6 +265,11 @@ namespace Android.App
             var t = new ActivityThread(app, appFolder, dataFolder);
             if (t.LauncherType == null) throw new InvalidOperationException("The app has no activity with [Activity(MainLauncher = true)]");
             foreach (string other in otherApps) t.Install(other);
+            // Mono's HttpWebRequest waits on the thread pool, and the app blocks pool threads (polling, network
+            // calls): with a pool as small as this machine's cores, a call can wait minutes for a thread.
+            int workers, ports;
+            ThreadPool.GetMinThreads(out workers, out ports);
+            if (workers < 16) ThreadPool.SetMinThreads(16, ports);
             Current = t;
             t.thread = new Thread(t.Queue.Loop) { IsBackground = true, Name = "main" };
             t.thread.Start();

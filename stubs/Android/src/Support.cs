@@ -188,7 +188,7 @@ namespace Android.Support.V7.Widget
         internal void Changed()
         {
             Dirty = true;
-            ActivityThread.Current.LayoutRequested();
+            Context.Host.LayoutRequested();
         }
 
         /// <summary>The layout pass: every row of the adapter is created and bound.</summary>
@@ -297,8 +297,8 @@ namespace Android.Support.V7.Widget
         internal View Anchor { get; private set; }
         public void Inflate(int menuRes) { new MenuInflater(context).Inflate(menuRes, Menu); }
         public void SetOnMenuItemClickListener(IOnMenuItemClickListener l) { listener = l; }
-        public void Show() { ActivityThread.Current.PopupShown(this); }
-        internal void Dismiss() { if (ActivityThread.Current.Popup == this) ActivityThread.Current.PopupShown(null); }
+        public void Show() { context.Host.PopupShown(this); }
+        internal void Dismiss() { if (context.Host.Popup == this) context.Host.PopupShown(null); }
 
         /// <summary>The user picks an item: the popup closes and its listener hears of the item.</summary>
         internal void Click(IMenuItem item)

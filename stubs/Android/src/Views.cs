@@ -72,7 +72,7 @@ namespace Android.Views
 
         public bool RequestFocus()
         {
-            ActivityThread.Current.FocusedView = this;
+            Context.Host.FocusedView = this;
             return true;
         }
     }
@@ -125,15 +125,16 @@ namespace Android.Views
         public View Inflate(int resource, ViewGroup root) { return Inflate(resource, root, root != null); }
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
-            return ActivityThread.Current.Resources.Table.Inflate(context, resource, root, attachToRoot);
+            return context.Host.Resources.Table.Inflate(context, resource, root, attachToRoot);
         }
     }
 
     /// <summary>Fills a menu from the app's Resources/menu XML.</summary>
     public class MenuInflater : Java.Lang.Object
     {
-        internal MenuInflater(Context context) { }
-        public void Inflate(int menuRes, IMenu menu) { ActivityThread.Current.Resources.Table.InflateMenu(menuRes, (MenuImpl)menu); }
+        readonly Context context;
+        internal MenuInflater(Context context) { this.context = context; }
+        public void Inflate(int menuRes, IMenu menu) { context.Host.Resources.Table.InflateMenu(menuRes, (MenuImpl)menu); }
     }
 
     public interface IMenu : Android.Runtime.IJavaObject

@@ -17,11 +17,12 @@ namespace Android.Widget
 
     public class Toast : Java.Lang.Object
     {
+        readonly Context context;
         readonly string text;
-        Toast(string text) { this.text = text; }
-        public static Toast MakeText(Context context, string text, ToastLength duration) { return new Toast(text); }
-        public static Toast MakeText(Context context, int resId, ToastLength duration) { return new Toast(context.GetString(resId)); }
-        public void Show() { ActivityThread.Current.ToastShown(text); }
+        Toast(Context context, string text) { this.context = context; this.text = text; }
+        public static Toast MakeText(Context context, string text, ToastLength duration) { return new Toast(context, text); }
+        public static Toast MakeText(Context context, int resId, ToastLength duration) { return new Toast(context, context.GetString(resId)); }
+        public void Show() { context.Host.ToastShown(text); }
     }
 
     public class FrameLayout : ViewGroup
