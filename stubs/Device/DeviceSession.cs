@@ -56,6 +56,11 @@ namespace Device
         public static DeviceSession Start(Assembly assembly, string dataFolder, string appFolder = null, params string[] otherApps)
         {
             if (appFolder == null) appFolder = FindAppFolder(Path.GetDirectoryName(assembly.Location));
+            // The app blocks pool threads (synchronous service calls, polling loops that sleep); with a pool
+            // as small as this machine's core count, they and a service in the same process starve each other.
+            int workers, ports;
+            System.Threading.ThreadPool.GetMinThreads(out workers, out ports);
+            if (workers < 16) System.Threading.ThreadPool.SetMinThreads(16, Math.Max(ports, 16));
             var session = new DeviceSession(ActivityThread.Start(assembly, Path.GetFullPath(appFolder), Path.GetFullPath(dataFolder), otherApps));
             session.Screen = session.app.WhenIdle(() => session.Render(), session.Timeout);
             return session;
