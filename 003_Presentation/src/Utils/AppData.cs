@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using MelriVik.Omni.Domain.DataModel.Base.Setup;
@@ -50,43 +51,46 @@ namespace Presentation.Utils
         public const string ScannerDataExtra = "barcode_string";
         public const string ScannerTypeExtra = "barcode_type";
 
-        private static Action<string, BarcodeType> onScanned;
-        private static ScannerReceiver scannerReceiver;
+        private static readonly Dictionary<Action<string, BarcodeType>, BroadcastReceiver> scannerReceivers = new Dictionary<Action<string, BarcodeType>, BroadcastReceiver>();
 
         /// <summary>
         /// Hands each code the hardware scanner reads to onScanned, with its type: EAN128 for a
-        /// GS1-128 code, else Barcode. The scanner is listened to while anything is subscribed.
+        /// GS1-128 code, else Barcode, until it is unsubscribed.
         /// </summary>
         public static void SubscribeToScanner(Action<string, BarcodeType> onScanned)
         {
-            AppData.onScanned += onScanned;
-            if (scannerReceiver == null)
+            if (!scannerReceivers.ContainsKey(onScanned))
             {
-                scannerReceiver = new ScannerReceiver();
-                Application.Context.RegisterReceiver(scannerReceiver, new IntentFilter(ScannerAction));
+                ScannerReceiver receiver = new ScannerReceiver(onScanned);
+                scannerReceivers[onScanned] = receiver;
+                Application.Context.RegisterReceiver(receiver, new IntentFilter(ScannerAction));
             }
         }
 
         public static void UnsubscribeToScanner(Action<string, BarcodeType> onScanned)
         {
-            AppData.onScanned -= onScanned;
-            if (AppData.onScanned == null && scannerReceiver != null)
+            BroadcastReceiver receiver;
+            if (scannerReceivers.TryGetValue(onScanned, out receiver))
             {
-                Application.Context.UnregisterReceiver(scannerReceiver);
-                scannerReceiver = null;
+                scannerReceivers.Remove(onScanned);
+                Application.Context.UnregisterReceiver(receiver);
             }
         }
 
         private class ScannerReceiver : BroadcastReceiver
         {
+            private readonly Action<string, BarcodeType> onScanned;
+
+            public ScannerReceiver(Action<string, BarcodeType> onScanned)
+            {
+                this.onScanned = onScanned;
+            }
+
             public override void OnReceive(Context context, Intent intent)
             {
                 string symbology = (intent.GetStringExtra(ScannerTypeExtra) ?? string.Empty).Replace("-", string.Empty).ToUpperInvariant();
                 BarcodeType type = symbology == "EAN128" || symbology == "GS1128" ? BarcodeType.EAN128 : BarcodeType.Barcode;
-                if (onScanned != null)
-                {
-                    onScanned(intent.GetStringExtra(ScannerDataExtra), type);
-                }
+                onScanned(intent.GetStringExtra(ScannerDataExtra), type);
             }
         }
 
