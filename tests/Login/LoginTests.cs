@@ -81,7 +81,8 @@ namespace Tests.Login
                 app.Service.Dispose();
                 Assert.Contains("-- Dialog: An error occurred", app.Send("menu Replicate"));
                 app.Send("button OK");
-                app.Send("menu Error log");
+                // Newest first: the screen's entry comes after the replication's own.
+                Assert.Matches("1\\. .*CanNotLocateFirstStoreID", app.Send("menu Error log"));
 
                 string sent = app.Send("menu Export");
                 Assert.Matches("Sent: .*CHOOSER.*SEND.*android_logs\\.txt", sent);

@@ -42,7 +42,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Database
                 PRIMARY KEY (MENUID, LINEID))",
             @"CREATE TABLE IF NOT EXISTS LogTable (Id INTEGER PRIMARY KEY AUTOINCREMENT, LogLevel INT,
                 Source TEXT, Message TEXT, StackTrace TEXT, Exception TEXT, SentToWs INT,
-                CreateDate DATETIME NOT NULL DEFAULT (datetime('now', 'localtime')), CreatedBy TEXT)",
+                CreateDate DATETIME NOT NULL DEFAULT (strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime')), CreatedBy TEXT)",
             @"CREATE TABLE IF NOT EXISTS MaskTable (MASKID TEXT PRIMARY KEY, DESCRIPTION TEXT, STOREID TEXT,
                 TYPE INT, UNIT INT, VENDORID TEXT, GROUPID TEXT, USEAREA INT, ENTRYTYPE INT, QUANTITYMETHOD INT,
                 QUICKSCANQUANTITY NUMERIC, SEARCHFORITEMBY INT, PRODUCTGROUPFILTER TEXT)",
