@@ -1,4 +1,7 @@
+using Android.Content;
+using MelriVik.Omni.Domain.DataModel.Inventory.Documents;
 using Newtonsoft.Json.Linq;
+using Presentation.Activities.Document;
 using Tests.Menu;
 using Xunit;
 
@@ -98,6 +101,34 @@ namespace Tests.Documents
                 string list = app.Send("row 2");
                 Assert.Contains("list, 1 rows", list);
                 Assert.Contains("1. TO-1001  Main Street shop floor", list);
+            }
+        }
+
+        [Fact]
+        public void ABlindRecountFiltersTheEnteredAndTheRemainingLines()
+        {
+            using (var app = Start())
+            {
+                // No menu entry opens a blind recount: the test opens it as the entries open documents.
+                app.Device.App.Post(() =>
+                {
+                    var intent = new Intent();
+                    intent.SetClass(app.Device.App.TopActivity, typeof(DocumentActivity));
+                    intent.PutExtra("DocumentId", "PO-1001");
+                    intent.PutExtra("InputType", (int)DocumentInputType.BlindRecount);
+                    intent.PutExtra("LocationCode", "W1");
+                    intent.PutExtra("IsReceivePO", true);
+                    app.Device.App.TopActivity.StartActivity(intent);
+                });
+                app.Send("screen");
+                Assert.Contains("Items: 1.0 (3.0)", app.Send("scan 7000000000028"));
+
+                string entered = app.Send("spinner spnDocumentFilter Entered");
+                Assert.Contains("list, 1 rows", entered);
+                Assert.Contains("1. Coffee beans 500 g  I0001  BOX  1", entered);
+                string remaining = app.Send("spinner spnDocumentFilter Remaining");
+                Assert.Contains("list, 1 rows", remaining);
+                Assert.Contains("1. Tea 20 bags  I0005  BOX  0", remaining);
             }
         }
     }

@@ -286,7 +286,7 @@ namespace Presentation.Activities.Menu
                 builder.SetPositiveButton(Resource.String.yes, (sender, args) =>
                 {
                     Intent intent;
-                    // This follows the same delta-or-full rule as the master data update, but uses
+                    // This follows the same update-or-full rule as the master data update, but uses
                     // its own extra names, so the login screen can tell customer and vendor
                     // updates apart.
                     if (customerVendorDataUpdate.UpdateType == DataUpdateType.OnlyNew)
