@@ -32,7 +32,6 @@ namespace Android.OS
         readonly HashSet<int> workers = new HashSet<int>();
         readonly AsyncLocal<object> appMarker;
         int pendingOperations;
-        readonly Dictionary<int, string> diag = new Dictionary<int, string>();
         bool quit;
         internal Thread Thread;
         internal Func<bool> WaitingForUser = () => false;
@@ -50,7 +49,7 @@ namespace Android.OS
             if (!args.ThreadContextChanged || !Thread.CurrentThread.IsThreadPoolThread) return;
             lock (gate)
             {
-                if (args.CurrentValue != null) { workers.Add(Thread.CurrentThread.ManagedThreadId); diag[Thread.CurrentThread.ManagedThreadId] = System.Environment.StackTrace; }
+                if (args.CurrentValue != null) workers.Add(Thread.CurrentThread.ManagedThreadId);
                 else if (workers.Remove(Thread.CurrentThread.ManagedThreadId) && workers.Count == 0) Monitor.PulseAll(gate);
             }
         }
@@ -124,7 +123,7 @@ namespace Android.OS
                     if (left <= TimeSpan.Zero)
                     {
                         throw new TimeoutException("The app did not become idle within " + timeout + ": " + queue.Count + " queued, "
-                            + workers.Count + " worker threads running, " + pendingOperations + " async operations pending" + string.Join("\n----\n", workers.Select(w => diag[w]).ToArray()));
+                            + workers.Count + " worker threads running, " + pendingOperations + " async operations pending");
                     }
                     Monitor.Wait(gate, left);
                 }
