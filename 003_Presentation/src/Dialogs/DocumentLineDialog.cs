@@ -50,7 +50,7 @@ namespace Presentation.Dialogs
             builder.SetPositiveButton(Resource.String.ok, (sender, args) =>
             {
                 decimal value;
-                if (decimal.TryParse(qty.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out value) && value >= 0)
+                if (decimal.TryParse(qty.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out value))
                 {
                     onConfirmed(line, method, value);
                 }

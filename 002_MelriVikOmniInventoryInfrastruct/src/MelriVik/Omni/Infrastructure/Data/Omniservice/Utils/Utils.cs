@@ -42,6 +42,7 @@ namespace MelriVik.Omni.Infrastructure.Data.Omniservice.Utils
             request.Method = "POST";
             request.ContentType = "application/json; charset=utf-8";
             request.Accept = "application/json";
+            request.KeepAlive = false;
             if (TimeoutSec > 0)
             {
                 request.Timeout = TimeoutSec * 1000;
