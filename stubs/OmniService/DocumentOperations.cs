@@ -11,8 +11,10 @@ namespace OmniService
     /// Documents are the records of the Documents table: a purchase (0), sales (1) or transfer (2)
     /// order (ValueType) to pick (0) or receive (1) (ProcessType) at a location of a store, for a
     /// vendor, customer or other location (Value), with lines on items. New marks the orders a
-    /// document is created from. A sent document's entered quantities are kept on its record
-    /// (EnteredQty of each line) for the rest of the run, and the sending kept in SentDocuments.
+    /// document is created from. QuantityMethod (1: a quantity is asked at every scan) and
+    /// QuickScanQty come from the record, else 0 and 1. A sent document's entered quantities are
+    /// kept on its record (EnteredQty of each line) for the rest of the run, and the sending kept
+    /// in SentDocuments.
     /// </summary>
     public static class DocumentOperations
     {
@@ -191,7 +193,8 @@ namespace OmniService
             d["BlindTotalNumberOfRecounts"] = record["BlindTotalNumberOfRecounts"];
             d["InputType"] = (int)Number(args, "inputType");
             d["IsReceivePO"] = DataStore.Arg(args, "isReceivePO").Equals("true", StringComparison.OrdinalIgnoreCase);
-            d["QuickScanQty"] = 1;
+            d["QuantityMethod"] = record["QuantityMethod"] ?? 0;
+            d["QuickScanQty"] = record["QuickScanQty"] ?? 1;
             d["NumberOfLines"] = lines.Count;
             d["DocumentLines"] = lines;
             return d;

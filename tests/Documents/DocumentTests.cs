@@ -70,6 +70,35 @@ namespace Tests.Documents
         }
 
         [Fact]
+        public void ANegativeQuantityEditIsRefusedAndLeavesTheLine()
+        {
+            using (var app = Start("row 5", "row 1", "row 5", "row 1", "scan 7000000000028", "row 1 lineOverflow", "popup Edit"))
+            {
+                app.Send("type documentLineQty -1");
+                string screen = app.Send("button OK");
+                Assert.Contains("Toast: Invalid quantity", screen);
+                Assert.Contains("1. Coffee beans 500 g  I0001  BOX  1 / 2", screen);
+            }
+        }
+
+        [Fact]
+        public void EachDocumentsQuantityMethodSetsWhatAScanAdds()
+        {
+            using (var app = Start("row 5", "row 1", "row 5", "row 2"))
+            {
+                app.Send("scan 7000000000035");
+                Assert.Contains("documentLineQty: field", app.Send("button Yes"));
+                app.Send("type documentLineQty 3");
+                Assert.Contains("3. Milk 1 l  I0002  PCS  3 / 0", app.Send("button OK"));
+                app.Send("up");
+                app.Send("button No");
+                app.Send("row 5");
+                app.Send("row 3");
+                Assert.Contains("1. T-shirt  I0004 / 001  PCS  5 / 10", app.Send("scan 7000000000042"));
+            }
+        }
+
+        [Fact]
         public void AnUnknownBarcodeShowsItsMessageAndAddsNothing()
         {
             using (var app = Start("row 5", "row 1", "row 5", "row 1"))

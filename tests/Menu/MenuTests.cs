@@ -10,11 +10,11 @@ namespace Tests.Menu
     public class MenuTests
     {
         [Fact]
-        public void LoginOpensTheStaffMembersMenuOnlyWithTheRightPassword()
+        public void LoginOpensTheMenuOnlyForActiveStaffWithTheRightPassword()
         {
             using (var app = new AppOnDevice())
             {
-                foreach (string[] wrong in new[] { new[] { "1001", "wrong" }, new[] { "4711", "1001" } })
+                foreach (string[] wrong in new[] { new[] { "1001", "wrong" }, new[] { "4711", "1001" }, new[] { "9002", "9002" } })
                 {
                     string screen = app.LogIn(wrong[0], wrong[1]);
                     Assert.Contains("[LoginActivity]", screen);

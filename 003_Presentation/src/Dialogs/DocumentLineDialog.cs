@@ -11,7 +11,7 @@ namespace Presentation.Dialogs
     /// <summary>
     /// Asks for the quantity of a document line: for a new count the quantity to add, when
     /// editing the line's new entered quantity. OK hands the line, its input method and the
-    /// quantity to the callback; a quantity that is not a number is refused with a message.
+    /// quantity to the callback; a quantity that is not a number or is negative is refused with a message.
     /// </summary>
     public class DocumentLineDialog
     {
@@ -50,7 +50,7 @@ namespace Presentation.Dialogs
             builder.SetPositiveButton(Resource.String.ok, (sender, args) =>
             {
                 decimal value;
-                if (decimal.TryParse(qty.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out value))
+                if (decimal.TryParse(qty.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out value) && value >= 0)
                 {
                     onConfirmed(line, method, value);
                 }

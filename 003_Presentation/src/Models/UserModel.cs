@@ -22,7 +22,7 @@ namespace Presentation.Models
         }
 
         /// <summary>
-        /// True when the staff id is known and the password is its own; the staff member then
+        /// True when the staff id is known, active in the inventory app and the password is its own; the staff member then
         /// becomes AppData.Terminal.Staff, and the menu cached for the previous one is dropped. Otherwise a message is shown and the result is false.
         /// </summary>
         public async Task<bool> Login(string userName, string password)
@@ -30,7 +30,7 @@ namespace Presentation.Models
             try
             {
                 Staff staff = await Task.Run(() => terminalRepository.StaffGetById(userName));
-                if (staff is UnknownStaff || staff.Password != password)
+                if (staff is UnknownStaff || !staff.InventoryActive || staff.Password != password)
                 {
                     await ShowDialogAsync(Resource.String.login_failed);
                     return false;

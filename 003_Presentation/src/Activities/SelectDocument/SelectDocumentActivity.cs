@@ -15,8 +15,8 @@ namespace Presentation.Activities.SelectDocument
     /// <summary>
     /// The service's documents for the value type, process type, document type, location and value
     /// of the extras, or, when an item document chose items (ItemId...), those holding them.
-    /// Tapping one opens it. The list is fetched again whenever the screen shows, so a document
-    /// sent meanwhile is gone from it.
+    /// Tapping one opens it. The list is fetched again whenever the screen shows; a document sent
+    /// meanwhile stays in it, and opens with the quantities that were sent.
     /// </summary>
     [Activity(Label = "SelectDocument", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
     public class SelectDocumentActivity : DocumentListActivity<Document>
