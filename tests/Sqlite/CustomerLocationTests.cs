@@ -20,7 +20,7 @@ namespace Tests.Sqlite
         }
 
         [Fact]
-        public void CustomersGetByCriteria_FindsByPartOfAColumn_AndRejectsUnknownColumns()
+        public void CustomersGetByCriteria_FindsByPartOfAColumnOrAnExactValue_AndRejectsUnknownColumns()
         {
             new CustomerImportRepository().Save(new List<ReplCustomer>
             {
@@ -31,11 +31,14 @@ namespace Tests.Sqlite
 
             Assert.Equal(2, repository.CustomersGetAll().Count);
             Assert.Equal("C2", Assert.Single(repository.CustomersGetByCriteria(Contains("City", "osl"))).Id);
+            var exact = new Query();
+            exact.Criteria.Add(new Criterion("Id", CriteriaOperator.Equal, "C1"));
+            Assert.Equal("C1", Assert.Single(repository.CustomersGetByCriteria(exact)).Id);
             Assert.Throws<InventoryException>(() => repository.CustomersGetByCriteria(Contains("Name; drop table CustomerTable", "x")));
         }
 
         [Fact]
-        public void LocationsGetByCriteria_FindsByPartOfTheName()
+        public void LocationsGetByCriteria_FindsByPartOfTheNameOrByTheExactCode()
         {
             new InventoryLocationsImportRepository().Save(new List<ReplInvLocation>
             {
@@ -46,6 +49,9 @@ namespace Tests.Sqlite
 
             Assert.Equal(2, repository.LocationsGetAll().Count);
             Assert.Equal("W2", Assert.Single(repository.LocationsGetByCriteria(Contains("LOCATIONNAME", "floor"))).Id);
+            var exact = new Query();
+            exact.Criteria.Add(new Criterion("LOCATIONCODE", CriteriaOperator.Equal, "W1"));
+            Assert.Equal("W1", Assert.Single(repository.LocationsGetByCriteria(exact)).Id);
         }
     }
 }

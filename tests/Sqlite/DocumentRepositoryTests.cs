@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using MelriVik.Omni.Domain.DataModel.Base.Replication;
 using MelriVik.Omni.Domain.DataModel.Base.Retail;
 using MelriVik.Omni.Domain.DataModel.Base.Setup;
+using MelriVik.Omni.Domain.DataModel.Inventory;
 using MelriVik.Omni.Domain.DataModel.Inventory.Documents;
 using MelriVik.Omni.Domain.DataModel.Inventory.Documents.SpecialCase;
 using MelriVik.Omni.Domain.DataModel.Inventory.Items;
@@ -16,7 +17,7 @@ namespace Tests.Sqlite
     public class DocumentRepositoryTests : SqliteTest
     {
         [Fact]
-        public void Document_IsSavedLoadedWithItsLinesListedAndDeleted()
+        public void Document_IsSavedLoadedWithItsLinesListedAndDeleted_AndAFailedSaveKeepsTheStoredOne()
         {
             new ItemImportRepository().Save(new List<ReplItem> { new ReplItem { Id = "I1", Description = "Coffee" } });
             var item = new ItemRepository().ItemGetById("I1");
@@ -54,6 +55,11 @@ namespace Tests.Sqlite
             Assert.True(line.ScanItemOnRecount);
             Assert.Equal(DocumentLineInputMethod.Barcode, line.InputMethod);
             Assert.Equal(12m, line.UnitOfMeasure.QtyPerUom);
+
+            document.DocumentLines[0].Vendor = null;
+            var error = Assert.Throws<InventoryException>(() => repository.DocumentSave(document));
+            Assert.Equal(InventoryErrorCode.failedToSaveDocument, error.ErrorCode);
+            Assert.Single(repository.DocumentGetById("D1").DocumentLines);
 
             repository.DocumentDelete("D1");
             Assert.Equal(0, repository.DocumentGetNumberOf());

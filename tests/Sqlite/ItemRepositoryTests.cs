@@ -17,7 +17,7 @@ namespace Tests.Sqlite
         {
             new ItemImportRepository().Save(new List<ReplItem>
             {
-                new ReplItem { Id = "O'1", Description = "Coffee beans", BaseUnitOfMeasure = "PCS", PurchUnitOfMeasure = "BOX", SalseUnitOfMeasure = "PCS", VendorId = "V1" },
+                new ReplItem { Id = "O'1", Description = "Joe's coffee beans", BaseUnitOfMeasure = "PCS", PurchUnitOfMeasure = "BOX", SalseUnitOfMeasure = "PCS", VendorId = "V1" },
                 new ReplItem { Id = "I2", Description = "Coffee mug", BaseUnitOfMeasure = "PCS", VendorId = "V2" },
                 new ReplItem { Id = "I3", Description = "Shirt", BaseUnitOfMeasure = "PCS", VendorId = "V1" }
             });
@@ -28,13 +28,13 @@ namespace Tests.Sqlite
             });
             new BarcodeImportRepository().Save(new List<ReplBarcode>
             {
-                new ReplBarcode { Id = "0123456789012", ItemId = "O'1", VariantId = "" },
+                new ReplBarcode { Id = "0123456789012", ItemId = "O'1", VariantId = "", Description = "Joe's box" },
                 new ReplBarcode { Id = "7000000000035", ItemId = "I3", VariantId = "002" }
             });
             new ItemVariantRegistrationsImportRepository().Save(new List<ReplItemVariantRegistration>
             {
                 new ReplItemVariantRegistration { ItemId = "I3", VariantId = "001", FrameworkCode = "SHIRT", VariantDimension1 = "RED" },
-                new ReplItemVariantRegistration { ItemId = "I3", VariantId = "002", FrameworkCode = "SHIRT", VariantDimension1 = "BLUE" }
+                new ReplItemVariantRegistration { ItemId = "I3", VariantId = "002", FrameworkCode = "KID'S", VariantDimension1 = "BLUE" }
             });
             new VendorImportRepository().Save(new List<ReplVendor>
             {
@@ -48,10 +48,12 @@ namespace Tests.Sqlite
         {
             var item = repository.ItemGetById("O'1");
 
-            Assert.Equal("Coffee beans", item.Description);
+            Assert.Equal("Joe's coffee beans", item.Description);
             Assert.Equal(2, item.ItemUOMs.Count);
             Assert.Equal(12.5m, item.PurchaseUOM.QtyPerUom);
             Assert.IsType<UnknownInventoryItem>(repository.ItemGetById("nope"));
+            new ItemImportRepository().Save(new List<ReplItem> { new ReplItem { Id = "I4", BaseUnitOfMeasure = "PCS" } });
+            Assert.Equal("I4", repository.ItemGetById("I4").Id);
         }
 
         [Fact]
@@ -62,8 +64,10 @@ namespace Tests.Sqlite
 
             Assert.Equal("O'1", padded.Id);
             Assert.Equal("0123456789012", padded.Barcode.Id);
+            Assert.Equal("Joe's box", padded.Barcode.Description);
             Assert.Equal("I3", variant.Id);
             Assert.Equal("BLUE", variant.Variant.Dimension1);
+            Assert.Equal("KID'S", variant.Variant.FrameworkCode);
             Assert.IsType<UnknownInventoryItem>(repository.ItemGetByBarcode("999"));
         }
 
@@ -72,6 +76,28 @@ namespace Tests.Sqlite
         {
             Assert.Equal("I3", repository.ItemGetByBarcodeStartWith("70000", "70000").Id);
             Assert.IsType<UnknownInventoryItem>(repository.ItemGetByBarcodeStartWith("71", "71"));
+            Assert.IsType<UnknownInventoryItem>(repository.ItemGetByBarcodeStartWith("71", "710000000000"));
+        }
+
+        [Fact]
+        public void VariantDeletes_RemoveOnlyTheVariantWithAllItsDimensions()
+        {
+            var variants = new ItemVariantRegistrationsImportRepository();
+            variants.Save(new List<ReplItemVariantRegistration>
+            {
+                new ReplItemVariantRegistration { ItemId = "I3", VariantId = "003", VariantDimension1 = "RED", VariantDimension2 = "M", VariantDimension3 = "COTTON" },
+                new ReplItemVariantRegistration { ItemId = "I3", VariantId = "004", VariantDimension1 = "RED", VariantDimension2 = "M", VariantDimension3 = "COTTON", VariantDimension4 = "LONG" }
+            });
+
+            variants.Save(new List<ReplItemVariantRegistration>
+            {
+                new ReplItemVariantRegistration { ItemId = "I3", VariantId = "001", VariantDimension1 = "RED", IsDeleted = true },
+                new ReplItemVariantRegistration { ItemId = "I3", VariantId = "003", VariantDimension1 = "RED", VariantDimension2 = "M", VariantDimension3 = "COTTON", IsDeleted = true }
+            });
+
+            Assert.Equal(2, repository.VariantCountGetByItemId("I3"));
+            Assert.Equal(string.Empty, repository.VariantGetById("001", "I3").Id);
+            Assert.Equal("004", repository.VariantGetById("004", "I3").Id);
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace Tests.Sqlite
 
         private static ReplInvMask Mask(string id, int type, bool useArea)
         {
-            return new ReplInvMask { SeqNumber = id, Description = "Mask " + id, EntryType = type, UseArea = useArea };
+            return new ReplInvMask { SeqNumber = id, Description = "Anna's mask " + id, EntryType = type, UseArea = useArea };
         }
 
         private static ReplInvCountingArea Area(string maskId, string areaId, string name)
@@ -50,6 +50,7 @@ namespace Tests.Sqlite
             Assert.Single(counting);
             Assert.Equal(MaskType.CountingMask, counting[0].Type);
             Assert.True(counting[0].UseArea);
+            Assert.Equal("Anna's mask 1", counting[0].Description);
             Assert.IsType<UnknownMask>(repository.MaskGetById("9"));
         }
 
@@ -78,6 +79,7 @@ namespace Tests.Sqlite
             var repository = new JournalLineRepository();
             repository.JournalLineSave(Line("1", 2m, "A1"), "1");
             repository.JournalLineSave(Line("2", 3m, "A1"), "1");
+            repository.JournalLineSave(Line("3", 4m, "A1"), "2");
 
             var areas = new CountingAreaRepository().CountingAreasGetByMaskId("1");
             var found = new CountingAreaRepository().CountingAreasSearch("1", "shelf b");
@@ -88,6 +90,7 @@ namespace Tests.Sqlite
             Assert.Equal("5", shelfA.ItemQty);
             Assert.Single(found);
             Assert.Equal("A2", found[0].AreaId);
+            Assert.Equal("A1", Assert.Single(new CountingAreaRepository().CountingAreasSearch("1", "A1")).AreaId);
         }
     }
 }

@@ -21,17 +21,20 @@ namespace Tests.Sqlite
             var headers = new MenuHeadersImportRepository();
             var lines = new MenuLinesImportRepository();
             // Two pages of one replication run: the second must not remove the first.
-            headers.Save(new List<ReplInvMenu> { new ReplInvMenu { Code = "MAIN", Text = "Main menu" } });
+            headers.Save(new List<ReplInvMenu> { new ReplInvMenu { Code = "MAIN", Text = "Anna's menu" } });
             lines.Save(new List<ReplInvMenuLine> { Line("MAIN", 100, "1", "ITEMCARD", "0"), Line("MAIN", 20, "0", "C'NT", "0"), Line("MAIN", 30, "1", "WHOAMI", "1") }, false);
             headers.Save(new List<ReplInvMenu> { new ReplInvMenu { Code = "C'NT", Text = "Counting" } });
-            lines.Save(new List<ReplInvMenuLine> { Line("C'NT", 10, "1", "WORKLIST", "0") }, false);
+            var worklistLine = Line("C'NT", 10, "1", "WORKLIST", "0");
+            worklistLine.Text = "Anna's list";
+            lines.Save(new List<ReplInvMenuLine> { worklistLine }, false);
 
             var root = new MenuRepository().GetMenuTree("MAIN").Root;
 
-            Assert.Equal("Main menu", root.Caption);
+            Assert.Equal("Anna's menu", root.Caption);
             Assert.Equal(2, root.Children.Count);
             Assert.Equal("Counting", root.Children[0].Caption);
-            var worklist = Assert.IsType<MaskList>(Assert.Single(root.Children[0].Children).ActionItem);
+            Assert.Equal("Anna's list", Assert.Single(root.Children[0].Children).Caption);
+            var worklist = Assert.IsType<MaskList>(root.Children[0].Children[0].ActionItem);
             Assert.Equal(MaskType.CountingMask, worklist.MaskType);
             Assert.IsType<ItemLookup>(root.Children[1].ActionItem);
         }

@@ -85,10 +85,10 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Customers
                             // operator's ToString text is placed between column and parameter
                             // verbatim.
                             commandStr.Append((parameters.Count == 0 ? " Where " : " And ") + "\"" + criteria.PropertyName.Replace("\"", "\"\"") + "\"" + " " + criteria.Operator.ToString() + " " + paramName);
-                            // Each value is upper-cased in the invariant culture and wrapped in %
-                            // signs, so "ab" binds as "%AB%", a contains-pattern when the operator
-                            // is Like.
-                            parameters.Add(paramName, "%" + criteria.Value.ToString().ToUpper(CultureInfo.InvariantCulture) + "%");
+                            // Each value is upper-cased in the invariant culture; a Contains value
+                            // is also wrapped in % signs, so "ab" binds as "%AB%".
+                            string value = criteria.Value.ToString().ToUpper(CultureInfo.InvariantCulture);
+                            parameters.Add(paramName, criteria.Operator == CriteriaOperator.Contains ? "%" + value + "%" : value);
                         }
                     }
 

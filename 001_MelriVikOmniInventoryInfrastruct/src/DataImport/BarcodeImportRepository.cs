@@ -75,14 +75,6 @@ VALUES(@ITEMBARCODE,@ITEMID,@VARIANTCODE,@UNITOFMEASURECODE,@DESCRIPTION)
                             }
                             else
                             {
-                                // Quotes in the description are doubled even though the values
-                                // are bound as parameters, so O'Neil is stored as O''Neil. The item
-                                // id is stored as received, so it still matches ITEMTABLE.
-                                if (!string.IsNullOrEmpty(barcode.Description) && barcode.Description.Contains("'"))
-                                {
-                                    barcode.Description = barcode.Description.Replace("'", "''");
-                                }
-
                                 parameterItemBarcode.Value = barcode.Id;
                                 parameterItemId.Value = barcode.ItemId;
                                 parameterVariantCode.Value = barcode.VariantId;

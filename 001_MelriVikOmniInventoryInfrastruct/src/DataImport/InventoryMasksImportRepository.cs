@@ -92,12 +92,6 @@ VALUES(@MASKID,@DESCRIPTION,@STOREID,@TYPE,@UNIT,@VENDORID,@GROUPID,@USEAREA,@EN
 
                         foreach (var mask in maskList)
                         {
-                            // Single quotes are doubled (for example O'Neil becomes O''Neil). This
-                            // also changes the caller's object, because the list items are
-                            // modified in place.
-                            if (!string.IsNullOrEmpty(mask.Description) && mask.Description.Contains("'"))
-                                mask.Description = mask.Description.Replace("'", "''");
-
                             // SeqNumber is what goes into the MASKID key, so rows with the same
                             // sequence number replace one another through INSERT OR REPLACE.
                             no.Value = mask.SeqNumber;

@@ -89,18 +89,12 @@ VALUES(@ITEMID,@DESCRIPTION,@SEARCHTEXT,@PRODUCTGROUPCODE,@BASEUNITOFMEASURE,@PU
                             }
                             else
                             {
-                                // Doubling quotes changes the caller's item, and the quoted form
-                                // is also what feeds SEARCHTEXT below.
-                                if (!string.IsNullOrEmpty(item.Description) && item.Description.Contains("'"))
-                                    item.Description = item.Description.Replace("'", "''");
-
                                 itemid.Value = item.Id;
                                 description.Value = item.Description;
                                 // SEARCHTEXT is the description in upper case, made with the
                                 // invariant culture so the result does not depend on the device
-                                // locale ("Cafe" becomes "CAFE"). A null description throws here
-                                // and stops the batch.
-                                searchdescription.Value = item.Description.ToUpper(CultureInfo.InvariantCulture);
+                                // locale ("Cafe" becomes "CAFE"). A null description stays null.
+                                searchdescription.Value = item.Description == null ? null : item.Description.ToUpper(CultureInfo.InvariantCulture);
                                 productGroupCode.Value = item.ProductGroupId;
                                 baseUnitOfMeasure.Value = item.BaseUnitOfMeasure;
                                 purchUnitOfMeasure.Value = item.PurchUnitOfMeasure;

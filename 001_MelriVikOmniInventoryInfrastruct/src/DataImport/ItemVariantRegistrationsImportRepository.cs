@@ -77,21 +77,17 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.DataImport
                         {
                             if (itemVariantRegistration.IsDeleted)
                             {
-                                // A delete matches on the item and the first three variant
-                                // dimensions only. Any row with those four values is removed,
-                                // whatever its dimensions 4 to 6 hold.
+                                // A delete matches on the item and all six variant dimensions.
                                 Delete(itemVariantRegistration.ItemId,
                                        itemVariantRegistration.VariantDimension1,
                                        itemVariantRegistration.VariantDimension2,
-                                       itemVariantRegistration.VariantDimension3,  conn);
+                                       itemVariantRegistration.VariantDimension3,
+                                       itemVariantRegistration.VariantDimension4,
+                                       itemVariantRegistration.VariantDimension5,
+                                       itemVariantRegistration.VariantDimension6, conn);
                             }
                             else
                             {
-                                // Only FrameworkCode has its quotes doubled, and that change is
-                                // made on the caller's object.
-                                if (!string.IsNullOrEmpty(itemVariantRegistration.FrameworkCode) && itemVariantRegistration.FrameworkCode.Contains("'"))
-                                    itemVariantRegistration.FrameworkCode = itemVariantRegistration.FrameworkCode.Replace("'", "''");
-
                                 itemId.Value = itemVariantRegistration.ItemId;
                                 code.Value = itemVariantRegistration.FrameworkCode;
                                 // VariantId goes into the VARIANT column. The dimension columns
@@ -116,21 +112,22 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.DataImport
         }
 
         /// <summary>
-        /// Deletes the rows matching the item ID and dimensions 1 to 3 on the connection passed in.
-        /// A null value is bound as an empty string, so it matches only stored empty strings and
-        /// never stored NULLs.
+        /// Deletes the rows matching the item ID and dimensions 1 to 6 on the connection passed in.
+        /// A null dimension is bound as NULL and matches the NULL that the insert stored.
         /// </summary>
-        private void Delete(string Id, string variantDimension1, string variantDimension2, string variantDimension3, SqliteConnection conn)
+        private void Delete(string Id, string variantDimension1, string variantDimension2, string variantDimension3, string variantDimension4, string variantDimension5, string variantDimension6, SqliteConnection conn)
         {
             using (SqliteCommand cmd = conn.CreateCommand())
             {
-                // The equality tests cannot match NULL columns. A row inserted with a null
-                // dimension can therefore not be removed through this path.
-                cmd.CommandText = "delete from ITEMVARIANTREGISTRATIONTABLE where ITEMID=@ITEMID AND VARIANTDIMENSION1=@VARIANTDIMENSION1 AND VARIANTDIMENSION2=@VARIANTDIMENSION2 AND VARIANTDIMENSION3=@VARIANTDIMENSION3";
+                // IS compares NULL with NULL as equal, where = never matches a NULL column.
+                cmd.CommandText = "delete from ITEMVARIANTREGISTRATIONTABLE where ITEMID=@ITEMID AND VARIANTDIMENSION1 IS @VARIANTDIMENSION1 AND VARIANTDIMENSION2 IS @VARIANTDIMENSION2 AND VARIANTDIMENSION3 IS @VARIANTDIMENSION3 AND VARIANTDIMENSION4 IS @VARIANTDIMENSION4 AND VARIANTDIMENSION5 IS @VARIANTDIMENSION5 AND VARIANTDIMENSION6 IS @VARIANTDIMENSION6";
                 cmd.Parameters.Add(new SqliteParameter("@ITEMID", DbType.String) { Value = Id ?? string.Empty });
-                cmd.Parameters.Add(new SqliteParameter("@VARIANTDIMENSION1", DbType.String) { Value = variantDimension1 ?? string.Empty });
-                cmd.Parameters.Add(new SqliteParameter("@VARIANTDIMENSION2", DbType.String) { Value = variantDimension2 ?? string.Empty });
-                cmd.Parameters.Add(new SqliteParameter("@VARIANTDIMENSION3", DbType.String) { Value = variantDimension3 ?? string.Empty });
+                cmd.Parameters.Add(new SqliteParameter("@VARIANTDIMENSION1", DbType.String) { Value = variantDimension1 });
+                cmd.Parameters.Add(new SqliteParameter("@VARIANTDIMENSION2", DbType.String) { Value = variantDimension2 });
+                cmd.Parameters.Add(new SqliteParameter("@VARIANTDIMENSION3", DbType.String) { Value = variantDimension3 });
+                cmd.Parameters.Add(new SqliteParameter("@VARIANTDIMENSION4", DbType.String) { Value = variantDimension4 });
+                cmd.Parameters.Add(new SqliteParameter("@VARIANTDIMENSION5", DbType.String) { Value = variantDimension5 });
+                cmd.Parameters.Add(new SqliteParameter("@VARIANTDIMENSION6", DbType.String) { Value = variantDimension6 });
                 cmd.ExecuteNonQuery();
             }
         }

@@ -58,11 +58,6 @@ VALUES(@MENUID,@TITLE,@BITMAP)
 
                         foreach (var line in menuHeaderList)
                         {
-                            // The title has its quotes doubled; the key is stored as received, so
-                            // the lines' MENUID and lookups by code still match it.
-                            if (!string.IsNullOrEmpty(line.Text) && line.Text.Contains("'"))
-                                line.Text = line.Text.Replace("'", "''");
-
                             code.Value = line.Code;
                             description.Value = line.Text;
                             bitmap.Value = line.Bitmap;

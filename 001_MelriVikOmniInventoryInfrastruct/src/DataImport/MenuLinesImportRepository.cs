@@ -94,11 +94,6 @@ VALUES(@MENUID,@LINEID,@TEXT,@CODETYPE,@CODE,@BITMAP,@STATUS,@ORIGINALCODETYPE,@
 
                         foreach (var line in menuLineList)
                         {
-                            // Only Text has its quotes doubled, and this changes the caller's
-                            // line.
-                            if (!string.IsNullOrEmpty(line.Text) && line.Text.Contains("'"))
-                                line.Text = line.Text.Replace("'", "''");
-
                             menuid.Value = line.MenuId;
                             lineId.Value = line.LineId;
                             text.Value = line.Text;

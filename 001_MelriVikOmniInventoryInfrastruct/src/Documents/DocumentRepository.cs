@@ -215,10 +215,12 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Documents
             catch (Exception ex)
             {
                 // Transaction is still null if opening the connection failed, and then there is
-                // nothing to roll back.
+                // nothing to roll back. Otherwise the using block has already closed the
+                // connection, which rolled the transaction back; disposing it releases it
+                // without the error that Rollback on a closed connection throws.
                 if (transaction != null)
                 {
-                    transaction.Rollback();
+                    transaction.Dispose();
                 }
                 throw new InventoryException(InventoryErrorCode.failedToSaveDocument, ex);
             }
@@ -247,9 +249,10 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Documents
             }
             catch (Exception ex)
             {
+                // As in DocumentSave, closing the connection rolled the transaction back.
                 if (transaction != null)
                 {
-                    transaction.Rollback();
+                    transaction.Dispose();
                 }
                 throw new InventoryException(InventoryErrorCode.failedToDeleteDocument, ex);
             }

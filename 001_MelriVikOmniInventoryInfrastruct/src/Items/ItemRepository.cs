@@ -246,7 +246,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
                             con.Close();
                             //handle UPC-A barcodes padded with zero
                             if (fullBarcode.Length == 12)
-                                return ItemGetByBarcodeStartWith("0" + startOfBarcode, fullBarcode);
+                                return ItemGetByBarcodeStartWith("0" + startOfBarcode, "0" + fullBarcode);
                             else
                                 return item; // have to return something
                         }

@@ -101,10 +101,9 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Locations
                         // criterion gets " Where ... @p0" and later ones " And ... @p1", "@p2",
                         // keeping names in step with the list.
                         sb.Append((values.Count == 0 ? " Where " : " And ") + QuoteIdentifier(criterion.PropertyName) + " " + CheckOperator(criterion.Operator) + " @p" + values.Count);
-                        // Every value is wrapped in percent signs, e.g. "A1" becomes "%A1%", which
-                        // acts as a substring match under LIKE but is compared literally under
-                        // "=".
-                        values.Add("%" + criterion.Value + "%");
+                        // A Contains value is wrapped in percent signs, e.g. "A1" becomes "%A1%",
+                        // a substring match under LIKE; other operators compare the value as it is.
+                        values.Add(criterion.Operator == CriteriaOperator.Contains ? "%" + criterion.Value + "%" : Convert.ToString(criterion.Value));
                     }
                 }
 

@@ -56,25 +56,24 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Masks
     {
 	
 		/// <summary>
-		/// The subquery groups by areaid across all masks, so totals for an area id that is shared
-		/// by several masks include lines from every mask. DISTINCT collapses the duplicate rows
-		/// produced by the per-line join.
+		/// The subquery groups by mask and area, so each area totals only its own mask's lines.
+		/// DISTINCT collapses the duplicate rows produced by the per-line join.
 		/// </summary>
 		private static readonly string getCountingAreaCommandText =
                 @"Select distinct c.*, S.numItems , S.qtyItems
         From CountingAreaTable c left outer join JOURNALLINESTABLE jl on jl.maskid = c.maskid and jl.areaid = c.areaid  
-        LEFT JOIN ( select areaid,count(*) as numItems,sum(QTY) as qtyItems  from JOURNALLINESTABLE group by areaid ) as S 
-on jl.areaid=S.areaid where c.MaskId=@MaskId";
+        LEFT JOIN ( select maskid,areaid,count(*) as numItems,sum(QTY) as qtyItems  from JOURNALLINESTABLE group by maskid,areaid ) as S 
+on jl.maskid=S.maskid and jl.areaid=S.areaid where c.MaskId=@MaskId";
 
         /// <summary>
-        /// The same parameter is used for the exact AREAID match and the LIKE, so the exact match
-        /// only hits ids that literally contain the percent wrappers.
+        /// @AreaId is the search term as typed, matched exactly against AREAID and, wrapped in
+        /// percent signs, as a substring of AREANAME.
         /// </summary>
         private static readonly string getCountingAreaSearchCommandText =
                 @"Select distinct c.*, S.numItems , S.qtyItems
         From CountingAreaTable c left outer join JOURNALLINESTABLE jl on jl.maskid = c.maskid and jl.areaid = c.areaid   
-        LEFT JOIN ( select areaid,count(*) as numItems,sum(QTY) as qtyItems  from JOURNALLINESTABLE group by areaid ) as S 
-on jl.areaid=S.areaid where c.MaskId=@MaskId and (c.AREAID = @AreaId OR c.AREANAME like @AreaId )";
+        LEFT JOIN ( select maskid,areaid,count(*) as numItems,sum(QTY) as qtyItems  from JOURNALLINESTABLE group by maskid,areaid ) as S 
+on jl.maskid=S.maskid and jl.areaid=S.areaid where c.MaskId=@MaskId and (c.AREAID = @AreaId OR c.AREANAME like '%' || @AreaId || '%' )";
 
 
         public List<CountingArea> CountingAreasGetByMaskId(string maskId)
@@ -124,10 +123,10 @@ on jl.areaid=S.areaid where c.MaskId=@MaskId and (c.AREAID = @AreaId OR c.AREANA
 					using (SqliteCommand cmd = new SqliteCommand(getCountingAreaSearchCommandText, conn))
 					{
 						cmd.Parameters.Add("@MaskId", System.Data.DbType.String).Value = (object)maskId;
-						// Wraps the term for a substring match. An empty or null term becomes "%%"
-						// and matches every area of the mask. Any % or _ the user types act as
-						// wildcards.
-						cmd.Parameters.Add("@AreaId", System.Data.DbType.String).Value = (object)("%" + searchFor + "%");
+						// The SQL wraps the term for the name's substring match. An empty or null
+						// term matches every area of the mask. Any % or _ the user types act as
+						// wildcards there.
+						cmd.Parameters.Add("@AreaId", System.Data.DbType.String).Value = (object)(searchFor ?? string.Empty);
 						using (SqliteDataReader reader = cmd.ExecuteReader())
 						{
 							while (reader.Read())

@@ -61,15 +61,17 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Masks
                         {
                             command.Parameters.Add(parameter);
                         }
-                        SqliteDataReader reader = command.ExecuteReader();
-                        while (reader.Read())
+                        using (SqliteDataReader reader = command.ExecuteReader())
                         {
-                            // Lists load templates without their journal lines to keep listing
-                            // cheap.
-                            Mask item = factory.BuildEntity(reader, false);
-                            collection.Add(item);
+                            while (reader.Read())
+                            {
+                                // Lists load templates without their journal lines to keep listing
+                                // cheap.
+                                Mask item = factory.BuildEntity(reader, false);
+                                collection.Add(item);
+                            }
+                            reader.Close();
                         }
-                        reader.Close();
                     }
                     connection.Close();
                 } 
