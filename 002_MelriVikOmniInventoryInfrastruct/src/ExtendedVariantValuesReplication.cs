@@ -85,7 +85,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 // than treated as success.
                 if (inventoryCountRemaining > 0 && loopCounter >= 500)
                 {
-                    throw new InventoryException(InventoryErrorCode.InventoryClosed, null);
+                    throw new InventoryException(InventoryErrorCode.ReplicationBatchLimit, null);
                 }
             }
             catch (LSOmniException)

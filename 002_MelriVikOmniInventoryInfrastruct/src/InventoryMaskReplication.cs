@@ -85,7 +85,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 // Exceeding the batch limit with records left is raised as an error.
                 if (inventoryCountRemaining > 0 && loopCounter >= 500)
                 {
-                    throw new InventoryException(InventoryErrorCode.InventoryClosed, null);
+                    throw new InventoryException(InventoryErrorCode.ReplicationBatchLimit, null);
                 }
             }
             catch (LSOmniException)

@@ -79,7 +79,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
 
                 if (inventoryCountRemaining > 0 && loopCounter >= 500)
                 {
-                    throw new InventoryException(InventoryErrorCode.InventoryClosed, null);
+                    throw new InventoryException(InventoryErrorCode.ReplicationBatchLimit, null);
                 }
             }
             catch (LSOmniException)

@@ -79,7 +79,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 // Records still left after 500 batches raise an InventoryException.
                 if (inventoryCountRemaining > 0 && loopCounter >= 500)
                 {
-                    throw new InventoryException(InventoryErrorCode.InventoryClosed, null);
+                    throw new InventoryException(InventoryErrorCode.ReplicationBatchLimit, null);
                 }
             }
             catch (LSOmniException)
@@ -117,19 +117,11 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
             for (int i = 1; i <= retryCounter; i++)
             {
                 try
-                {                        
+                {
+                    // A failed attempt's partly mapped rows are dropped before the retry.
+                    items.Clear();
                     ReplItemUnitOfMeasureResponse response = replicationRepository.ReplInvItemUOM(storeId, terminalId, batchSize, fullReplication, lastRecordKey, lastDocumentKey);                        
                     recordsRemaining = response.RecordsRemaining;
-
-                    // The last batch sets the key to MaxKey to mark the end of this run's data.
-                    if (recordsRemaining == 0)
-                    {
-                        lastRecordKey = response.MaxKey;
-                    }
-                    else
-                    {
-                        lastRecordKey = response.LastKey;
-                    }
 
                     foreach (var uom in response.ItemUnitOfMeasures)
                     {
@@ -140,6 +132,18 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                         temp.QtyPerUnitOfMeasure = uom.QtyPrUOM.ToString();
                         temp.UnitOfMeasureCode = uom.Code;
                         items.Add(temp);
+                    }
+
+                    // The key advances only once the whole batch is mapped, so a retry asks for
+                    // the same batch again. The last batch sets the key to MaxKey to mark the end
+                    // of this run's data.
+                    if (recordsRemaining == 0)
+                    {
+                        lastRecordKey = response.MaxKey;
+                    }
+                    else
+                    {
+                        lastRecordKey = response.LastKey;
                     }
                 }
                 catch (XmlException xmlEx)

@@ -79,7 +79,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 // Hitting the 500-batch limit with records still remaining is an error.
                 if (inventoryCountRemaining > 0 && loopCounter >= 500)
                 {
-                    throw new InventoryException(InventoryErrorCode.InventoryClosed, null);
+                    throw new InventoryException(InventoryErrorCode.ReplicationBatchLimit, null);
                 }
             }
             catch (LSOmniException)
