@@ -112,6 +112,28 @@ namespace Tests.Worksheets
         }
 
         [Fact]
+        public void AUnitChangeConfirmedWithoutAChoiceKeepsTheLine()
+        {
+            using (var app = new AppOnDevice())
+            {
+                // An item whose base unit is not among its units of measure, replicated as an update.
+                app.Service.Data.Table("Items").Add(JObject.FromObject(new { Id = "I0006", Description = "Sugar", BaseUnitOfMeasure = "PCS", PurchUnitOfMeasure = "BAG" }));
+                app.Service.Data.Table("ItemUnitOfMeasures").Add(JObject.FromObject(new { ItemId = "I0006", Code = "BAG", QtyPrUOM = 10 }));
+                Open(app, 6, 1); // Tools, Update master data
+                app.Send("button Yes");
+                Open(app, 1, 1, 1, 1);
+                app.Send("type itemSearchView sugar");
+                app.Send("enter itemSearchView");
+                Count(app, "row 1", "3");
+                app.Send("row 1 journalOverflow");
+                app.Send("popup \"Change unit of measure\"");
+                Assert.Contains("1. Sugar  3", app.Send("button OK"));
+                Assert.Empty(app.Device.Errors);
+                app.Send("up");
+            }
+        }
+
+        [Fact]
         public void AnAreaMaskKeepsEachAreasLinesApart()
         {
             using (var app = new AppOnDevice())
@@ -126,6 +148,17 @@ namespace Tests.Worksheets
                 app.Send("up");
                 Assert.Contains("list, 0 rows", app.Send("row 2"));
                 Count(app, Scan("7000000000035"), "1");
+                // A hardware scan while a line's dialog is open; its lookup runs on while the dialog waits.
+                app.Send("row 1 journalOverflow");
+                app.Send("popup \"Edit quantity\"");
+                string screen = app.Send("scan 9999999999999");
+                for (int i = 0; i < 100 && !screen.Contains("No item found"); i++)
+                {
+                    System.Threading.Thread.Sleep(20);
+                    screen = app.Send("screen");
+                }
+                app.Send("button OK");
+                Assert.Contains("1. Milk 1 l  2 PCS", Count(app, "screen", "2"));
                 string areas = app.Send("up");
                 Assert.Contains("1. Shelf A  Lines: 1", areas);
                 Assert.Contains("2. Shelf B  Lines: 1", areas);

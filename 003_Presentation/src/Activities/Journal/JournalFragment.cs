@@ -176,14 +176,17 @@ namespace Presentation.Activities.Journal
 
         public bool OnMenuItemClick(IMenuItem item)
         {
+            // A scan or refresh while a dialog is open runs ShowMask, which clears
+            // selectedJournalLine, so the dialog callbacks use this copy.
+            var journalLine = selectedJournalLine;
             switch (item.ItemId)
             {
                 case Resource.Id.maskmenu_editqty:
                     {
-                        new JournalLineDialog(selectedJournalLine, mask, JournalLineDialog.JournalLineMode.Edit, async qty =>
+                        new JournalLineDialog(journalLine, mask, JournalLineDialog.JournalLineMode.Edit, async qty =>
                         {
-                            selectedJournalLine.Qty = qty;
-                            await maskModel.EditItemInWorksheet(mask.Id, selectedJournalLine);
+                            journalLine.Qty = qty;
+                            await maskModel.EditItemInWorksheet(mask.Id, journalLine);
                             ShowMask();
                         }).Show(Activity);
                         return true;
@@ -197,10 +200,10 @@ namespace Presentation.Activities.Journal
                     {
                         AlertDialog.Builder uomDialog = new AlertDialog.Builder(Activity);
                         uomDialog.SetTitle(Resource.String.choose_uom);
-                        List<UnitOfMeasure> itemUoms = selectedJournalLine.Item.ItemUOMs;
+                        List<UnitOfMeasure> itemUoms = journalLine.Item.ItemUOMs;
                         // If the line's unit is not in the item's list this is -1, so no choice is
                         // preselected.
-                        int selectedIndex = itemUoms.FindIndex(x => x.Id == selectedJournalLine.UnitOfMeasure.Id);
+                        int selectedIndex = itemUoms.FindIndex(x => x.Id == journalLine.UnitOfMeasure.Id);
                         uomDialog.SetSingleChoiceItems(itemUoms.Select(x => x.Id).ToArray(), selectedIndex, (sender, args) =>
                         {
                             selectedIndex = args.Which;
@@ -208,9 +211,11 @@ namespace Presentation.Activities.Journal
                         uomDialog.SetPositiveButton(Resource.String.ok, async (sender, args) =>
                         {
                             // selectedIndex holds the last radio choice. Pressing OK with no
-                            // choice while the index is still -1 would index out of range.
-                            selectedJournalLine.UnitOfMeasure = itemUoms[selectedIndex];
-                            await maskModel.EditItemInWorksheet(mask.Id, selectedJournalLine);
+                            // choice while the index is still -1 keeps the line's unit.
+                            if (selectedIndex < 0)
+                                return;
+                            journalLine.UnitOfMeasure = itemUoms[selectedIndex];
+                            await maskModel.EditItemInWorksheet(mask.Id, journalLine);
                             ShowMask();
                         });
                         uomDialog.SetNegativeButton(Resource.String.cancel, (sender, args) => { });
@@ -227,9 +232,11 @@ namespace Presentation.Activities.Journal
         private async void DeleteItemInWorkSheet()
         {
             // The line is removed locally only when the server delete succeeds; the list is
-            // redrawn either way.
-            if (await maskModel.DeleteItemInWorksheet(mask.Id, selectedJournalLine))
-                mask.Journal.JournalLines.Remove(selectedJournalLine);
+            // redrawn either way. A scan during the delete runs ShowMask, which clears
+            // selectedJournalLine, so the line is kept here.
+            var journalLine = selectedJournalLine;
+            if (await maskModel.DeleteItemInWorksheet(mask.Id, journalLine))
+                mask.Journal.JournalLines.Remove(journalLine);
 
             ShowMask();
         }
