@@ -264,8 +264,8 @@ namespace Presentation.Models
         }
 
         /// <summary>
-        /// async void: callers cannot await it, and an exception thrown by the database write is
-        /// not returned to the caller.
+        /// async void: callers cannot await it. A failed database write is skipped, so logging
+        /// never crashes the app that is handling an error.
         /// </summary>
         public static async void LogException(Exception ex)
         {
@@ -279,8 +279,15 @@ namespace Presentation.Models
                 LogUtils.Log(ex.StackTrace);
 
             //log to Db
-            var logService = new LogService(new LogRepository());
-            await logService.LogSaveAsync(ex);
+            try
+            {
+                var logService = new LogService(new LogRepository());
+                await logService.LogSaveAsync(ex);
+            }
+            catch (Exception)
+            {
+                // The error is already in the log file; the database entry is left out.
+            }
         }
     }
 }
