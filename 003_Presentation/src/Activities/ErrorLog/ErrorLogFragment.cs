@@ -83,8 +83,12 @@ namespace Presentation.Activities.ErrorLog
             switch (item.ItemId)
             {
                 case Resource.Id.menuExport:
-                    SaveTextLogs();
-                    SendEmail();
+                    // The logs are exported once they have loaded.
+                    if (logs != null)
+                    {
+                        SaveTextLogs();
+                        SendEmail();
+                    }
                     return true;
 
                 case Resource.Id.menuExportDatabase:
@@ -143,7 +147,7 @@ namespace Presentation.Activities.ErrorLog
             var email = new Intent(Android.Content.Intent.ActionSend);
             JavaIO.File file = new JavaIO.File(filepath);
             Android.Net.Uri uri = Android.Net.Uri.FromFile(file);
-            file.SetReadable(false, false);
+            file.SetReadable(true, false);
             email.PutExtra(Android.Content.Intent.ExtraSubject, "Logger");
             email.PutExtra(Android.Content.Intent.ExtraStream, uri);
 
@@ -172,9 +176,15 @@ namespace Presentation.Activities.ErrorLog
                     JavaNIO.Channels.FileChannel src = new JavaIO.FileInputStream(currentDB).Channel;
                     JavaNIO.Channels.FileChannel dst = new JavaIO.FileOutputStream(backupDB).Channel;
 
-                    dst.TransferFrom(src, 0, src.Size());
-                    src.Close();
-                    dst.Close();
+                    try
+                    {
+                        dst.TransferFrom(src, 0, src.Size());
+                    }
+                    finally
+                    {
+                        src.Close();
+                        dst.Close();
+                    }
                 }
             }
         }
