@@ -100,10 +100,14 @@ namespace Presentation.Activities.Menu
             if (tree != null)
             {
                 // The tree is cached before it is shown, so later fragment instances reuse it
-                // instead of fetching it again.
+                // instead of fetching it again. A fragment detached during the load (rotation,
+                // or the screen left) has no activity to show it in; its next instance shows it.
                 AppData.MenuTree = tree;
 
-                LoadTreeNode(tree.Root);
+                if (Activity != null)
+                {
+                    LoadTreeNode(tree.Root);
+                }
             }
         }
 
