@@ -134,6 +134,15 @@ namespace Tests.Documents
         }
 
         [Fact]
+        public void ATransferOrderReceivedFromTheActiveListAddsAnItemInItsBaseUnit()
+        {
+            using (var app = Start("row 5", "row 3", "row 3", "row 1", "row 1", "type svItemSearch coffee", "enter svItemSearch", "row 1"))
+            {
+                Assert.Contains("2. Coffee beans 500 g  I0001  PCS  1 / 0", app.Send("button Yes"));
+            }
+        }
+
+        [Fact]
         public void ABlindRecountFiltersTheEnteredAndTheRemainingLines()
         {
             using (var app = Start())

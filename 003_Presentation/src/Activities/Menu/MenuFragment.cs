@@ -995,10 +995,10 @@ namespace Presentation.Activities.Menu
         }
 
         /// <summary>
-        /// "IsReceivePO" is true for every purchase order receive, and for the sales and transfer
-        /// Active helpers too. The sales and transfer All helpers set it false, and the Item and
-        /// Local helpers for sales and transfer omit it. The receiving screens read this flag, so
-        /// it must be kept consistent when these helpers are edited.
+        /// "IsReceivePO" is true for every purchase order receive. The sales and transfer All and
+        /// Active helpers set it false, and the Item and Local helpers for sales and transfer omit
+        /// it. The receiving screens read this flag, so it must be kept consistent when these
+        /// helpers are edited.
         /// </summary>
         private void ReceivePurchaseOrderCreateAll(string locationCode, string caption)
         {
@@ -1074,8 +1074,8 @@ namespace Presentation.Activities.Menu
         }
 
         /// <summary>
-        /// This sets "IsReceivePO" to true even though the value type is SalesOrder. This differs
-        /// from ReceiveSalesReturnOrderAll, which sends false.
+        /// This sets "IsReceivePO" to false, as ReceiveSalesReturnOrderAll does, because the
+        /// value type is SalesOrder.
         /// </summary>
         private void ReceiveSalesReturnOrderActive(string locationCode, DocumentInputType inputType, string caption)
         {
@@ -1087,7 +1087,7 @@ namespace Presentation.Activities.Menu
             localIntent.PutExtra("DocumentProcessType", (int)DocumentProcessType.Receive);
             localIntent.PutExtra("DocumentType", (int)DocumentType.All);
             localIntent.PutExtra("InputType", (int)inputType);
-            localIntent.PutExtra("IsReceivePO", true);
+            localIntent.PutExtra("IsReceivePO", false);
             localIntent.PutExtra("Caption", caption);
             StartActivity(localIntent);
         }
@@ -1115,7 +1115,7 @@ namespace Presentation.Activities.Menu
             localIntent.PutExtra("DocumentProcessType", (int)DocumentProcessType.Receive);
             localIntent.PutExtra("DocumentType", (int)DocumentType.All);
             localIntent.PutExtra("InputType", (int)inputType);
-            localIntent.PutExtra("IsReceivePO", true);
+            localIntent.PutExtra("IsReceivePO", false);
             localIntent.PutExtra("Caption", caption);
             StartActivity(localIntent);
         }
@@ -1163,8 +1163,7 @@ namespace Presentation.Activities.Menu
         }
 
         /// <summary>
-        /// This sends "IsReceivePO" false, while the Active variant for the same value type sends
-        /// true.
+        /// This sends "IsReceivePO" false, as the Active variant for the same value type does.
         /// </summary>
         private void ReceiveSalesReturnOrderAll(string locationCode, DocumentInputType inputType, string caption)
         {
