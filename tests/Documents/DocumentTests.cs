@@ -124,8 +124,15 @@ namespace Tests.Documents
         [Fact]
         public void ALocationDocumentListsTheTransferOrdersOfThatLocation()
         {
-            using (var app = Start("row 4", "row 1"))
+            using (var app = Start("row 4", "row 2"))
             {
+                // Create local opens the screen of the document family's party.
+                Assert.Contains("[CustomerDocumentActivity]", app.Send("row 3"));
+                app.Send("back");
+                app.Send("up");
+                app.Send("row 1");
+                Assert.Contains("[LocationDocumentActivity]", app.Send("row 3"));
+                app.Send("back");
                 Assert.Contains("2. Main Street shop floor  W2", app.Send("row 11"));
                 string list = app.Send("row 2");
                 Assert.Contains("list, 1 rows", list);

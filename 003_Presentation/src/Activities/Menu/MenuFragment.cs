@@ -808,13 +808,14 @@ namespace Presentation.Activities.Menu
         }
 
         /// <summary>
-        /// Opens the vendor document screen for every value type passed in. This means a sales or
-        /// transfer Create Local action also lands there.
+        /// Opens the screen of the value type's document family: vendor screen for purchase,
+        /// customer screen for sales, location screen for transfer.
         /// </summary>
         private void PickCreateLocal(string locationCode, DocumentValueType valueType, string caption)
         {
             Intent localIntent = new Intent();
-            localIntent.SetClass(Activity, typeof(VendorDocumentActivity));
+            localIntent.SetClass(Activity, valueType == DocumentValueType.SalesOrder ? typeof(CustomerDocumentActivity)
+                : valueType == DocumentValueType.TransferOrder ? typeof(LocationDocumentActivity) : typeof(VendorDocumentActivity));
             localIntent.PutExtra("LocationCode", locationCode);
             localIntent.PutExtra("ValueType", (int)valueType);
             localIntent.PutExtra("DocumentProcessType", (int)DocumentProcessType.Pick);
