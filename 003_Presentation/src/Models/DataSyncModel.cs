@@ -21,7 +21,7 @@ namespace Presentation.Models
         }
 
         /// <summary>
-        /// Falls back to the oldest record by CreateDate when there is no "last" one; returns null
+        /// Falls back to the newest record by CreateDate when there is no "last" one; returns null
         /// if the table is empty too.
         /// </summary>
         public async System.Threading.Tasks.Task<DataSync> DataSyncGetLast()
@@ -31,7 +31,7 @@ namespace Presentation.Models
                 DataSync dataSync = await dataSyncService.DataSyncGetLastAsync();
                 if (dataSync == null)
                 {
-                    return (await dataSyncService.DataSyncGetAllAsync()).OrderBy((ds)=>ds.CreateDate).FirstOrDefault();
+                    return (await dataSyncService.DataSyncGetAllAsync()).OrderByDescending((ds)=>ds.CreateDate).FirstOrDefault();
                 }
                 return dataSync;
             }
