@@ -361,9 +361,9 @@ namespace Presentation.Models
                 try
                 {
                     await documentService.DocumentSendAndRemoveLocallyAsync(localDocumentRepository, doc, AppData.Terminal.Store.Id, AppData.Terminal.Id, AppData.Terminal.Staff.Id, locationNo, remoteDocumentRepository);
-                    // This sets WorksheetNumberNeedsUpdate, whereas SendDocument sets
-                    // DocumentNumberNeedsUpdate.
-                    AppData.WorksheetNumberNeedsUpdate = true;
+                    // The document was removed from the device, so the cached saved-document
+                    // count is stale, as after SendDocument.
+                    AppData.DocumentNumberNeedsUpdate = true;
                 }
                 catch (Exception ex)
                 {
