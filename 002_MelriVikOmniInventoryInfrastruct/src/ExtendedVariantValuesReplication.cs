@@ -31,7 +31,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
         {
             DataUpdateType dataUpdateType = DataUpdateType.InfoOnly;
             string lastRecordKey = "";
-            int inventoryCountRemaining = 0;
+            int recordsRemaining = 0;
             int loopCounter = 0;
             TotalCount = 0;
             int totalCountReplicated = 0;
@@ -62,28 +62,28 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                         DeleteAll();
                     }
 
-                    var items = ReplicateExtVariantValues(dataUpdateType, storeId, batchSize, ref lastRecordKey, ref inventoryCountRemaining);
-                    SaveToSql(items);
+                    var extendedVariants = ReplicateExtVariantValues(dataUpdateType, storeId, batchSize, ref lastRecordKey, ref recordsRemaining);
+                    SaveToSql(extendedVariants);
 
-                    totalCountReplicated += items.Count();
+                    totalCountReplicated += extendedVariants.Count();
                     // The total is fixed from the first batch only, e.g. 100 received plus 900
                     // remaining gives 1000, and later batches do not change it.
                     if (TotalCount == 0)
                     {
-                        TotalCount = items.Count() + inventoryCountRemaining;
+                        TotalCount = extendedVariants.Count() + recordsRemaining;
                     }
 
                     // Progress is written after every batch so a failure can resume from
                     // lastRecordKey; the last flag marks the run complete once nothing remains.
-                    SaveToDataSync(DataSyncCode.ExtendedVariantValuesRepl, totalCountReplicated, TotalCount, lastRecordKey, dataUpdateType, (inventoryCountRemaining == 0));
+                    SaveToDataSync(DataSyncCode.ExtendedVariantValuesRepl, totalCountReplicated, TotalCount, lastRecordKey, dataUpdateType, (recordsRemaining == 0));
                     
                     loopCounter++;
                 }
-                while (inventoryCountRemaining > 0 && loopCounter < 500);
+                while (recordsRemaining > 0 && loopCounter < 500);
 
                 // Reaching 500 batches with records still remaining is reported as an error rather
                 // than treated as success.
-                if (inventoryCountRemaining > 0 && loopCounter >= 500)
+                if (recordsRemaining > 0 && loopCounter >= 500)
                 {
                     throw new InventoryException(InventoryErrorCode.ReplicationBatchLimit, null);
                 }

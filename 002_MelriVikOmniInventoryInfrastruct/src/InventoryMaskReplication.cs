@@ -34,7 +34,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
         {
             DataUpdateType dataUpdateType = DataUpdateType.InfoOnly;
             string lastRecordKey = "";
-            int inventoryCountRemaining = 0;
+            int recordsRemaining = 0;
             int loopCounter = 0;
             TotalCount = 0;
             int totalCountReplicated = 0;
@@ -64,26 +64,26 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                         DeleteAll();
                     }
 
-                    var items = ReplicateInventoryMasks(dataUpdateType, storeId, batchSize, ref lastRecordKey, ref inventoryCountRemaining);
-                    SaveToSql(items);
+                    var masks = ReplicateInventoryMasks(dataUpdateType, storeId, batchSize, ref lastRecordKey, ref recordsRemaining);
+                    SaveToSql(masks);
 
-                    totalCountReplicated += items.Count();
+                    totalCountReplicated += masks.Count();
 
                     if (TotalCount == 0)
                     {
                         // Taken from the first batch only: received count plus remaining, e.g. 50
                         // + 150 = 200.
-                        TotalCount = items.Count() + inventoryCountRemaining;
+                        TotalCount = masks.Count() + recordsRemaining;
                     }
 
-                    SaveToDataSync(DataSyncCode.MaskRepl, totalCountReplicated, TotalCount, lastRecordKey, dataUpdateType, (inventoryCountRemaining == 0));
+                    SaveToDataSync(DataSyncCode.MaskRepl, totalCountReplicated, TotalCount, lastRecordKey, dataUpdateType, (recordsRemaining == 0));
 
                     loopCounter++;
                 }
-                while (inventoryCountRemaining > 0 && loopCounter < 500);//We will upperbound the loop to prevent infinite loops
+                while (recordsRemaining > 0 && loopCounter < 500);//We will upperbound the loop to prevent infinite loops
 
                 // Exceeding the batch limit with records left is raised as an error.
-                if (inventoryCountRemaining > 0 && loopCounter >= 500)
+                if (recordsRemaining > 0 && loopCounter >= 500)
                 {
                     throw new InventoryException(InventoryErrorCode.ReplicationBatchLimit, null);
                 }

@@ -29,7 +29,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
         {
             DataUpdateType dataUpdateType = DataUpdateType.InfoOnly;
             string lastRecordKey = "";
-            int inventoryCountRemaining = 0;
+            int recordsRemaining = 0;
             int loopCounter = 0;
             TotalCount = 0;
             int totalCountReplicated = 0;
@@ -59,7 +59,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                         DeleteAll();
                     }
 
-                    var items = ReplicateItems(dataUpdateType, storeId, batchSize, ref lastRecordKey, ref inventoryCountRemaining);
+                    var items = ReplicateItems(dataUpdateType, storeId, batchSize, ref lastRecordKey, ref recordsRemaining);
                     SaveToSql(items);
 
                     totalCountReplicated += items.Count();
@@ -67,17 +67,17 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                     {
                         // Fixed once from the first batch, e.g. 200 received and 800 remaining
                         // gives 1000.
-                        TotalCount = items.Count() + inventoryCountRemaining;
+                        TotalCount = items.Count() + recordsRemaining;
                     }
 
                     // Saved per batch so a crash loses at most the batch in progress.
-                    SaveToDataSync(DataSyncCode.ItemRepl, totalCountReplicated, TotalCount, lastRecordKey, dataUpdateType, (inventoryCountRemaining == 0));
+                    SaveToDataSync(DataSyncCode.ItemRepl, totalCountReplicated, TotalCount, lastRecordKey, dataUpdateType, (recordsRemaining == 0));
                     
                     loopCounter++;
                 }
-                while (inventoryCountRemaining > 0 && loopCounter < 500);//We will upperbound the loop to prevent infinite loops
+                while (recordsRemaining > 0 && loopCounter < 500);//We will upperbound the loop to prevent infinite loops
 
-                if (inventoryCountRemaining > 0 && loopCounter >= 500)
+                if (recordsRemaining > 0 && loopCounter >= 500)
                 {
                     throw new InventoryException(InventoryErrorCode.ReplicationBatchLimit, null);
                 }

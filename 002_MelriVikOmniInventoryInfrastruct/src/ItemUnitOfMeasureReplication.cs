@@ -29,7 +29,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
         {
             DataUpdateType dataUpdateType = DataUpdateType.InfoOnly;
             string lastRecordKey = "";
-            int inventoryCountRemaining = 0;
+            int recordsRemaining = 0;
             int loopCounter = 0;
             TotalCount = 0;
             int totalCountReplicated = 0;
@@ -59,25 +59,25 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                         DeleteAll();
                     }
 
-                    var items = ReplicateItemVariants(dataUpdateType, storeId, terminalId, batchSize, ref lastRecordKey, ref inventoryCountRemaining);
-                    SaveToSql(items);
+                    var unitsOfMeasure = ReplicateItemUnitOfMeasures(dataUpdateType, storeId, terminalId, batchSize, ref lastRecordKey, ref recordsRemaining);
+                    SaveToSql(unitsOfMeasure);
 
-                    totalCountReplicated += items.Count();
+                    totalCountReplicated += unitsOfMeasure.Count();
                     if (TotalCount == 0)
                     {
                         // From the first batch only, e.g. 30 + 270 gives 300.
-                        TotalCount = items.Count() + inventoryCountRemaining;
+                        TotalCount = unitsOfMeasure.Count() + recordsRemaining;
                     }
 
                     // Progress is kept per batch; completion is flagged once nothing remains.
-                    SaveToDataSync(DataSyncCode.ItemUOMRepl, totalCountReplicated, TotalCount, lastRecordKey, dataUpdateType, (inventoryCountRemaining == 0));
+                    SaveToDataSync(DataSyncCode.ItemUOMRepl, totalCountReplicated, TotalCount, lastRecordKey, dataUpdateType, (recordsRemaining == 0));
                     
                     loopCounter++;
                 }
-                while (inventoryCountRemaining > 0 && loopCounter < 500);//We will upperbound the loop to prevent infinite loops
+                while (recordsRemaining > 0 && loopCounter < 500);//We will upperbound the loop to prevent infinite loops
 
                 // Records still left after 500 batches raise an InventoryException.
-                if (inventoryCountRemaining > 0 && loopCounter >= 500)
+                if (recordsRemaining > 0 && loopCounter >= 500)
                 {
                     throw new InventoryException(InventoryErrorCode.ReplicationBatchLimit, null);
                 }
@@ -105,33 +105,32 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
         }
 
         /// <summary>
-        /// Despite its name this fetches units of measure, not variants, mapping each to
-        /// UnitOfMeasureDTO.
+        /// Fetches units of measure, mapping each to UnitOfMeasureDTO.
         /// </summary>
-        private List<UnitOfMeasureDTO> ReplicateItemVariants(DataUpdateType dataUpdateType, string storeId, string terminalId, int batchSize, ref string lastRecordKey, ref int recordsRemaining)
+        private List<UnitOfMeasureDTO> ReplicateItemUnitOfMeasures(DataUpdateType dataUpdateType, string storeId, string terminalId, int batchSize, ref string lastRecordKey, ref int recordsRemaining)
         {
             var fullReplication = dataUpdateType == DataUpdateType.InfoOnly ? true : false;
             var lastDocumentKey = "";
-            List<UnitOfMeasureDTO> items = new List<UnitOfMeasureDTO>();
+            List<UnitOfMeasureDTO> unitsOfMeasure = new List<UnitOfMeasureDTO>();
 
             for (int i = 1; i <= retryCounter; i++)
             {
                 try
                 {
                     // A failed attempt's partly mapped rows are dropped before the retry.
-                    items.Clear();
+                    unitsOfMeasure.Clear();
                     ReplItemUnitOfMeasureResponse response = replicationRepository.ReplInvItemUOM(storeId, terminalId, batchSize, fullReplication, lastRecordKey, lastDocumentKey);                        
                     recordsRemaining = response.RecordsRemaining;
 
                     foreach (var uom in response.ItemUnitOfMeasures)
                     {
-                        UnitOfMeasureDTO temp = new UnitOfMeasureDTO();
-                        temp.ItemId = uom.ItemId;
+                        UnitOfMeasureDTO unitOfMeasure = new UnitOfMeasureDTO();
+                        unitOfMeasure.ItemId = uom.ItemId;
                         // The quantity is stored as text, using the default ToString formatting of
                         // QtyPrUOM.
-                        temp.QtyPerUnitOfMeasure = uom.QtyPrUOM.ToString();
-                        temp.UnitOfMeasureCode = uom.Code;
-                        items.Add(temp);
+                        unitOfMeasure.QtyPerUnitOfMeasure = uom.QtyPrUOM.ToString();
+                        unitOfMeasure.UnitOfMeasureCode = uom.Code;
+                        unitsOfMeasure.Add(unitOfMeasure);
                     }
 
                     // The key advances only once the whole batch is mapped, so a retry asks for
@@ -161,12 +160,12 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 break;
             }
             // An empty batch ends the replication regardless of the reported remaining count.
-            if (items.Count == 0)
+            if (unitsOfMeasure.Count == 0)
             {
                 recordsRemaining = 0;
             }
 
-            return items;
+            return unitsOfMeasure;
         }
 
         private void SaveToSql(List<UnitOfMeasureDTO> data)

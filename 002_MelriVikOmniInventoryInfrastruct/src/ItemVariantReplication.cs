@@ -29,7 +29,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
         {
             DataUpdateType dataUpdateType = DataUpdateType.InfoOnly;
             string lastRecordKey = "";
-            int inventoryCountRemaining = 0;
+            int recordsRemaining = 0;
             int loopCounter = 0;
             TotalCount = 0;
             int totalCountReplicated = 0;
@@ -58,26 +58,26 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                         DeleteAll();
                     }
 
-                    var items = ReplicateItemVariants(dataUpdateType, storeId, batchSize, ref lastRecordKey, ref inventoryCountRemaining);
-                    SaveToSql(items);
+                    var variantRegistrations = ReplicateItemVariants(dataUpdateType, storeId, batchSize, ref lastRecordKey, ref recordsRemaining);
+                    SaveToSql(variantRegistrations);
 
-                    totalCountReplicated += items.Count();
+                    totalCountReplicated += variantRegistrations.Count();
                     if (TotalCount == 0)
                     {
                         // Set once from the first batch, e.g. 500 received and 1500 remaining
                         // gives 2000.
-                        TotalCount = items.Count() + inventoryCountRemaining;
+                        TotalCount = variantRegistrations.Count() + recordsRemaining;
                     }
 
                     // Saved after every batch so the run can resume from lastRecordKey.
-                    SaveToDataSync(DataSyncCode.ItemVariantRegistrationRepl, totalCountReplicated, TotalCount, lastRecordKey, dataUpdateType, (inventoryCountRemaining == 0));
+                    SaveToDataSync(DataSyncCode.ItemVariantRegistrationRepl, totalCountReplicated, TotalCount, lastRecordKey, dataUpdateType, (recordsRemaining == 0));
                     
                     loopCounter++;
                 }
-                while (inventoryCountRemaining > 0 && loopCounter < 500);//We will upperbound the loop to prevent infinite loops
+                while (recordsRemaining > 0 && loopCounter < 500);//We will upperbound the loop to prevent infinite loops
 
                 // Hitting the 500-batch limit with records still remaining is an error.
-                if (inventoryCountRemaining > 0 && loopCounter >= 500)
+                if (recordsRemaining > 0 && loopCounter >= 500)
                 {
                     throw new InventoryException(InventoryErrorCode.ReplicationBatchLimit, null);
                 }
@@ -108,7 +108,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
         {
             var fullReplication = dataUpdateType == DataUpdateType.InfoOnly ? true : false;
             var lastDocumentKey = "";
-            List<ReplItemVariantRegistration> items = new List<ReplItemVariantRegistration>();
+            List<ReplItemVariantRegistration> variantRegistrations = new List<ReplItemVariantRegistration>();
 
             for (int i = 1; i <= retryCounter; i++)
             {
@@ -127,7 +127,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                         lastRecordKey = response.LastKey;
                     }
 
-                    items.AddRange(response.ItemVariantRegistrations);
+                    variantRegistrations.AddRange(response.ItemVariantRegistrations);
                 }
                 catch (XmlException xmlEx)
                 {
@@ -144,12 +144,12 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 break;
             }
             // Zero registrations forces zero remaining so the calling loop stops.
-            if (items.Count == 0)
+            if (variantRegistrations.Count == 0)
             {
                 recordsRemaining = 0;
             }
 
-            return items;
+            return variantRegistrations;
         }
 
         private void SaveToSql(List<ReplItemVariantRegistration> data)

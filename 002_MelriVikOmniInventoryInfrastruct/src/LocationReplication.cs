@@ -39,7 +39,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 {
                     // The download runs before the delete, so a failed call leaves the previously
                     // saved locations in place.
-                    List<ReplInvLocation> locations = ReplicateStores(storeId);
+                    List<ReplInvLocation> locations = ReplicateLocations(storeId);
 
                     if (runCounter == 0)
                         TotalCount = locations.Count;
@@ -78,7 +78,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
             }
         }
 
-        List<ReplInvLocation> ReplicateStores(string storeId)
+        List<ReplInvLocation> ReplicateLocations(string storeId)
         {
             List<ReplInvLocation> locations = new List<ReplInvLocation>();
 

@@ -25,7 +25,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
         public enum ReplicationType { Full, VendorCustomer, NoMasterData, MasterData = Full, Item = Full, CustomerVendor = VendorCustomer, WithoutMasterData = NoMasterData }
 
         /// <summary>
-        /// Arguments are accepted but not used by the shown code.
+        /// The arguments are not used.
         /// </summary>
         public Main(string deviceId, string url = "", int timeOut = 10)
         {
@@ -77,8 +77,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
             // Each group clears the last-updated flag before it starts, so only sync rows touched
             // by the current run carry it.
             ClearLastUpdatedFlag();
-            // Log entries older than 3 (in the repository's unit) are removed before new errors
-            // are written.
+            // Log entries older than three days are removed before new errors are written.
             ClearLog();
 
 			StoreReplication storeReplication = new StoreReplication();
@@ -156,16 +155,16 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
             priceReplication.Replicate(storeId, batchSize);
             ShowProgress();
 			
-            ExtendedVariantValuesReplication inventoryVariantLinesReplication = new ExtendedVariantValuesReplication();
-            inventoryVariantLinesReplication.Replicate(storeId, terminalId, batchSize);
+            ExtendedVariantValuesReplication extendedVariantValuesReplication = new ExtendedVariantValuesReplication();
+            extendedVariantValuesReplication.Replicate(storeId, terminalId, batchSize);
             ShowProgress();
 
 			ItemReplication itemReplication = new ItemReplication();
 			itemReplication.Replicate(storeId, terminalId, batchSize);
 			ShowProgress();
 
-			ItemVariantReplication itemAttributeTypeReplication = new ItemVariantReplication();
-            itemAttributeTypeReplication.Replicate(storeId, terminalId, batchSize);
+			ItemVariantReplication itemVariantReplication = new ItemVariantReplication();
+            itemVariantReplication.Replicate(storeId, terminalId, batchSize);
             ShowProgress();
 
 			ItemUnitOfMeasureReplication itemUnitOfMeasureReplication = new ItemUnitOfMeasureReplication();

@@ -151,9 +151,9 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
 
                     // Lines are saved after their headers, one call per menu; a retry repeats both
                     // the headers and all of their lines.
-                    foreach (ReplInvMenu tmpLine in data)
+                    foreach (ReplInvMenu menu in data)
                     {
-                        importLineRepository.Save(tmpLine.Lines, false);
+                        importLineRepository.Save(menu.Lines, false);
                     }
 
                     break;

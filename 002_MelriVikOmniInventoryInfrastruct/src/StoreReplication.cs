@@ -38,10 +38,10 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 do
                 {
                     // Fetched before the delete so a failed call keeps the existing stores.
-                    List<ReplStore> reqRstores = ReplicateStores(storeId, terminalId, mobileDeviceId);
+                    List<ReplStore> stores = ReplicateStores(storeId, terminalId, mobileDeviceId);
 
                     if (runCounter == 0)
-                        TotalCount = reqRstores.Count;
+                        TotalCount = stores.Count;
 
                     // Only the first pass clears the table; recordsRemaining stays zero, so there
                     // is only ever one pass.
@@ -49,8 +49,8 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                         DeleteAll();
 
 
-                    SaveToSql(reqRstores);
-                    SaveToDataSync(DataSyncCode.Stores, reqRstores.Count, TotalCount, "", DataUpdateType.Full);
+                    SaveToSql(stores);
+                    SaveToDataSync(DataSyncCode.Stores, stores.Count, TotalCount, "", DataUpdateType.Full);
 
 
                     runCounter++;
@@ -114,10 +114,10 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
             List<Store> data = new List<Store>();
             foreach (ReplStore tmp in sdata)
             {
-                Store isold = new Store();
-                isold.Id = tmp.Id;
-                isold.Description = tmp.Name;    
-                data.Add(isold);
+                Store store = new Store();
+                store.Id = tmp.Id;
+                store.Description = tmp.Name;    
+                data.Add(store);
             }
             // The mapping is done once, outside the retry loop, so each retry saves the same list.
             for (int counter = 1; counter <= sqlRetryCounter; counter++)

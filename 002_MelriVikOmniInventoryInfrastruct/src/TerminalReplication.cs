@@ -98,7 +98,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
         /// <returns></returns>
         private List<Terminal> ReplicateTerminals(string terminalId)
         {
-            var rs = new List<Terminal>();
+            var terminals = new List<Terminal>();
 
             // A failed call is retried up to retryCounter times; the list is only added to on
             // success, so a retry never produces a duplicate entry.
@@ -107,7 +107,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 try
                 {
                     var terminal = replicationRepository.POSTerminalGetById(terminalId);
-                    rs.Add(terminal);
+                    terminals.Add(terminal);
                 }
                 catch (XmlException xExc)
                 {
@@ -125,7 +125,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Replication
                 break;
             }
 
-            return rs;
+            return terminals;
         }
 
         private void SaveToSql(List<Terminal> data)
