@@ -28,19 +28,19 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.DataSyncing
         {
             // Code is stored as the enum name and parsed case-insensitively. A name that is not a
             // DataSyncCode member throws here.
-            var entity = new DataSync((DataSyncCode)Enum.Parse(typeof(DataSyncCode), reader["Code"].ToString(), true))
+            var entity = new DataSync((DataSyncCode)Enum.Parse(typeof(DataSyncCode), reader[FieldNames.Code].ToString(), true))
             {
                 // DataUpdateType is stored as its integer value in text form, e.g. "2", and
                 // Enum.Parse accepts that numeric string. A null column would throw on ToString
                 // before any parse.
-                Count = Convert.ToInt32(reader["Count"]),
-                DataUpdateType = (DataUpdateType)Enum.Parse(typeof(DataUpdateType), reader["DataUpdateType"].ToString(), true),
-                LastRecordKey = reader["LastRecordKey"].ToString(),
-                CreateDate = Convert.ToDateTime(reader["CreateDate"]),
-                CreatedBy = reader["CreatedBy"].ToString(),
-                TotalCount = Convert.ToInt32(reader["TotalCount"]),
-                LastRowUpdated = Convert.ToBoolean(reader["LastRowUpdated"]),
-                InitialReplicationDone = Convert.ToBoolean(reader["InitialReplicationDone"])
+                Count = Convert.ToInt32(reader[FieldNames.Count]),
+                DataUpdateType = (DataUpdateType)Enum.Parse(typeof(DataUpdateType), reader[FieldNames.DataUpdateType].ToString(), true),
+                LastRecordKey = reader[FieldNames.LastRecordKey].ToString(),
+                CreateDate = Convert.ToDateTime(reader[FieldNames.CreateDate]),
+                CreatedBy = reader[FieldNames.CreatedBy].ToString(),
+                TotalCount = Convert.ToInt32(reader[FieldNames.TotalCount]),
+                LastRowUpdated = Convert.ToBoolean(reader[FieldNames.LastRowUpdated]),
+                InitialReplicationDone = Convert.ToBoolean(reader[FieldNames.InitialReplicationDone])
             };
             return entity;
         }

@@ -17,8 +17,8 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Locations
         /// </summary>
         public Location BuildEntity(IDataReader reader)
         {
-            Location entity = new Location(reader["LOCATIONCODE"].ToString());
-            entity.Name = reader["LOCATIONNAME"].ToString();
+            Location entity = new Location(reader[FieldNames.Id].ToString());
+            entity.Name = reader[FieldNames.Name].ToString();
 
             return entity;
         }

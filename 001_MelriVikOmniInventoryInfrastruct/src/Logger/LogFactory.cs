@@ -25,16 +25,16 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Logger
         /// </summary>
         public Log BuildEntity(IDataReader reader)
         {
-            Log entity = new Log(reader["Id"].ToString())
+            Log entity = new Log(reader[FieldNames.Id].ToString())
             {
-                LogLevel = Convert.ToInt32(reader["LogLevel"]),
-                Source = reader["Source"].ToString(),
-                Message = reader["Message"].ToString(),
-                StackTrace = reader["StackTrace"].ToString(),
-                Exception = reader["Exception"].ToString(),
-                SentToWs = Convert.ToInt32(reader["SentToWs"]),
-                CreateDate = Convert.ToDateTime(reader["CreateDate"]),
-                CreatedBy = reader["CreatedBy"].ToString()
+                LogLevel = Convert.ToInt32(reader[FieldNames.LogLevel]),
+                Source = reader[FieldNames.Source].ToString(),
+                Message = reader[FieldNames.Message].ToString(),
+                StackTrace = reader[FieldNames.StackTrace].ToString(),
+                Exception = reader[FieldNames.Exception].ToString(),
+                SentToWs = Convert.ToInt32(reader[FieldNames.SentToWs]),
+                CreateDate = Convert.ToDateTime(reader[FieldNames.CreateDate]),
+                CreatedBy = reader[FieldNames.CreatedBy].ToString()
             };
 
             return entity;

@@ -28,36 +28,36 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Masks
         {
             // Builds one counted line from the current reader row; the line number column becomes
             // the line's id as text.
-            JournalLine entity = new JournalLine(reader["LineNum"].ToString());
+            JournalLine entity = new JournalLine(reader[FieldNames.LineNum].ToString());
 
             ItemRepository itemRepository = new ItemRepository();
 
             // Each row triggers a separate item lookup, so reading many lines costs one extra
             // query per line.
-            entity.Item = itemRepository.ItemGetById(reader["ItemId"].ToString());
+            entity.Item = itemRepository.ItemGetById(reader[FieldNames.ItemId].ToString());
             // Qty goes through its string form, so parsing follows the current culture's decimal
             // separator.
-            entity.Qty = Convert.ToDecimal(reader["Qty"].ToString());
-            entity.Voided = SqlMobileHelper.ToBool(reader["Voided"]);
+            entity.Qty = Convert.ToDecimal(reader[FieldNames.Qty].ToString());
+            entity.Voided = SqlMobileHelper.ToBool(reader[FieldNames.Voided]);
 
-            if (reader["AreaId"] != DBNull.Value)
+            if (reader[FieldNames.AreaId] != DBNull.Value)
             {
-                entity.AreaId = reader["AreaId"].ToString();
+                entity.AreaId = reader[FieldNames.AreaId].ToString();
             }
 
             // The variant is attached to the item object, not to the line, and is looked up by
             // variant and item id together.
-            if (reader["VariantId"] != DBNull.Value)
+            if (reader[FieldNames.VariantId] != DBNull.Value)
             {
-                entity.Item.Variant = itemRepository.VariantGetById(reader["VariantId"].ToString(), entity.Item.Id);
+                entity.Item.Variant = itemRepository.VariantGetById(reader[FieldNames.VariantId].ToString(), entity.Item.Id);
             }
 
-            entity.UnitOfMeasure = new UnitOfMeasure(reader["UnitOfMeasureCode"].ToString(), Convert.ToDecimal(reader["QtyPerUnitOfMeasure"].ToString()));
+            entity.UnitOfMeasure = new UnitOfMeasure(reader[FieldNames.UnitOfMeasureCode].ToString(), Convert.ToDecimal(reader[FieldNames.QtyPerUnitOfMeasure].ToString()));
 
             // A null barcode column leaves the item's barcode as the item lookup returned it.
-            if (reader["Barcode"] != DBNull.Value)
+            if (reader[FieldNames.Barcode] != DBNull.Value)
             {
-                entity.Item.Barcode = new Barcode(reader["Barcode"].ToString());
+                entity.Item.Barcode = new Barcode(reader[FieldNames.Barcode].ToString());
             }
 
             return entity;

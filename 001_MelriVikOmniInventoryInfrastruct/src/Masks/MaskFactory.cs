@@ -32,21 +32,21 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Masks
         /// </summary>
         public Mask BuildEntity(IDataReader reader, bool loadJournalLines)
         {
-            Mask entity = new Mask(reader["MaskId"].ToString());
-            entity.Description = reader["Description"].ToString();
-            entity.Type = (MaskType)Convert.ToInt32(reader["Type"].ToString());
-            entity.Unit = (MaskUnit)Convert.ToInt32(reader["Unit"].ToString());
+            Mask entity = new Mask(reader[FieldNames.Id].ToString());
+            entity.Description = reader[FieldNames.Description].ToString();
+            entity.Type = (MaskType)Convert.ToInt32(reader[FieldNames.Type].ToString());
+            entity.Unit = (MaskUnit)Convert.ToInt32(reader[FieldNames.Unit].ToString());
             // Vendor and group are created from their ids only, with no lookup of their other
             // data.
-            entity.Vendor = new Vendor(reader["VendorId"].ToString());
-            entity.Group = new MaskGroup(reader["GroupId"].ToString());
-            entity.UseArea = SqlMobileHelper.ToBool(reader["UseArea"].ToString());
-            entity.EntryType = (MaskEntryType)Convert.ToInt32(reader["EntryType"].ToString());
+            entity.Vendor = new Vendor(reader[FieldNames.VendorId].ToString());
+            entity.Group = new MaskGroup(reader[FieldNames.GroupId].ToString());
+            entity.UseArea = SqlMobileHelper.ToBool(reader[FieldNames.UseArea].ToString());
+            entity.EntryType = (MaskEntryType)Convert.ToInt32(reader[FieldNames.EntryType].ToString());
             // The quick-scan quantity travels with the method, so both columns must be present
             // even when quick scan is not used.
-            entity.QuantityMethod = new QuantityMethod((MaskQuantityMethod) Convert.ToInt32(reader["QuantityMethod"].ToString()), Convert.ToDecimal(reader["QuickScanQuantity"].ToString()));
-            entity.SearchForItemBy = (MaskSearchForItemBy) Convert.ToInt32(reader["SearchForItemBy"].ToString());
-            entity.ProductGroupFilter = reader["ProductGroupFilter"].ToString();
+            entity.QuantityMethod = new QuantityMethod((MaskQuantityMethod) Convert.ToInt32(reader[FieldNames.QuantityMethod].ToString()), Convert.ToDecimal(reader[FieldNames.QuickScanQuantity].ToString()));
+            entity.SearchForItemBy = (MaskSearchForItemBy) Convert.ToInt32(reader[FieldNames.SearchForItemBy].ToString());
+            entity.ProductGroupFilter = reader[FieldNames.ProductGroupFilter].ToString();
 
             JournalFactory journalfactory = new JournalFactory();
             // Loading the journal here means every built template also triggers its journal build;
