@@ -77,13 +77,13 @@ namespace Tests.Domain
         [Fact]
         public void ItemSearch_TriesTheBarcodeFirst_ThenIdAndDescription()
         {
-            var byBarcode = service.ItemSeachAsync(masks, prices, "S1", "7000000000035", true).Result;
+            var byBarcode = service.ItemSearchAsync(masks, prices, "S1", "7000000000035", true).Result;
             Assert.Equal("I2", Assert.Single(byBarcode).Id);
 
-            var byText = service.ItemSeachAsync(masks, prices, "S1", "chee", true).Result;
+            var byText = service.ItemSearchAsync(masks, prices, "S1", "chee", true).Result;
             Assert.Equal("I1", Assert.Single(byText).Id);
 
-            var byId = service.ItemSeachAsync(masks, prices, "S1", "I2", false).Result;
+            var byId = service.ItemSearchAsync(masks, prices, "S1", "I2", false).Result;
             Assert.Equal("I2", Assert.Single(byId).Id);
         }
     }

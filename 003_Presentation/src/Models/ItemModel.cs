@@ -58,7 +58,7 @@ namespace Presentation.Models
             {
                 // Barcode masks and prices are used by the search, and results depend on the
                 // terminal's store.
-                items = await itemService.ItemSeachAsync(barcodeMaskRepository, priceRepository, AppData.Terminal.Store.Id, searchString, searchByBarcode);
+                items = await itemService.ItemSearchAsync(barcodeMaskRepository, priceRepository, AppData.Terminal.Store.Id, searchString, searchByBarcode);
             }
             catch (System.Exception ex)
             {

@@ -35,7 +35,7 @@ namespace MelriVik.Omni.Domain.Services.Inventory.Items
         /// item has that barcode, the items whose id is the text or whose description contains
         /// it are returned.
         /// </summary>
-        public Task<List<InventoryItem>> ItemSeachAsync(IBarcodeMaskRepository barcodeMaskRepository, IPriceRepository priceRepository, string storeId, string search, bool searchByBarcode)
+        public Task<List<InventoryItem>> ItemSearchAsync(IBarcodeMaskRepository barcodeMaskRepository, IPriceRepository priceRepository, string storeId, string search, bool searchByBarcode)
         {
             return Task.Run(() =>
             {
