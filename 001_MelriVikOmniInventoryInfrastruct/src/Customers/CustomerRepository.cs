@@ -71,24 +71,24 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Customers
                         // Property names are checked against the live table columns, ignoring
                         // case, because they are spliced into the SQL text rather than bound.
                         HashSet<string> columnNames = GetCustomerColumnNames(connection);
-                        foreach (Criterion criteria in query.Criteria)
+                        foreach (Criterion criterion in query.Criteria)
                         {
-                            if (criteria.PropertyName == null || !columnNames.Contains(criteria.PropertyName))
+                            if (criterion.PropertyName == null || !columnNames.Contains(criterion.PropertyName))
                             {
                                 // This is thrown inside the try, so callers see it wrapped in an
                                 // InventoryException with code Error.
-                                throw new ArgumentException("Unknown customer property: " + criteria.PropertyName);
+                                throw new ArgumentException("Unknown customer property: " + criterion.PropertyName);
                             }
                             // Names follow the order of criteria: @value0, @value1, and so on.
                             string paramName = "@value" + parameters.Count.ToString(CultureInfo.InvariantCulture);
                             // The column is double-quoted with inner quotes doubled; the
                             // operator's ToString text is placed between column and parameter
                             // verbatim.
-                            commandStr.Append((parameters.Count == 0 ? " Where " : " And ") + "\"" + criteria.PropertyName.Replace("\"", "\"\"") + "\"" + " " + criteria.Operator.ToString() + " " + paramName);
+                            commandStr.Append((parameters.Count == 0 ? " Where " : " And ") + "\"" + criterion.PropertyName.Replace("\"", "\"\"") + "\"" + " " + criterion.Operator.ToString() + " " + paramName);
                             // Each value is upper-cased in the invariant culture; a Contains value
                             // is also wrapped in % signs, so "ab" binds as "%AB%".
-                            string value = criteria.Value.ToString().ToUpper(CultureInfo.InvariantCulture);
-                            parameters.Add(paramName, criteria.Operator == CriteriaOperator.Contains ? "%" + value + "%" : value);
+                            string value = criterion.Value.ToString().ToUpper(CultureInfo.InvariantCulture);
+                            parameters.Add(paramName, criterion.Operator == CriteriaOperator.Contains ? "%" + value + "%" : value);
                         }
                     }
 

@@ -49,19 +49,17 @@ VALUES(@ID, @MASK, @DESCRIPTION, @TYPE, @PREFIX, @SYMBOLOGY, @NUMBER_SERIES)
                     {
                         cmd.CommandText = sqlInsert;
                         cmd.Transaction = transaction;
-                        // parameterType binds @ID and parameterTxt binds @TYPE. The names do not
-                        // match the columns.
-                        var parameterType = new SqliteParameter("@ID", System.Data.DbType.Int32);
+                        var parameterId = new SqliteParameter("@ID", System.Data.DbType.Int32);
                         var parameterMask = new SqliteParameter("@MASK", System.Data.DbType.String);
                         var parameterDescription = new SqliteParameter("@DESCRIPTION", System.Data.DbType.String);
-                        var parameterTxt = new SqliteParameter("@TYPE", System.Data.DbType.Int32);
+                        var parameterType = new SqliteParameter("@TYPE", System.Data.DbType.Int32);
                         var parameterPrefix = new SqliteParameter("@PREFIX", System.Data.DbType.String);
                         var parameterSymbology = new SqliteParameter("@SYMBOLOGY", System.Data.DbType.Int32);
                         var parameterNumberSeries = new SqliteParameter("@NUMBER_SERIES", System.Data.DbType.String);
-                        cmd.Parameters.Add(parameterType);
+                        cmd.Parameters.Add(parameterId);
                         cmd.Parameters.Add(parameterMask);
                         cmd.Parameters.Add(parameterDescription);
-                        cmd.Parameters.Add(parameterTxt);
+                        cmd.Parameters.Add(parameterType);
                         cmd.Parameters.Add(parameterPrefix);
                         cmd.Parameters.Add(parameterSymbology);
                         cmd.Parameters.Add(parameterNumberSeries);
@@ -75,11 +73,11 @@ VALUES(@ID, @MASK, @DESCRIPTION, @TYPE, @PREFIX, @SYMBOLOGY, @NUMBER_SERIES)
                             }
                             else
                             {
-                                parameterType.Value = barcodeMask.Id;
+                                parameterId.Value = barcodeMask.Id;
                                 // MASK holds the mask pattern that BarcodeMaskFactory reads back.
                                 parameterMask.Value = barcodeMask.Mask;
                                 parameterDescription.Value = barcodeMask.Description;
-                                parameterTxt.Value = barcodeMask.MaskType;
+                                parameterType.Value = barcodeMask.MaskType;
                                 parameterPrefix.Value = barcodeMask.Prefix;
                                 parameterSymbology.Value = barcodeMask.Symbology;
                                 parameterNumberSeries.Value = barcodeMask.NumberSeries;

@@ -50,20 +50,18 @@ VALUES(@ID, @MASK_ID, @NUMBER, @LENGTH, @TYPE, @DECIMALS, @CHAR)
                     {
                         cmd.CommandText = sqlInsert;
                         cmd.Transaction = transaction;
-                        // parameterType binds @ID and parameterTxt binds @TYPE (SegmentType). Go
-                        // by the bound name, not the variable name.
-                        var parameterType = new SqliteParameter("@ID", System.Data.DbType.Int32);
-                        var parameterMaskint = new SqliteParameter("@MASK_ID", System.Data.DbType.Int32);
+                        var parameterId = new SqliteParameter("@ID", System.Data.DbType.Int32);
+                        var parameterMaskId = new SqliteParameter("@MASK_ID", System.Data.DbType.Int32);
                         var parameterNumber  = new SqliteParameter("@NUMBER", System.Data.DbType.Int32);
                         var parameterLength = new SqliteParameter("@LENGTH", System.Data.DbType.Int32);
-                        var parameterTxt = new SqliteParameter("@TYPE", System.Data.DbType.Int32);
+                        var parameterType = new SqliteParameter("@TYPE", System.Data.DbType.Int32);
                         var parameterDecimals = new SqliteParameter("@DECIMALS", System.Data.DbType.Int32);
                         var parameterChar = new SqliteParameter("@CHAR", System.Data.DbType.String);
-                        cmd.Parameters.Add(parameterType);
-                        cmd.Parameters.Add(parameterMaskint);
+                        cmd.Parameters.Add(parameterId);
+                        cmd.Parameters.Add(parameterMaskId);
                         cmd.Parameters.Add(parameterNumber);
                         cmd.Parameters.Add(parameterLength);
-                        cmd.Parameters.Add(parameterTxt);
+                        cmd.Parameters.Add(parameterType);
                         cmd.Parameters.Add(parameterDecimals);
                         cmd.Parameters.Add(parameterChar);
                         cmd.Prepare();
@@ -78,11 +76,11 @@ VALUES(@ID, @MASK_ID, @NUMBER, @LENGTH, @TYPE, @DECIMALS, @CHAR)
                             }
                             else
                             {
-                                parameterType.Value = barcodeMaskSegment.Id;
-                                parameterMaskint.Value = barcodeMaskSegment.MaskId;
+                                parameterId.Value = barcodeMaskSegment.Id;
+                                parameterMaskId.Value = barcodeMaskSegment.MaskId;
                                 parameterNumber.Value = barcodeMaskSegment.Number;
                                 parameterLength.Value = barcodeMaskSegment.Length;
-                                parameterTxt.Value = barcodeMaskSegment.SegmentType;
+                                parameterType.Value = barcodeMaskSegment.SegmentType;
                                 parameterDecimals.Value = barcodeMaskSegment.Decimals;
                                 parameterChar.Value = barcodeMaskSegment.Char;
 

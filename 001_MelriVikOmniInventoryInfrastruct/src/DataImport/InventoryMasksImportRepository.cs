@@ -65,7 +65,7 @@ VALUES(@MASKID,@DESCRIPTION,@STOREID,@TYPE,@UNIT,@VENDORID,@GROUPID,@USEAREA,@EN
                         SqliteParameter vendorId = new SqliteParameter("@VENDORID", DbType.String);
                         SqliteParameter groupId = new SqliteParameter("@GROUPID", DbType.String);
                         // USEAREA is stored as an integer: 1 for true and 0 for false.
-                        SqliteParameter impl = new SqliteParameter("@USEAREA", DbType.Int32); //boolean
+                        SqliteParameter useArea = new SqliteParameter("@USEAREA", DbType.Int32); //boolean
                         SqliteParameter entryType = new SqliteParameter("@ENTRYTYPE", DbType.String);
                         SqliteParameter quantityMethod = new SqliteParameter("@QUANTITYMETHOD", DbType.String);
                         SqliteParameter quickDefaultQuantity = new SqliteParameter("@QUICKSCANQUANTITY", DbType.Decimal);
@@ -79,7 +79,7 @@ VALUES(@MASKID,@DESCRIPTION,@STOREID,@TYPE,@UNIT,@VENDORID,@GROUPID,@USEAREA,@EN
                         cmd.Parameters.Add(unit);
                         cmd.Parameters.Add(vendorId);
                         cmd.Parameters.Add(groupId);
-                        cmd.Parameters.Add(impl);
+                        cmd.Parameters.Add(useArea);
                         cmd.Parameters.Add(entryType);
                         cmd.Parameters.Add(quantityMethod);
                         cmd.Parameters.Add(quickDefaultQuantity);
@@ -103,7 +103,7 @@ VALUES(@MASKID,@DESCRIPTION,@STOREID,@TYPE,@UNIT,@VENDORID,@GROUPID,@USEAREA,@EN
                             unit.Value = mask.Unit;
                             vendorId.Value = mask.VendorNo;
                             groupId.Value = mask.DocumentGroup;
-                            impl.Value = Convert.ToInt32(SqlMobileHelper.ToBool(mask.UseArea));
+                            useArea.Value = Convert.ToInt32(SqlMobileHelper.ToBool(mask.UseArea));
                             entryType.Value = mask.TypeOfEntering;
                             quantityMethod.Value = mask.QuantityMethod;
                             // Convert.ToDecimal turns a null value into 0 and throws on text it

@@ -56,11 +56,11 @@ VALUES(@MENUID,@TITLE,@BITMAP)
 
                         cmd.Prepare();
 
-                        foreach (var line in menuHeaderList)
+                        foreach (var menuHeader in menuHeaderList)
                         {
-                            code.Value = line.Code;
-                            description.Value = line.Text;
-                            bitmap.Value = line.Bitmap;
+                            code.Value = menuHeader.Code;
+                            description.Value = menuHeader.Text;
+                            bitmap.Value = menuHeader.Bitmap;
                             
                             cmd.ExecuteNonQuery();
                         }

@@ -30,7 +30,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.DataSyncing
         /// Newest first, because DataSyncSave stamps CreateDate with DateTime.Now on every insert
         /// and update.
         /// </summary>
-        static readonly string geAlltDataSyncCommandText = "Select * From DataSyncTable order by CREATEDATE desc";
+        static readonly string getAllDataSyncCommandText = "Select * From DataSyncTable order by CREATEDATE desc";
         static readonly string insertDataSyncCommandText = @"Insert into DataSyncTable (Code, Count, DataUpdateType, LastRecordKey,CreateDate, CreatedBy,TotalCount,LastRowUpdated, InitialReplicationDone) 
             values (@Code, @Count, @DataUpdateType, @LastRecordKey,@CreateDate, @CreatedBy,@TotalCount,@LastRowUpdated, @InitialReplicationDone)";
         /// <summary>
@@ -193,7 +193,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.DataSyncing
                 using (var conn = new SqliteConnection(SqlMobileHelper.ConnectionString))
                 {
                     conn.Open();
-                    using (var cmd = new SqliteCommand(geAlltDataSyncCommandText, conn))
+                    using (var cmd = new SqliteCommand(getAllDataSyncCommandText, conn))
                     {
 
                         SqliteDataReader sqliteResult = cmd.ExecuteReader();
@@ -227,7 +227,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.DataSyncing
             ClearLastUpdatedFlag();
 
             bool insert = false;
-            string ID = "";
+            string createdBy = "";
 
             // dataSync.Id must be a DataSyncCode name (any case), otherwise Enum.Parse throws
             // before the try.
@@ -254,7 +254,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.DataSyncing
                         cmd.Parameters.Add("@DataUpdateType", System.Data.DbType.String).Value = Convert.ToInt32(dataSync.DataUpdateType).ToString();
                         cmd.Parameters.Add("@LastRecordKey", System.Data.DbType.String).Value = dataSync.LastRecordKey;
                         // CreatedBy is always written as an empty string.
-                        cmd.Parameters.Add("@CreatedBy", System.Data.DbType.String).Value = ID;
+                        cmd.Parameters.Add("@CreatedBy", System.Data.DbType.String).Value = createdBy;
                         cmd.Parameters.Add("@CreateDate", System.Data.DbType.DateTime).Value = DateTime.Now;
 
                         cmd.ExecuteNonQuery();

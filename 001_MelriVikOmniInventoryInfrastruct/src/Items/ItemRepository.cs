@@ -61,7 +61,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
         /// <summary>
         /// Base text for VendorsGetByCriteria, which appends the filter and limit.
         /// </summary>
-        static readonly string getVendorsByCreteriaCommandText =
+        static readonly string getVendorsByCriteriaCommandText =
             "Select * From VendorTable ";
 
          /// <summary>
@@ -467,7 +467,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
             List<Vendor> vendorList = new List<Vendor>();
             try
             {
-                StringBuilder sqlQueryCommand = new StringBuilder(getVendorsByCreteriaCommandText); // internal procs used in testing did uppercase
+                StringBuilder sqlQueryCommand = new StringBuilder(getVendorsByCriteriaCommandText); // internal procs used in testing did uppercase
                 List<SqliteParameter> parameters = new List<SqliteParameter>();
 
                 if (query.Criteria.Count > 0)

@@ -15,15 +15,15 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Masks
             Journal journal = new Journal(maskId, GetCorrectJournalType(maskType));
             // A repository is created for each build, and each call to it queries the database on
             // its own.
-            JournalLineRepository jlr = new JournalLineRepository();
+            JournalLineRepository journalLineRepository = new JournalLineRepository();
 
             if (loadJournalLines)
             {
-                journal.JournalLines = jlr.JournalLinesGetByMaskId(maskId);
+                journal.JournalLines = journalLineRepository.JournalLinesGetByMaskId(maskId);
             }
             else
             {
-                journal.NumberOfJournalLines = jlr.JournalLinesGetCount(maskId);
+                journal.NumberOfJournalLines = journalLineRepository.JournalLinesGetCount(maskId);
             }
 
             return journal;
