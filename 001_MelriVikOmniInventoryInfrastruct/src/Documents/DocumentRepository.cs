@@ -323,8 +323,6 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Documents
                 }
                 cmd.CommandText = insertDocumentHeaderCommandText;
 
-                string documentMemberName = document.DocumentMemberName;
-
                 cmd.Parameters.Add("@DocumentId", DbType.String).Value = document.Id;
                 cmd.Parameters.Add("@TransactionId", DbType.String).Value = document.TransactionId;
                 cmd.Parameters.Add("@TransactionType", DbType.String).Value = document.TransactionType;
@@ -334,7 +332,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Documents
                 cmd.Parameters.Add("@TotalQty", DbType.Decimal).Value = document.TotalQty;
                 cmd.Parameters.Add("@QtyLeft", DbType.Decimal).Value = document.QtyLeft;
                 cmd.Parameters.Add("@DocumentMember", DbType.String).Value = document.DocumentMember;
-                cmd.Parameters.Add("@DocumentMemberName", DbType.String).Value = documentMemberName;
+                cmd.Parameters.Add("@DocumentMemberName", DbType.String).Value = document.DocumentMemberName;
                 cmd.Parameters.Add("@DocumentType", DbType.String).Value = document.DocumentType;
                 if (!document.ExpectedDate.HasValue)
                 {

@@ -43,7 +43,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
             string c = reader[MaskSegmentFieldNames.Char] as string;
             // A length that is null or not stored as an int becomes 0.
             int? length = reader[MaskSegmentFieldNames.Length] as int?;
-            Segment segment = new Segment(c, length.HasValue ? length.GetValueOrDefault() : 0);
+            Segment segment = new Segment(c, length ?? 0);
             // Unlike length, decimals are cast directly, so a null or non-int value throws here.
             segment.Decimals = (int)reader[MaskSegmentFieldNames.Decimal];
             return segment;

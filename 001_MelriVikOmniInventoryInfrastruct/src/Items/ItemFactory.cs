@@ -37,7 +37,6 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Items
                 // Each detail lookup goes through a new repository rather than this reader's
                 // connection, so with details on, one item costs four extra lookups.
                 var itemRepo = new ItemRepository();
-                item.ProductGroupCode = reader[FieldNames.ProductGroupCode].ToString();
                 item.BaseUOM = itemRepo.UOMGetByItemId(item.Id, reader[FieldNames.BaseUnitOfMeasure].ToString());
                 item.PurchaseUOM = itemRepo.UOMGetByItemId(item.Id, reader[FieldNames.PurchaseUnitOfMeasure].ToString());
                 item.SalesUOM = itemRepo.UOMGetByItemId(item.Id, reader[FieldNames.SalesUnitOfMeasure].ToString());

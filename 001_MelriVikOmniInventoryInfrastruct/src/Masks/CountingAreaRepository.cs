@@ -30,19 +30,19 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Masks
 
         public CountingArea BuildEntity(IDataReader reader)
         {
-			CountingArea cArea = new CountingArea(reader[FieldNames.AreaId].ToString());
-            cArea.MaskId = Convert.ToString(reader[FieldNames.MaskId].ToString());
-            cArea.AreaName = Convert.ToString(reader[FieldNames.AreaName].ToString());
-            cArea.CountedBy = Convert.ToString(reader[FieldNames.CountedBy].ToString());
-            cArea.ItemCount = Convert.ToString(reader[FieldNames.NumItems].ToString());
-            cArea.ItemQty = Convert.ToString(reader[FieldNames.QtyItems].ToString());
+			CountingArea countingArea = new CountingArea(reader[FieldNames.AreaId].ToString());
+            countingArea.MaskId = reader[FieldNames.MaskId].ToString();
+            countingArea.AreaName = reader[FieldNames.AreaName].ToString();
+            countingArea.CountedBy = reader[FieldNames.CountedBy].ToString();
+            countingArea.ItemCount = reader[FieldNames.NumItems].ToString();
+            countingArea.ItemQty = reader[FieldNames.QtyItems].ToString();
             // Formats the summed quantity with group separators and no decimals in the current
             // culture, so 1234.6 becomes "1,235". Non-numeric text throws FormatException.
-            if (!string.IsNullOrEmpty(cArea.ItemQty))
+            if (!string.IsNullOrEmpty(countingArea.ItemQty))
             {
-                cArea.ItemQty = Convert.ToDecimal(cArea.ItemQty).ToString("N0");
+                countingArea.ItemQty = Convert.ToDecimal(countingArea.ItemQty).ToString("N0");
             }
-			return cArea;
+			return countingArea;
         }
 
     }
@@ -88,14 +88,14 @@ on jl.maskid=S.maskid and jl.areaid=S.areaid where c.MaskId=@MaskId and (c.AREAI
 
 					using (SqliteCommand cmd = new SqliteCommand(getCountingAreaCommandText, conn))
 					{
-						cmd.Parameters.Add("@MaskId", System.Data.DbType.String).Value = (object)maskId;
+						cmd.Parameters.Add("@MaskId", System.Data.DbType.String).Value = maskId;
 
 						using (SqliteDataReader reader = cmd.ExecuteReader())
 						{
 							while (reader.Read())
 							{
-								CountingArea tempMenu = factory.BuildEntity(reader);
-								list.Add(tempMenu);
+								CountingArea countingArea = factory.BuildEntity(reader);
+								list.Add(countingArea);
 							}
 							reader.Close();
 						}
@@ -122,17 +122,17 @@ on jl.maskid=S.maskid and jl.areaid=S.areaid where c.MaskId=@MaskId and (c.AREAI
 
 					using (SqliteCommand cmd = new SqliteCommand(getCountingAreaSearchCommandText, conn))
 					{
-						cmd.Parameters.Add("@MaskId", System.Data.DbType.String).Value = (object)maskId;
+						cmd.Parameters.Add("@MaskId", System.Data.DbType.String).Value = maskId;
 						// The SQL wraps the term for the name's substring match. An empty or null
 						// term matches every area of the mask. Any % or _ the user types act as
 						// wildcards there.
-						cmd.Parameters.Add("@AreaId", System.Data.DbType.String).Value = (object)(searchFor ?? string.Empty);
+						cmd.Parameters.Add("@AreaId", System.Data.DbType.String).Value = searchFor ?? string.Empty;
 						using (SqliteDataReader reader = cmd.ExecuteReader())
 						{
 							while (reader.Read())
 							{
-								CountingArea tempMenu = factory.BuildEntity(reader);
-								list.Add(tempMenu);
+								CountingArea countingArea = factory.BuildEntity(reader);
+								list.Add(countingArea);
 							}
 							reader.Close();
 						}

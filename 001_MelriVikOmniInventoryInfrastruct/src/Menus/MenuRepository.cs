@@ -268,7 +268,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Menus
         /// Returns null when no header row exists. Any database or mapping failure is rethrown as
         /// InventoryException with the MenuHeaderGetById code.
         /// </summary>
-        private MenuHeader MenuHeaderGetById(string nodeId)
+        private MenuHeader MenuHeaderGetById(string menuId)
         {
             var factory = new MenuHeaderFactory();
             MenuHeader menuHeader = null;
@@ -281,7 +281,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Menus
 
 				    using (SqliteCommand cmd = new SqliteCommand(getMenuHeaderCommandText, conn))
                     {
-                        cmd.Parameters.Add("@MenuId", System.Data.DbType.String).Value = (object)nodeId;
+                        cmd.Parameters.Add("@MenuId", System.Data.DbType.String).Value = menuId;
 
 					    using (SqliteDataReader reader = cmd.ExecuteReader())
 					    {
@@ -321,14 +321,14 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Menus
                     conn.Open();
                     using (SqliteCommand cmd = new SqliteCommand(getMenuLinesCommandText, conn))
                     {
-                        cmd.Parameters.Add("@MenuId", System.Data.DbType.String).Value = (object)menuId;
+                        cmd.Parameters.Add("@MenuId", System.Data.DbType.String).Value = menuId;
 
 					    using (SqliteDataReader reader = cmd.ExecuteReader())
 					    {
 						    while (reader.Read())
 						    {
-							    MenuLine tempMenu = factory.BuildEntity(reader);
-                                lines.Add(tempMenu);
+							    MenuLine menuLine = factory.BuildEntity(reader);
+                                lines.Add(menuLine);
 						    }
                             reader.Close();
 					    }

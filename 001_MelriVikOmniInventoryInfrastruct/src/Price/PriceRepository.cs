@@ -34,8 +34,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Price
             }
             catch (Exception ex)
             {
-                var retEx = new InventoryException(InventoryErrorCode.ErrorGettingItemPrice, ex);
-                throw retEx;
+                throw new InventoryException(InventoryErrorCode.ErrorGettingItemPrice, ex);
             }
         }
     }

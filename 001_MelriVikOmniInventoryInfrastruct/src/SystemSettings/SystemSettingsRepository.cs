@@ -61,8 +61,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.SystemSettings
             }
             catch (Exception ex)
             {
-                var retEx = new InventoryException(InventoryErrorCode.ErrorSavingSetting, ex);
-                throw retEx;
+                throw new InventoryException(InventoryErrorCode.ErrorSavingSetting, ex);
             }
         }
 
@@ -94,8 +93,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.SystemSettings
             }
             catch (Exception ex)
             {
-                var retEx = new InventoryException(InventoryErrorCode.ErrorGettingSettingByKey, ex);
-                throw retEx;
+                throw new InventoryException(InventoryErrorCode.ErrorGettingSettingByKey, ex);
             }
             // Surrounding whitespace is stripped from the stored value before it is returned.
             return value.Trim();

@@ -64,8 +64,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Terminals
             }
             catch (Exception ex)
             {
-                var retEx = new InventoryException(InventoryErrorCode.StaffGetById, ex);
-                throw retEx;
+                throw new InventoryException(InventoryErrorCode.StaffGetById, ex);
             }
 
             return staff;
@@ -103,8 +102,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Terminals
             }
             catch (Exception ex)
             {
-                var retEx = new InventoryException(InventoryErrorCode.StaffGetAll, ex);
-                throw retEx;
+                throw new InventoryException(InventoryErrorCode.StaffGetAll, ex);
             }
             return staffList;
         }
@@ -137,8 +135,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Terminals
             }
             catch (Exception ex)
             {
-                var retEx = new InventoryException(InventoryErrorCode.StoreGetById, ex);
-                throw retEx;
+                throw new InventoryException(InventoryErrorCode.StoreGetById, ex);
             }
 
             return store;
@@ -209,8 +206,7 @@ namespace MelriVik.Omni.Inventory.Infrastructure.Data.Sqlite.Terminals
             }
             catch (Exception ex)
             {
-                var retEx = new InventoryException(InventoryErrorCode.StoreGetAll, ex);
-                throw retEx;
+                throw new InventoryException(InventoryErrorCode.StoreGetAll, ex);
             }
             return storeList;
         }
