@@ -15,7 +15,7 @@ namespace Presentation.Activities.Document
               )]
     public class DocumentActivity : InventoryActivity
     {
-        const string DocumentFragmengTag = "DocumentFragmengTag";
+        const string DocumentFragmentTag = "DocumentFragmentTag";
 
         protected override void OnCreate(Bundle bundle)
         {
@@ -26,11 +26,11 @@ namespace Presentation.Activities.Document
 
             if (bundle == null)
             {
-                DocumentFragment documentFragmentfragment = DocumentFragment.NewInstance();
-                documentFragmentfragment.Arguments = Intent.Extras;
+                DocumentFragment documentFragment = DocumentFragment.NewInstance();
+                documentFragment.Arguments = Intent.Extras;
 
                 FragmentTransaction transaction = FragmentManager.BeginTransaction();
-                transaction.Replace(ContentId, documentFragmentfragment, DocumentFragmengTag);
+                transaction.Replace(ContentId, documentFragment, DocumentFragmentTag);
                 transaction.Commit();
             }
         }
@@ -58,10 +58,10 @@ namespace Presentation.Activities.Document
 
         private void GoBack(System.Action goBack)
         {
-            var menufragment = FragmentManager.FindFragmentByTag(DocumentFragmengTag);
-            if (menufragment is DocumentFragment)
+            var documentFragment = FragmentManager.FindFragmentByTag(DocumentFragmentTag);
+            if (documentFragment is DocumentFragment)
             {
-                (menufragment as DocumentFragment).GoBack(goBack);
+                (documentFragment as DocumentFragment).GoBack(goBack);
             }
             else
             {

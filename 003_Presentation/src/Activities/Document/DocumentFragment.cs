@@ -202,7 +202,7 @@ namespace Presentation.Activities.Document
             if (document == null)
             {
                 // A search that finds nothing closes the screen through the same finish broadcast.
-                Utils.Utils.BroadcastUtils.SendBroadcast(Activity, "Com.Melrivik.Omni.Pos.FinishActivity");
+                Utils.Utils.BroadcastUtils.SendBroadcast(Activity, Utils.Utils.BroadcastUtils.FinishActivityAction);
             }
             else
             {
@@ -252,7 +252,7 @@ namespace Presentation.Activities.Document
                 if (document == null || document is UnknownDocument)
                 {
                     // Failing to get a document closes the screen through the finish broadcast.
-                    Utils.Utils.BroadcastUtils.SendBroadcast(Activity, "Com.Melrivik.Omni.Pos.FinishActivity");
+                    Utils.Utils.BroadcastUtils.SendBroadcast(Activity, Utils.Utils.BroadcastUtils.FinishActivityAction);
                 }
                 else
                 {
@@ -514,11 +514,11 @@ namespace Presentation.Activities.Document
                     var scanResult = await scanner.Scan(options);
                     if (scanResult != null)
                     {
-                        var results = scanResult.Text;
+                        var barcode = scanResult.Text;
 
-                        if (!string.IsNullOrEmpty(results))
+                        if (!string.IsNullOrEmpty(barcode))
                         {
-                            HandleBarcodeScanned(results);
+                            HandleBarcodeScanned(barcode);
                         }
                     }
                     break;
@@ -555,9 +555,9 @@ namespace Presentation.Activities.Document
             // treated as a scan rather than as search text.
             if (newText.EndsWith("\n"))
             {
-                var results = newText.TrimEnd('\n');
+                var barcode = newText.TrimEnd('\n');
 
-                HandleBarcodeScanned(results);
+                HandleBarcodeScanned(barcode);
 
                 return true;
             }
@@ -998,7 +998,7 @@ namespace Presentation.Activities.Document
         {
             switch (intent.Action)
             {
-                case "Com.Melrivik.Omni.Pos.FinishActivity":
+                case Utils.Utils.BroadcastUtils.FinishActivityAction:
                     Activity.Finish();
                     break;
             }

@@ -39,8 +39,7 @@ namespace Presentation.Activities.LookupDetailScreen
 
 		public static LookupDetailFragment NewInstance()
 		{
-			var fragment = new LookupDetailFragment { };
-			return fragment;
+			return new LookupDetailFragment();
 		}
 
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -148,18 +147,17 @@ namespace Presentation.Activities.LookupDetailScreen
 
 		public async void LoadVendor(string vendorId, string cardView)
 		{
-			VendorLookup customer = await lookupModel.VendorLookupGet(vendorId, cardView);
-			if (customer == null)
+			VendorLookup vendor = await lookupModel.VendorLookupGet(vendorId, cardView);
+			if (vendor == null)
 				Activity.Finish();
 			else
-				adapter.SetItems(customer.Lines);
+				adapter.SetItems(vendor.Lines);
 		}
 
         public void BroadcastReceived(Intent intent)
 		{
-			string intentAction = intent.Action;
 			// Another screen can close this one by sending this action.
-			if (intentAction == "Com.Melrivik.Omni.Pos.FinishActivity")
+			if (intent.Action == BroadcastUtils.FinishActivityAction)
 			{
 				Activity.Finish();
 			}
