@@ -48,7 +48,7 @@ namespace Presentation.Activities.Login
         /// Request code used to recognise the menu activity's result in OnActivityResult, so a
         /// successful return can hand control back to the point-of-sale app.
         /// </summary>
-        const int MenuActivityRequestcode = 1001;
+        const int MenuActivityRequestCode = 1001;
 
         TerminalRepository terminalRepository;
 
@@ -172,8 +172,8 @@ namespace Presentation.Activities.Login
                     long lastTicks = PreferenceUtils.GetLong(Activity, "LastReplication", 0);
                     // With no saved value, lastTicks is 0, which is year 1. The difference is then
                     // far over 60 minutes, so a fresh install always replicates.
-                    TimeSpan subtraction = DateTime.Now - new DateTime(lastTicks);
-                    if (subtraction.TotalMinutes > 60)
+                    TimeSpan sinceLastReplication = DateTime.Now - new DateTime(lastTicks);
+                    if (sinceLastReplication.TotalMinutes > 60)
                     {
                         //show only if last replication was long time ago
                         DataSync lastStoreDataSync = await dataSyncModel.DataSyncGetById(DataSyncCode.Stores);
@@ -584,7 +584,7 @@ namespace Presentation.Activities.Login
 
                 var intent = new Intent();
                 intent.SetClass(Activity, typeof(MenuActivity));
-                StartActivityForResult(intent, MenuActivityRequestcode);
+                StartActivityForResult(intent, MenuActivityRequestCode);
 
             }
         }
@@ -595,7 +595,6 @@ namespace Presentation.Activities.Login
             clearDatabaseProgressDialog.SetCancelable(false);
             clearDatabaseProgressDialog.SetTitle(Resources.GetString(Resource.String.replication_clear_db));
             clearDatabaseProgressDialog.SetMessage(Resources.GetString(Resource.String.replication_clear_db_message));
-            clearDatabaseProgressDialog.SetCancelable(false);
             clearDatabaseProgressDialog.Show();
 
             await Task.Run(() =>
@@ -682,7 +681,7 @@ namespace Presentation.Activities.Login
 
             // Only a successful return from the menu started by DoLogin hands back to POS, passing
             // along the menu's result extras.
-            if (resultCode == Result.Ok && requestCode == MenuActivityRequestcode)
+            if (resultCode == Result.Ok && requestCode == MenuActivityRequestCode)
             {
                 //start possualres again
                 PackageManager pm = Activity.PackageManager;

@@ -184,20 +184,20 @@ namespace Presentation.Activities.Menu
             // namespace is also in scope through the Activ alias.
             if (actionItem is MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems.MaskList)
             {
-                var masslist = (MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems.MaskList)actionItem;
+                var maskList = (MelriVik.Omni.Domain.DataModel.Inventory.Menus.ActionItems.MaskList)actionItem;
 
                 Intent localIntent = new Intent();
                 localIntent.SetClass(Activity, typeof(Activ.MaskList.MaskListActivity));
                 // The "MaskGroup" extra is left out entirely when there is no group, so the
                 // receiving screen has to handle it being absent.
-                if (masslist.MaskGroup != null)
-                    localIntent.PutExtra("MaskGroup", masslist.MaskGroup.Id);
+                if (maskList.MaskGroup != null)
+                    localIntent.PutExtra("MaskGroup", maskList.MaskGroup.Id);
                 // Enum values are passed as int extras because an intent cannot carry the enum
                 // type. The receiver casts them back.
-                localIntent.PutExtra("MaskType", (int)masslist.MaskType);
+                localIntent.PutExtra("MaskType", (int)maskList.MaskType);
                 // This branch takes its caption from the action item itself, while the other
                 // branches use the tree node caption.
-                localIntent.PutExtra("Caption", masslist.Caption);
+                localIntent.PutExtra("Caption", maskList.Caption);
                 StartActivity(localIntent);
                 return;
             }
