@@ -38,7 +38,6 @@ namespace Presentation.Models
         /// </summary>
         protected void ShowIndicator(bool show)
         {
-            ;
         }
 
         public void ShowToast(int messageId)
@@ -121,9 +120,7 @@ namespace Presentation.Models
             // Unwraps one AggregateException level so that exceptions from awaited tasks still
             // match the typed checks below.
             ex = GetInnerException(ex);
-            int messageId = Resource.String.ErrorGeneric; ;
-            // InventoryException is tested before DordaViaException; if one derives from the
-            // other, the order decides which mapping applies.
+            int messageId = Resource.String.ErrorGeneric;
             if (ex is InventoryException)
             {
                 messageId = GetErrorMessageResource((InventoryException)ex);

@@ -32,8 +32,7 @@ namespace Presentation.Activities.ErrorLog
 
         public static ErrorLogFragment NewInstance()
         {
-            ErrorLogFragment fragment = new ErrorLogFragment();
-            return fragment;
+            return new ErrorLogFragment();
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -58,8 +57,7 @@ namespace Presentation.Activities.ErrorLog
 
         private async void LoadLogs()
         {
-            List<Log> logsL = await logModel.GetLastRows();
-            logs = logsL;
+            logs = await logModel.GetLastRows();
             adapter.SetItems(logs);
         }
 
@@ -93,7 +91,7 @@ namespace Presentation.Activities.ErrorLog
 
                 case Resource.Id.menuExportDatabase:
                     CopyDatabase();
-                    SendDatapase();
+                    SendDatabase();
                     return true;
 
                 default:
@@ -126,7 +124,7 @@ namespace Presentation.Activities.ErrorLog
             }
         }
 
-        private void SendDatapase()
+        private void SendDatabase()
         {
             string filepath = Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path, "MelriVikInventory.db3");
 

@@ -20,11 +20,11 @@ namespace Presentation.Activities.ItemDocument
 
             if (bundle == null)
             {
-                ItemDocumentFragment menuFragment = ItemDocumentFragment.NewInstance();
-                menuFragment.Arguments = Intent.Extras;
+                ItemDocumentFragment fragment = ItemDocumentFragment.NewInstance();
+                fragment.Arguments = Intent.Extras;
 
                 FragmentTransaction transaction = FragmentManager.BeginTransaction();
-                transaction.Replace(ContentId, menuFragment);
+                transaction.Replace(ContentId, fragment);
                 transaction.Commit();
             }
         }

@@ -26,7 +26,6 @@ using Infrastructure.BS;
 using Android.Media;
 using System.Threading.Tasks;
 using ZXing.Mobile;
-using Android.OS;
 using ZXing;
 using Presentation.Contracts;
 using MelriVik.Omni.Domain.DataModel.Base.Retail;
@@ -60,8 +59,7 @@ namespace Presentation.Activities.ItemDocument
 
         public static ItemDocumentFragment NewInstance()
         {
-            ItemDocumentFragment fragment = new ItemDocumentFragment();
-            return fragment;
+            return new ItemDocumentFragment();
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -240,33 +238,33 @@ namespace Presentation.Activities.ItemDocument
                     if (itemDocumentItems.Count == 0)
                         return;
 
-                    Intent menu = new Intent();
-                    menu.SetClass(Activity, typeof(Activities.SelectDocument.SelectDocumentActivity));
-                    menu.PutExtra("LocationCode", locationCode);
-                    menu.PutExtra("ValueType", (int)valueType);
-                    menu.PutExtra("Value", value);
-                    menu.PutExtra("DocumentProcessType", (int)documentProcessType);
-                    menu.PutExtra("InputType", (int)inputType);
-                    menu.PutExtra("IsReceivePO", isReceivePO);
+                    Intent selectDocument = new Intent();
+                    selectDocument.SetClass(Activity, typeof(Activities.SelectDocument.SelectDocumentActivity));
+                    selectDocument.PutExtra("LocationCode", locationCode);
+                    selectDocument.PutExtra("ValueType", (int)valueType);
+                    selectDocument.PutExtra("Value", value);
+                    selectDocument.PutExtra("DocumentProcessType", (int)documentProcessType);
+                    selectDocument.PutExtra("InputType", (int)inputType);
+                    selectDocument.PutExtra("IsReceivePO", isReceivePO);
 
                     string caption = itemDocumentItems[0].Description;
-                    menu.PutExtra("ItemId", itemDocumentItems[0].Id);
+                    selectDocument.PutExtra("ItemId", itemDocumentItems[0].Id);
                     if (itemDocumentItems[0].Variant != null)
                     {
-                        menu.PutExtra("VariantId", itemDocumentItems[0].Variant.Id);
+                        selectDocument.PutExtra("VariantId", itemDocumentItems[0].Variant.Id);
                     }
                     if (itemDocumentItems.Count > 1)
                     {
                         caption += " + " + itemDocumentItems[1].Description;
-                        menu.PutExtra("ItemId2", itemDocumentItems[1].Id);
+                        selectDocument.PutExtra("ItemId2", itemDocumentItems[1].Id);
                         if (itemDocumentItems[1].Variant != null)
                         {
-                            menu.PutExtra("VariantId2", itemDocumentItems[1].Variant.Id);
+                            selectDocument.PutExtra("VariantId2", itemDocumentItems[1].Variant.Id);
                         }
                     }
-                    menu.PutExtra("Caption", caption);
+                    selectDocument.PutExtra("Caption", caption);
 
-                    StartActivity(menu);
+                    StartActivity(selectDocument);
 
                     break;
             }
@@ -277,7 +275,7 @@ namespace Presentation.Activities.ItemDocument
             BarcodeLookupResult barcodeLookupResult = await itemModel.ItemGetByBarcode(barcode, true);
             ClearSearch();
 
-            if (barcodeLookupResult?.Item == null || barcodeLookupResult?.Item is UnknownInventoryItem)
+            if (barcodeLookupResult?.Item == null || barcodeLookupResult.Item is UnknownInventoryItem)
             {
                 await Task.Delay(200);
                 var toneGenerator = new ErrorToneGenerator();

@@ -64,9 +64,7 @@ namespace Presentation.Activities.Journal
 
         public static JournalFragment NewInstance()
         {
-            var fragment = new JournalFragment { };
-
-            return fragment;
+            return new JournalFragment();
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -39,8 +39,7 @@ namespace Presentation.Activities.LocationDocument
 
         public static LocationDocumentFragment NewInstance()
         {
-            LocationDocumentFragment fragment = new LocationDocumentFragment();
-            return fragment;
+            return new LocationDocumentFragment();
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -78,18 +77,18 @@ namespace Presentation.Activities.LocationDocument
             return view;
         }
 
-        private void ItemClicked(Location locations)
+        private void ItemClicked(Location location)
         {
             Intent selectDocument = new Intent();
             selectDocument.SetClass(Activity, typeof(Activities.SelectDocument.SelectDocumentActivity));
             selectDocument.PutExtra("LocationCode", locationCode);
             selectDocument.PutExtra("ValueType", (int)valueType);
-            selectDocument.PutExtra("Value", locations.Id);
+            selectDocument.PutExtra("Value", location.Id);
             selectDocument.PutExtra("DocumentProcessType", (int)documentProcessType);
             selectDocument.PutExtra("DocumentType", (int)documentType);
             selectDocument.PutExtra("InputType", (int)inputType);
             selectDocument.PutExtra("IsReceivePO", isReceivePO);
-            selectDocument.PutExtra("Caption", locations.Name);
+            selectDocument.PutExtra("Caption", location.Name);
             StartActivity(selectDocument);
         }
 
