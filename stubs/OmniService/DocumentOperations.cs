@@ -230,7 +230,7 @@ namespace OmniService
             var units = new JArray(data.Table("ItemUnitOfMeasures").OfType<JObject>()
                 .Where(u => (string)u["ItemId"] == itemId)
                 .Select(u => Unit((string)u["Code"], (decimal)u["QtyPrUOM"])));
-            Func<string, JToken> unit = code => units.OfType<JObject>().FirstOrDefault(u => (string)u["Id"] == code) ?? (JToken)Unit(code, 1);
+            Func<string, JToken> unit = code => units.OfType<JObject>().FirstOrDefault(u => (string)u["Id"] == code) ?? Unit(code, 1);
 
             var item = new JObject();
             item["Id"] = itemId;

@@ -23,7 +23,6 @@ namespace Android.Content.Res
     internal class ResourceTable
     {
         public static readonly XNamespace AndroidNs = "http://schemas.android.com/apk/res/android";
-        static readonly XNamespace AppNs = "http://schemas.android.com/apk/res-auto";
 
         readonly string resFolder;
         readonly Assembly app;
